@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class SavePacketData : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+
+    }
+}
