@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnionAssets.FLE;
 
 
 public enum GP_RTM_MessageType {

@@ -19,7 +19,7 @@ public class I18NTexts
         return string.Format(Get(id), arg);
     }
 
-    public static string Get(TextMesh text, string id, object[] args)
+    public static string Get(TextMesh text, string id, params object[] args)
     {
         if (text.GetComponent<UII18NLabel>() != null)
         {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using GameSaveMemory;
 using System;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -20,6 +19,12 @@ public class IngameUIManager : MonoBehaviour
 		Inventory,
 		Upgrade,
 		UniqueStore
+	}
+
+	// inventoryEditType 0 (pinch zoom): the mode in which two fingers move the camera.
+	public enum InventoryEditType
+	{
+		EitherPart
 	}
 
 	static private IngameUIManager m_instance = null;
@@ -679,7 +684,7 @@ public class IngameUIManager : MonoBehaviour
 		if (!isGiveup)
 		{
 			detroyParticle.Play ();
-			MeteorManager.Instance.DetroyNearMeteor ();
+			MeteorManager.Instance.DetroyNearMeteor (isGiveup);
 		}
 		if (isGiveup || PlayerObject.Instance.isCrash)
 		{

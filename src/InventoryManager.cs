@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using System.IO;
 using System;
-using PartData;
+using static PartData;
 
 public class InventoryManager : ObjectBase
 {

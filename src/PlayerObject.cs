@@ -204,7 +204,7 @@ public class PlayerObject : ObjectBase
                 }
             }
 
-            if(body.type == PartData.BodyType.WeaponUp && body.level == 8)
+            if(body.type == PartData.BodyType.None && body.level == 8)
             {
                 p = body.GetComponent<PartObject>();
                 
@@ -229,7 +229,7 @@ public class PlayerObject : ObjectBase
 
 
 
-            // This is computed from origin, so it overwrites any WeaponUp damage instead of adding
+            // This is computed from origin, so it overwrites any level-8 plain body damage instead of adding
             // to it.
             if(body.type == PartData.BodyType.WeaponDamageUp)
             {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
-using Unity.Lang;
 
 /// <summary>
 /// Singleton-style quest controller driving a state machine: Waiting -&gt; Saw (ad offer) or
