@@ -101,6 +101,7 @@ public class GameManager : MonoBehaviour
         isMissionClear = false;
         m_instance = this;
         level = PlayerPrefs.GetInt("level",1);
+        m_tutorial = PlayerPrefs.GetInt("tutorial", 0);
     }
 
     // Use this for initialization

@@ -1546,34 +1546,7 @@ public class IngameUIManager : MonoBehaviour
 					}
 					else if (GameManager.isGamePause == false)
 					{
-						if (GameManager.isGamePause == true)
-						{
-							return;
-						}
-						else if (onUIObject == true)
-						{
-							return;
-						}
-						else if (RewardManager.Instance.isReward == true)
-						{
-							return;
-						}
-						else if (TutorialManager.Instance.isMissionState == true)
-						{
-							return;
-						}
-						else if (TutorialManager.Instance.isMissionClear == true)
-						{
-							return;
-						}
-
-						PlayerObject.Instance.checkSpecialBodyWeapons();
-
-						Instance.restGame();
-						WarningManager.Instance.WarningReset();
-						Instance.isEnergyAlert = false;
-						Instance.isGiveup = true;
-						TutorialManager.Instance.TutorialStep(TutorialManager.TutorialType.Rest);
+						GiveUp();
 					}
 				}
 			}
@@ -1588,6 +1561,42 @@ public class IngameUIManager : MonoBehaviour
 				UIButtonForPartsCloseButton.Instance.UIPartsClose();
 			}
 		}
+	}
+
+	/// <summary>
+	/// Gives up the run and opens the hangar (the back key in flight, the give-up button); nothing
+	/// happens while paused, on a UI object, during a reward or a tutorial mission.
+	/// </summary>
+	public void GiveUp()
+	{
+		if (GameManager.isGamePause == true)
+		{
+			return;
+		}
+		else if (onUIObject == true)
+		{
+			return;
+		}
+		else if (RewardManager.Instance.isReward == true)
+		{
+			return;
+		}
+		else if (TutorialManager.Instance.isMissionState == true)
+		{
+			return;
+		}
+		else if (TutorialManager.Instance.isMissionClear == true)
+		{
+			return;
+		}
+
+		PlayerObject.Instance.checkSpecialBodyWeapons();
+
+		Instance.restGame();
+		WarningManager.Instance.WarningReset();
+		Instance.isEnergyAlert = false;
+		Instance.isGiveup = true;
+		TutorialManager.Instance.TutorialStep(TutorialManager.TutorialType.Rest);
 	}
 
 	public void CloseGameQuitUI()

@@ -41,6 +41,7 @@ public class PlayerObject : ObjectBase
     public WeaponObject baseGun;
     public BodyObject baseBody;
     public PartManager partManager;
+    public WeaponSkill WeaponSkill = new WeaponSkill();
 
     private float prevTargetAngle;
     private float targetAngle;

@@ -1,0 +1,407 @@
+// The scenes, built in code since scene files are not written: scene 0 holds the boot loader; scene 1 holds one
+// object per script the scene holds, the prefabs the code instantiates, and a blank placeholder of the field's
+// type for every other reference a script holds. UI lives around the UI camera at x = 1000, the flight world
+// around the origin.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Scenes
+{
+	static readonly Vector3 UIOrigin = new Vector3(1000, 0, 0);
+	static Dictionary<string, Component> named;
+	static List<Component> filled;
+	static int slot;
+
+	public static void BuildBoot()
+	{
+		BootLoader boot = new GameObject("BootLoader").AddComponent<BootLoader>();
+		boot.i18nTable = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "I18N.tsv"));
+	}
+
+	public static IEnumerable<UI2DTouchSensor> Sensors()
+	{
+		return EngineHost.Objects.Select(o => o.GetComponent<UI2DTouchSensor>()).Where(s => s != null && s.enabled && s.gameObject.activeInHierarchy).Distinct();
+	}
+
+	// The handler a touch at this world point reaches, as the touch sensor picks it.
+	public static GameObject Topmost(Vector2 world)
+	{
+		Collider2D best = null;
+		foreach (Collider2D c in Physics2D.OverlapPointAll(world))
+		{
+			if (c.GetComponent<UITouchEventHandler>() == null)
+				continue;
+			if (best == null || c.transform.position.z < best.transform.position.z ||
+				(c.transform.position.z == best.transform.position.z && Area(c) < Area(best)))
+				best = c;
+		}
+		return best == null ? null : best.gameObject;
+	}
+
+	static float Area(Collider2D c)
+	{
+		return c.bounds.size.x * c.bounds.size.y;
+	}
+
+	public static void BuildGame()
+	{
+		named = new Dictionary<string, Component>();
+		filled = new List<Component>();
+		slot = 0;
+		Assembly game = typeof(GameManager).Assembly;
+
+		// Cameras: the UI camera carries the UI manager and its touch sensor; the game camera follows the ship.
+		GameObject uiCamera = Make("UICamera", null, typeof(Camera), typeof(IngameUIManager), typeof(UI2DTouchSensor));
+		uiCamera.transform.position = UIOrigin + new Vector3(0, 0, -10);
+		uiCamera.GetComponent<Camera>().orthographicSize = 3.6f;
+
+		GameObject player = Make("PlayerObject", null, typeof(PlayerObject), typeof(PlayerController), typeof(PlayerTrigger), typeof(CircleCollider2D));
+		player.tag = "Player";
+		player.GetComponent<CircleCollider2D>().radius = 0.5f;
+		player.GetComponent<CircleCollider2D>().isTrigger = true;
+		GameObject playerCamera = Make("PlayerCamera", player.transform, typeof(Camera), typeof(PlayerCamera), typeof(CameraManager), typeof(UI2DTouchSensor), typeof(ShakeCamera));
+		playerCamera.transform.localPosition = new Vector3(0, 0, -10);
+		playerCamera.GetComponent<Camera>().orthographicSize = 3f;
+		GameObject ship = Make("SpaceShip", player.transform, typeof(SpaceShip));
+		Transform spaceship = Make("spaceship", ship.transform).transform;
+		Transform pivot = Make("spaceShipCenterPivot", spaceship).transform;
+		PlayerObject po = player.GetComponent<PlayerObject>();
+		po.spaceship = spaceship;
+		po.spaceShipCenterPivot = pivot;
+		ship.GetComponent<SpaceShip>().ingameCamera = playerCamera.GetComponent<Camera>();
+
+		IngameUIManager ui = uiCamera.GetComponent<IngameUIManager>();
+		UI2DTouchSensor uiSensor = uiCamera.GetComponent<UI2DTouchSensor>();
+		uiSensor.cachedCamera = uiCamera.GetComponent<Camera>();
+		playerCamera.GetComponent<UI2DTouchSensor>().cachedCamera = playerCamera.GetComponent<Camera>();
+		ui.gameSensor = uiSensor;
+		ui.storeSensor = uiSensor;
+
+		// Scripts that stand several times carry their setting in the name.
+		for (int i = 0; i <= 12; i++)
+			Button<UIButtonForOption>("UIButtonForOption" + i).option = i;
+		ReviewPopup review = Make("ReviewPopup", null, typeof(ReviewPopup)).GetComponent<ReviewPopup>();
+		review.ratingstar = new UIButtonForRating[5];
+		for (int i = 0; i < 5; i++)
+		{
+			UIButtonForRating star = Button<UIButtonForRating>("UIButtonForRating" + (i + 1));
+			star.StarIdx = i;
+			star.review = review;
+			review.ratingstar[i] = star;
+		}
+		ui.editTypeButton = new UIButtonForInventoryState[3];
+		for (int i = 0; i < 3; i++)
+			(ui.editTypeButton[i] = Button<UIButtonForInventoryState>("UIButtonForInventoryState" + i)).idx = i;
+		ui.moveSwitchButton = ui.editTypeButton[1];
+		ui.rotateSwitchButton = ui.editTypeButton[2];
+		Button<UIButtonForShowCoinShop>("UIButtonForShowCoinShopOpen").show = true;
+		ui.closeCoinShopButton = Button<UIButtonForShowCoinShop>("UIButtonForShowCoinShopClose");
+		ui.storeMenu = Make("StoreMenu", null, typeof(UIStoreMenu)).GetComponent<UIStoreMenu>();
+		ui.uniqueStoreMenu = Make("UniqueStoreMenu", null, typeof(UIStoreMenu)).GetComponent<UIStoreMenu>();
+		for (int i = 0; i < 3; i++)
+			ui.uniqueStoreMenu.BuyButton[i] = Button<UIButtonForBuyUnique>("UIButtonForBuyUnique" + (i + 1));
+
+		// Plain buttons start the public methods that no script calls.
+		Plain("StartButton", ui, "startGame");
+		Plain("ShopButton", ui, "openShop");
+
+		// One object per remaining script the scene holds.
+		foreach (Type t in game.GetTypes().Where(IsSceneScript).OrderBy(t => t.Name))
+		{
+			if (!named.Values.Any(c => c.GetType() == t))
+				Make(t.Name, null, t);
+		}
+		Plain("SellButton", Find<UpgradeManager>(), "SellPart");
+		Plain("SellInventoryButton", Find<UpgradeManager>(), "sellinventoryItem");
+		Plain("DetachYes", Find<UIDetachCheck>(), "yesClick");
+		Plain("DetachNo", Find<UIDetachCheck>(), "noClick");
+		Plain("CreditsButton", Find<UIEndScreen>(), "Show");
+
+		// Panels the back key reads as open by their position start where they stand closed.
+		Find<UIOptionMenu>().transform.localPosition = new Vector3(0, -10, 0);
+
+		Camera uiCam = uiCamera.GetComponent<Camera>(), gameCam = playerCamera.GetComponent<Camera>();
+		Find<ObjectManager>().uiCamera = uiCam;
+		Find<ObjectManager>().playerCamera = gameCam;
+		Find<UIButtonForControl>().mainCamera = gameCam;
+
+		// The ship: the mothership is the root part, with the base gun on its left (cell 24,25).
+		PartObject mother = Part("Mothership", pivot, true, typeof(BodyObject), typeof(UIButtonForMotherInformation));
+		mother.gameObject.name = "UIButtonForMotherInformation";
+		mother.transform.localPosition = Vector3.zero;
+		named["UIButtonForMotherInformation/UIButtonForMotherInformation"] = mother.GetComponent<UIButtonForMotherInformation>();
+		mother.GetComponent<UIButtonForMotherInformation>().cachedPartObject = mother;
+		GameObject baseGun = Make("BaseGun", mother.transform, typeof(WeaponObject));
+		baseGun.transform.localPosition = new Vector3(-Cell, 0, 0);
+		baseGun.transform.localEulerAngles = new Vector3(0, 0, 180);
+		po.baseGun = baseGun.GetComponent<WeaponObject>();
+		po.baseGun.isMotherWeapon = true;
+		po.baseGun.type = PartData.WeaponType.Laser;
+		Muzzle(po.baseGun);
+		po.baseBody = mother.GetComponent<BodyObject>();
+		Find<PartManager>().parts = new List<PartObject> { mother };
+
+		// Prefabs the code instantiates.
+		List<GameObject> prefabs = new List<GameObject>();
+		PartObject weapon = Part("WeaponPart", null, false, typeof(WeaponObject));
+		Muzzle(weapon.GetComponent<WeaponObject>());
+		PartObject body = Part("BodyPart", null, false, typeof(BodyObject));
+		Find<ObjectManager>().weaponGameObject = weapon.gameObject;
+		Find<ObjectManager>().bodyGameObject = body.gameObject;
+		prefabs.Add(weapon.gameObject);
+		prefabs.Add(body.gameObject);
+
+		GameObject meteor = Make("Meteor", null, typeof(MeteorObject), typeof(CircleCollider2D));
+		meteor.GetComponent<CircleCollider2D>().radius = 0.3f;
+		meteor.GetComponent<CircleCollider2D>().isTrigger = true;
+		Find<MeteorManager>().meteorGameObject = meteor;
+		prefabs.Add(meteor);
+
+		MissileManager missiles = Find<MissileManager>();
+		prefabs.Add(missiles.laserMissileGameObject = Missile("LaserMissile", typeof(LaserMissileObject), "LaserGun"));
+		prefabs.Add(missiles.guideMissileGameObject = Missile("GuideMissile", typeof(GuidedMissileObject), "GuidedGun"));
+		prefabs.Add(missiles.splashMissileGameObject = Missile("SplashMissile", typeof(NormalMissileObject), "SplashGun"));
+		prefabs.Add(missiles.lightingMissileGameObject = Missile("LightningMissile", typeof(LightingMissileObject), "Lighting"));
+
+		GameObject fuel = Make("BonusFuel", null, typeof(BonusFuelObject), typeof(CircleCollider2D));
+		fuel.GetComponent<CircleCollider2D>().radius = 0.3f;
+		fuel.GetComponent<CircleCollider2D>().isTrigger = true;
+		prefabs.Add(Find<BonusFuelManager>().bonusGameObject = fuel);
+
+		GameObject bonus = Make("BonusShip", null, typeof(BonusObject));
+		UIButton touch = bonus.AddComponent<UIButton>();
+		touch.target = bonus.GetComponent<BonusObject>();
+		touch.method = "Touch";
+		bonus.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.6f);
+		prefabs.Add(Find<BonusManager>().bonusGameObject = bonus);
+
+		prefabs.Add(Find<InventoryManager>().weapon = Make("weaponItem", null, typeof(InventoryWeaponObject), typeof(UIButtonForInventoryWeapon)));
+		prefabs.Add(Find<InventoryManager>().body = Make("bodyItem", null, typeof(InventoryBodyObject), typeof(UIButtonForInventoryBody)));
+		prefabs.Add(Find<PartManager>().prefabAvailMark = Make("AttachMark", null, typeof(SpriteRenderer)));
+
+		// Every other reference becomes a blank placeholder of the field's type.
+		for (int i = 0; i < filled.Count; i++)
+			Fill(filled[i]);
+		ui.coinShop.transform.localPosition = new Vector3(0, -10, 0);
+		foreach (GameObject prefab in prefabs)
+		{
+			prefab.transform.position = new Vector3(-5000, 0, 0);
+			EngineHost.MakePrefab(prefab);
+		}
+	}
+
+	// The ship's grid step in world units.
+	const float Cell = 0.5f;
+
+	// A part: a "Body/Body" sprite, its base point at the joint, a collider over its cells, and (bodies) attach
+	// points 0 and 4 beside the first cell, 1 and 3 beside the second, 2 at its end, as PartManager numbers them.
+	static PartObject Part(string name, Transform parent, bool root, params Type[] kind)
+	{
+		GameObject go = Make(name, parent, new[] { typeof(PartObject) }.Concat(kind).ToArray());
+		if (!root)
+			go.AddComponent<UIDragForPartObject>();
+		PartObject part = go.GetComponent<PartObject>();
+		bool isBody = kind.Contains(typeof(BodyObject));
+		part.partType = isBody ? PartData.PartType.Body : PartData.PartType.Weapon;
+		int cells = root ? 1 : isBody ? 2 : 1;
+		float from = root ? -Cell / 2 : 0;
+		Make("Body", go.transform).transform.localPosition = Vector3.zero;
+		Make("Body", go.transform.GetChild(go.transform.childCount - 1), typeof(SpriteRenderer));
+		part.basePoint = Make("BasePoint", go.transform, typeof(BasePointObject)).GetComponent<BasePointObject>();
+		BoxCollider2D box = go.GetComponent<BoxCollider2D>() ?? go.AddComponent<BoxCollider2D>();
+		box.size = new Vector2(cells * Cell, Cell);
+		box.offset = new Vector2(from + cells * Cell / 2, 0);
+		if (isBody)
+		{
+			Vector3[] points = root
+				? new[] { new Vector3(Cell / 2, 0, 0), new Vector3(0, Cell / 2, 90), new Vector3(-Cell / 2, 0, 180), new Vector3(0, -Cell / 2, -90), new Vector3(0, 0, 0) }
+				: new[] { new Vector3(Cell / 2, Cell / 2, 90), new Vector3(Cell * 1.5f, Cell / 2, 90), new Vector3(Cell * 2, 0, 0), new Vector3(Cell * 1.5f, -Cell / 2, -90), new Vector3(Cell / 2, -Cell / 2, -90) };
+			for (int i = 0; i < (root ? 4 : 5); i++)
+			{
+				AttachPointObject ap = Make("AttachPoint" + i, go.transform, typeof(AttachPointObject)).GetComponent<AttachPointObject>();
+				ap.pointId = i;
+				ap.pointInfo = new PartPoint();
+				ap.transform.localPosition = new Vector3(points[i].x, points[i].y, 0);
+				ap.transform.localEulerAngles = new Vector3(0, 0, points[i].z);
+				part.attachPoint.Add(ap);
+			}
+		}
+		return part;
+	}
+
+	// A gun fires from its point, one cell ahead.
+	static void Muzzle(WeaponObject gun)
+	{
+		gun.point = Make("point", gun.transform, typeof(TransformObject)).GetComponent<TransformObject>();
+		gun.point.transform.localPosition = new Vector3(Cell, 0, 0);
+	}
+
+	// A missile flies toward its Direction child; its trigger child carries the tag the meteor reads.
+	static GameObject Missile(string name, Type kind, string tag)
+	{
+		GameObject go = Make(name, null, kind);
+		MissileObject missile = (MissileObject)go.GetComponent(kind);
+		GameObject trigger = Make("missileObj", go.transform, typeof(MissileTrigger), typeof(CircleCollider2D));
+		trigger.tag = tag;
+		trigger.GetComponent<CircleCollider2D>().radius = 0.15f;
+		trigger.GetComponent<CircleCollider2D>().isTrigger = true;
+		missile.missileObj = trigger.GetComponent<MissileTrigger>();
+		missile.Direction = Make("Direction", go.transform).transform;
+		missile.Direction.localPosition = new Vector3(1, 0, 0);
+		return go;
+	}
+
+	static readonly HashSet<string> PrefabOnly = new HashSet<string>
+	{
+		"AttachPointObject", "BasePointObject", "BodyObject", "BonusFuelObject", "BonusObject", "EnergyBarObject",
+		"InventoryObject", "InventoryBodyObject", "InventoryWeaponObject", "MainScreenMeteor", "MapPieceObject",
+		"MeteorObject", "MissileObject", "GuidedMissileObject", "LaserMissileObject", "LightingMissileObject",
+		"NormalMissileObject", "MissileTrigger", "PartObject", "TransformObject", "UIDragForPartObject", "WeaponBodyObject",
+		"WeaponObject", "UIButtonForInventoryBody", "UIButtonForInventoryWeapon", "AudioObject", "BootLoader",
+		"UII18NLabel", "UISorter", "TextWrapper", "SpriteFade", "SpriteAnimaton", "AutoRotation", "ObjectBase",
+		"UITouchEventHandler", "UIButton", "UI2DTouchSensor", "UIButtonForBuyUnique", "SavePacketData",
+		"UIDropdownInventoryCheck", "HoldOnIconAlign",
+	};
+
+	static bool IsSceneScript(Type t)
+	{
+		return typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !PrefabOnly.Contains(t.Name);
+	}
+
+	static T Find<T>() where T : Component
+	{
+		return (T)named.Values.First(c => c is T);
+	}
+
+	// A new object with these components; a touch handler gets a collider and a free spot on the UI screen.
+	static GameObject Make(string name, Transform parent, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null)
+			go.transform.SetParent(parent, false);
+		foreach (Type t in components)
+		{
+			Component c = go.AddComponent(t);
+			if (c is MonoBehaviour)
+			{
+				named[name + "/" + t.Name] = c;
+				filled.Add(c);
+			}
+		}
+		if (components.Any(t => typeof(UITouchEventHandler).IsAssignableFrom(t)))
+		{
+			go.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+			if (parent == null)
+				go.transform.position = UIOrigin + new Vector3(-6f + (slot % 20) * 0.6f, 3.2f - (slot / 20) * 0.6f, 0);
+			slot++;
+		}
+		else if (parent == null && components.Any(t => t.Name.StartsWith("UI") || t.Name.EndsWith("Popup") || t.Name.EndsWith("Menu")))
+			go.transform.position = UIOrigin;
+		if (components.Any(t => typeof(ObjectBase).IsAssignableFrom(t)))
+		{
+			if (go.GetComponent<Animation>() == null) go.AddComponent<Animation>();
+			if (go.GetComponent<SpriteRenderer>() == null) go.AddComponent<SpriteRenderer>();
+		}
+		return go;
+	}
+
+	static T Button<T>(string name) where T : Component
+	{
+		return Make(name, null, typeof(T)).GetComponent<T>();
+	}
+
+	static void Plain(string name, MonoBehaviour target, string method)
+	{
+		UIButton b = Button<UIButton>(name);
+		b.target = target;
+		b.method = method;
+	}
+
+	static IEnumerable<FieldInfo> Fields(Type t)
+	{
+		for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+		{
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null)
+					yield return f;
+			}
+		}
+	}
+
+	// Fills each empty reference of c: a scene script of that name or type, else a blank placeholder child.
+	static void Fill(Component c)
+	{
+		foreach (FieldInfo f in Fields(c.GetType()))
+		{
+			Type ft = f.FieldType;
+			if (ft.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(ft.GetElementType()) && !SetAtRunTime.Contains(ft.GetElementType().Name))
+			{
+				Array a = (Array)f.GetValue(c);
+				if (a == null || a.Length == 0)
+					a = Array.CreateInstance(ft.GetElementType(), Length(c, f));
+				for (int i = 0; i < a.Length; i++)
+				{
+					if ((UnityEngine.Object)a.GetValue(i) == null)
+						a.SetValue(Placeholder(ft.GetElementType(), f.Name + i, c.transform), i);
+				}
+				f.SetValue(c, a);
+			}
+			else if (typeof(UnityEngine.Object).IsAssignableFrom(ft) && (UnityEngine.Object)f.GetValue(c) == null && ft != typeof(MonoBehaviour) && !SetAtRunTime.Contains(ft.Name))
+			{
+				if ((ft == typeof(Camera) || typeof(Collider2D).IsAssignableFrom(ft) || ft == typeof(UI2DTouchSensor)) && c.GetComponent(ft) != null)
+				{
+					f.SetValue(c, c.GetComponent(ft));
+					continue;
+				}
+				Component[] same = named.Values.Where(s => ft.IsInstanceOfType(s)).ToArray();
+				Component byName = same.FirstOrDefault(s => s.name == f.Name);
+				Component[] byType = same.Where(s => s.GetType() == ft).ToArray();
+				if (byName != null || byType.Length == 1)
+					f.SetValue(c, byName ?? byType[0]);
+				else
+					f.SetValue(c, Placeholder(ft, f.Name, c.transform));
+			}
+		}
+	}
+
+	// References the code sets itself while it runs; the scene leaves them empty.
+	static readonly HashSet<string> SetAtRunTime = new HashSet<string>
+	{
+		"PartObject", "AttachPointObject", "WeaponObject", "BodyObject", "MeteorObject", "UIDragForPartObject", "InventoryObject", "AudioObject",
+	};
+
+	// Array lengths the code's indexes need.
+	static int Length(Component c, FieldInfo f)
+	{
+		switch (f.Name)
+		{
+			case "mapObjects": return 9;
+			case "sfxList": return Enum.GetValues(typeof(AudioManager.SFXType)).Length;
+			case "meteor": return 3;
+			case "background": return 2;
+			default: return 16;
+		}
+	}
+
+	static object Placeholder(Type t, string name, Transform parent)
+	{
+		if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject))
+			return Activator.CreateInstance(t);
+		Type component = t == typeof(Collider2D) ? typeof(BoxCollider2D) : t == typeof(Renderer) ? typeof(SpriteRenderer) : t;
+		GameObject go = Make(name, parent, t == typeof(GameObject) || t == typeof(Transform) ? new Type[0] : new[] { component });
+		if (t == typeof(GameObject) || t == typeof(Transform))
+		{
+			go.AddComponent<Animation>();
+			new GameObject("0").transform.SetParent(go.transform, false);
+		}
+		if (t == typeof(GameObject))
+			return go;
+		return go.GetComponent(component) ?? (object)go.transform;
+	}
+}
