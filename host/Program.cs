@@ -131,6 +131,12 @@ public static class Program
 			if (t != null && !string.IsNullOrEmpty(t.text))
 				Console.WriteLine("  " + go.name + ": " + t.text.Replace("\n", "\\n"));
 		}
+		foreach (GameObject go in EngineHost.Objects.Where(o => o.activeInHierarchy))
+		{
+			Animation a = go.GetComponent<Animation>();
+			if (a != null && !string.IsNullOrEmpty(a.LastPlayed))
+				Console.WriteLine("  " + go.name + " playing " + a.LastPlayed);
+		}
 		string[] names = EngineHost.Objects.Where(o => o.activeInHierarchy && o.GetComponent<UITouchEventHandler>() != null).Select(o => o.name).Where(n => PointOverName(n)).Distinct().ToArray();
 		Console.WriteLine("  tap: " + string.Join(" ", names));
 	}

@@ -188,6 +188,7 @@ public static class Scenes
 		for (int i = 0; i < filled.Count; i++)
 			Fill(filled[i]);
 		ui.coinShop.transform.localPosition = new Vector3(0, -10, 0);
+		ui.promotionPopup.SetActive(false);
 		foreach (GameObject prefab in prefabs)
 		{
 			prefab.transform.position = new Vector3(-5000, 0, 0);
@@ -279,6 +280,8 @@ public static class Scenes
 	}
 
 	// A new object with these components; a touch handler gets a collider and a free spot on the UI screen.
+	static bool placeholder;
+
 	static GameObject Make(string name, Transform parent, params Type[] components)
 	{
 		GameObject go = new GameObject(name);
@@ -289,7 +292,8 @@ public static class Scenes
 			Component c = go.AddComponent(t);
 			if (c is MonoBehaviour)
 			{
-				named[name + "/" + t.Name] = c;
+				if (!placeholder)
+					named[name + "/" + t.Name] = c;
 				filled.Add(c);
 			}
 		}
@@ -340,6 +344,8 @@ public static class Scenes
 		foreach (FieldInfo f in Fields(c.GetType()))
 		{
 			Type ft = f.FieldType;
+			if (ft == typeof(AnimationCurve) && f.GetValue(c) == null)
+				f.SetValue(c, new AnimationCurve());
 			if (ft.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(ft.GetElementType()) && !SetAtRunTime.Contains(ft.GetElementType().Name))
 			{
 				Array a = (Array)f.GetValue(c);
@@ -394,12 +400,16 @@ public static class Scenes
 		if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject))
 			return Activator.CreateInstance(t);
 		Type component = t == typeof(Collider2D) ? typeof(BoxCollider2D) : t == typeof(Renderer) ? typeof(SpriteRenderer) : t;
+		placeholder = true;
 		GameObject go = Make(name, parent, t == typeof(GameObject) || t == typeof(Transform) ? new Type[0] : new[] { component });
+		placeholder = false;
 		if (t == typeof(GameObject) || t == typeof(Transform))
 		{
 			go.AddComponent<Animation>();
 			new GameObject("0").transform.SetParent(go.transform, false);
 		}
+		if (t == typeof(ObjectBase))
+			go.AddComponent<TextMesh>();
 		if (t == typeof(GameObject))
 			return go;
 		return go.GetComponent(component) ?? (object)go.transform;
