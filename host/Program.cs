@@ -128,7 +128,7 @@ public static class Program
 		foreach (GameObject go in EngineHost.Objects.Where(o => o.activeInHierarchy))
 		{
 			TextMesh t = go.GetComponent<TextMesh>();
-			if (t != null && !string.IsNullOrEmpty(t.text))
+			if (t != null && !string.IsNullOrEmpty(t.text) && t.color.a > 0)
 				Console.WriteLine("  " + go.name + ": " + t.text.Replace("\n", "\\n"));
 		}
 		foreach (GameObject go in EngineHost.Objects.Where(o => o.activeInHierarchy))

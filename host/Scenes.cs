@@ -74,6 +74,8 @@ public static class Scenes
 		po.spaceship = spaceship;
 		po.spaceShipCenterPivot = pivot;
 		ship.GetComponent<SpaceShip>().ingameCamera = playerCamera.GetComponent<Camera>();
+		// The scene holds the teleport button, so the ship's teleport is on.
+		po.isTeleportOn = true;
 
 		IngameUIManager ui = uiCamera.GetComponent<IngameUIManager>();
 		UI2DTouchSensor uiSensor = uiCamera.GetComponent<UI2DTouchSensor>();
@@ -121,6 +123,8 @@ public static class Scenes
 		Plain("DetachYes", Find<UIDetachCheck>(), "yesClick");
 		Plain("DetachNo", Find<UIDetachCheck>(), "noClick");
 		Plain("CreditsButton", Find<UIEndScreen>(), "Show");
+		Hangar(ui);
+		Meta(ui);
 
 		// Panels the back key reads as open by their position start where they stand closed.
 		Find<UIOptionMenu>().transform.localPosition = new Vector3(0, -10, 0);
@@ -187,6 +191,9 @@ public static class Scenes
 		// Every other reference becomes a blank placeholder of the field's type.
 		for (int i = 0; i < filled.Count; i++)
 			Fill(filled[i]);
+		HangarAfterFill();
+		MetaAfterFill();
+		FlightAfterFill(ui);
 		ui.coinShop.transform.localPosition = new Vector3(0, -10, 0);
 		ui.promotionPopup.SetActive(false);
 		foreach (GameObject prefab in prefabs)
@@ -196,11 +203,153 @@ public static class Scenes
 		}
 	}
 
+	// The hangar: the inventory strip along the bottom of the UI screen (slots 1 unit apart, scrolling once
+	// more than 12 fit), the strip's open/close buttons (open under close; each hides itself and shows the
+	// other), the parts dictionary's buttons, the artifact dictionary (starts closed) and its close button,
+	// the information panel's and detach dialog's animations, and the regular store: a level-1 guided gun, laser, splash gun and body for 100 gold each (the
+	// tutorial's buy step tops gold up to 100), the body under the object the sold-out mark replaces.
+	static void Hangar(IngameUIManager ui)
+	{
+		InventoryScroll scroll = Find<InventoryScroll>();
+		scroll.transform.position = UIOrigin + new Vector3(-5.8f, -3.1f, 0);
+		scroll.gameObject.layer = LayerMask.NameToLayer("InventoryScroll");
+		BoxCollider2D strip = scroll.gameObject.AddComponent<BoxCollider2D>();
+		strip.size = new Vector2(13f, 0.8f);
+		strip.offset = new Vector2(6f, 0);
+		scroll.interval = 1f;
+		scroll.contents = Make("contents", scroll.transform).transform;
+		scroll.bottomRightTransform = Make("bottomRight", scroll.transform).transform;
+		scroll.bottomRightTransform.localPosition = new Vector3(6.2f, 0, 0);
+
+		UIButtonForInventoryOpen open = Find<UIButtonForInventoryOpen>();
+		UIButtonForInventoryClose close = Find<UIButtonForInventoryClose>();
+		UIButtonForPartsOpenButton partsOpen = Find<UIButtonForPartsOpenButton>();
+		UIButtonForPartsCloseButton partsClose = Find<UIButtonForPartsCloseButton>();
+		open.UIButtonForInventoryClose = partsOpen.closeinventoryButton = partsClose.closeinventoryButton = close.gameObject.AddComponent<ObjectBase>();
+		close.UIButtonForInventoryOpen = partsOpen.openinvetoryButton = partsClose.openinvetoryButton = open.gameObject.AddComponent<ObjectBase>();
+		open.openAnim = close.closeAnim = partsOpen.closeInventory = partsClose.openInventory = scroll.GetComponent<Animation>();
+		open.transform.position = close.transform.position + new Vector3(0, 0, 1);
+		partsOpen.isInventory = true;
+		partsOpen.openPartsDictionary = partsClose.closePartsDictionary = Make("partsDictionary", null, typeof(Animation)).GetComponent<Animation>();
+		partsOpen.partsCloseButton = partsClose;
+		partsOpen.closePartsButton = partsClose.gameObject.AddComponent<ObjectBase>();
+		partsClose.openPartsButton = partsOpen.gameObject.AddComponent<ObjectBase>();
+
+		UIButtonForArtifactOpenButton artifact = Find<UIButtonForArtifactOpenButton>();
+		artifact.openArtifactDictionary = Make("artifactDictionary", null, typeof(Animation)).GetComponent<Animation>();
+		artifact.openArtifactDictionary.gameObject.SetActive(false);
+		ui.openArtifactButton = artifact;
+		Plain("ArtifactCloseButton", artifact, "UIArtifactClose");
+		ui.closeArtifactButton = (UIButton)named["ArtifactCloseButton/UIButton"];
+
+		ui.nonSoldOutObject = Make("nonSoldOutObject", ui.storeMenu.transform);
+		ui.soldOutMark = Make("soldOutMark", ui.storeMenu.transform);
+		string[] items = { "Weapon Guided", "Weapon Laser", "Weapon Splash", "Body None" };
+		ui.storeMenu.BuyButton = new UIButtonForBuyUnique[items.Length];
+		for (int i = 0; i < items.Length; i++)
+		{
+			string[] item = items[i].Split(' ');
+			string name = "UIButtonForBuyUnique" + (item[0] == "Body" ? "Body" : item[1]);
+			UIButtonForBuyUnique buy = Make(name, item[0] == "Body" ? ui.nonSoldOutObject.transform : ui.storeMenu.transform, typeof(UIButtonForBuyUnique)).GetComponent<UIButtonForBuyUnique>();
+			buy.transform.position = UIOrigin + new Vector3(-2f + i, -1f, 0);
+			buy.SetItemData(item[0], item[1], 100, false);
+			ui.storeMenu.BuyButton[i] = buy;
+		}
+		Find<TutorialManager>().buyButton = ui.storeMenu.BuyButton[0].transform;
+		Find<UIInventoryInformation>().gameObject.AddComponent<Animation>();
+		// The panel's clips place it by its local position in the UI, so it stands under a UI root.
+		Transform uiRoot = new GameObject("UIRoot").transform;
+		uiRoot.position = UIOrigin;
+		Find<UIInventoryInformation>().transform.SetParent(uiRoot);
+		Find<UIDetachCheck>().gameObject.AddComponent<Animation>();
+	}
+
+	// The upgrade button's not-enough-gold message is scene text, hidden until the code shows it.
+	static void HangarAfterFill()
+	{
+		UIButtonForUpgradeCheck upgrade = Find<UIButtonForUpgradeCheck>();
+		upgrade.notEnoughMoneyText.text = "Not enough gold";
+		upgrade.notEnoughMoneyText.color = Color.clear;
+		// An inventory item's sell price and sell button sit in the panel's inventory part.
+		UIInventoryInformation info = Find<UIInventoryInformation>();
+		info.inventorySellPriceText.transform.SetParent(info.inventoryInformation.transform);
+		named["SellInventoryButton/UIButton"].transform.SetParent(info.inventoryInformation.transform);
+	}
+
+	// Meta: the quest popup's buttons are the quest button scripts (the quest state shows them); the review's
+	// second popup (thanks with OK, or the Play Store with Yes and No, its No and OK closing it); the no-ads
+	// button a purchase hides; the coin shop's five gold tiers.
+	static void Meta(IngameUIManager ui)
+	{
+		QuestManager quest = Find<QuestManager>();
+		quest.ButtonSee = Find<UIButtonForQuestSee>().gameObject;
+		quest.ButtonAccept = Find<UIButtonForQuestAccept>().gameObject;
+		quest.ButtonReject = Find<UIButtonForQuestReject>().gameObject;
+		quest.ButtonReward = Find<UIButtonForQuestReward>().gameObject;
+
+		ReviewPopup next = Make("ReviewPopupNext", null, typeof(ReviewPopup)).GetComponent<ReviewPopup>();
+		ui.reviewpopup = (ReviewPopup)named["ReviewPopup/ReviewPopup"];
+		next.ratingstar = ui.reviewpopup.ratingstar;
+		Find<UIButtonForRateReview>().reviewpopup = ui.reviewpopup;
+		Find<UIButtonForRateReview>().Nextreviewpopup = next;
+		(next.YesButton = Find<UIButtonForRateAppstore>().gameObject).GetComponent<UIButtonForRateAppstore>().reviewpopup = next;
+
+		ui.noAdsButton = Find<UIButtonForNoAds>().gameObject;
+		for (int i = 1; i <= 5; i++)
+		{
+			Plain("GoldTier" + i, Find<PaymentManager>(), "purchase");
+			((UIButton)named["GoldTier" + i + "/UIButton"]).argument = "goldtier" + i;
+		}
+	}
+
+	// The quest caption wraps its text at the popup's width. The second review popup's buttons start hidden;
+	// its No and OK close it (no popup follows), made after the fill so that stays empty.
+	static void MetaAfterFill()
+	{
+		Find<QuestManager>().QuestCaption.gameObject.AddComponent<TextWrapper>();
+		Find<QuestManager>().QuestCaption.characterSize = 0.2f;
+		// The store bar holds the store tab, the inventory tab and the start button (the tutorial points at it).
+		Transform storeBar = Find<IngameUIManager>().storeBar.transform;
+		foreach (string name in new[] { "ShopButton/UIButton", "UIButtonForInventoryButton/UIButtonForInventoryButton", "StartButton/UIButton" })
+			named[name].transform.SetParent(storeBar);
+		// The store menu's fourth child is its item list (after the sold-out mark, background and title); the
+		// tutorial points at the list's fourth item, the body's slot.
+		UIStoreMenu store = Find<IngameUIManager>().storeMenu;
+		Make("background", store.transform);
+		Make("title", store.transform);
+		Transform items = Make("items", store.transform).transform;
+		foreach (UIButtonForBuyUnique buy in store.BuyButton)
+			(buy.transform.parent == store.transform ? buy.transform : buy.transform.parent).SetParent(items);
+		ReviewPopup next = (ReviewPopup)named["ReviewPopupNext/ReviewPopup"];
+		(next.NoButton = Button<UIButtonForRateReview>("UIButtonForRateReviewNo").gameObject).GetComponent<UIButtonForRateReview>().reviewpopup = next;
+		(next.OKButton = Button<UIButtonForRateReview>("UIButtonForRateReviewOK").gameObject).GetComponent<UIButtonForRateReview>().reviewpopup = next;
+		next.YesButton.SetActive(false);
+		next.NoButton.SetActive(false);
+		next.OKButton.SetActive(false);
+	}
+
+	// Flight: the give-up button stands on the UI screen with the collider it reads touches on (a UIButton
+	// without action lets the touch land there); the unique store stands in the flight world, parked where the
+	// code parks it, and touching it there enters it.
+	static void FlightAfterFill(IngameUIManager ui)
+	{
+		ui.giveupButton.transform.position = UIOrigin + new Vector3(5.5f, -2.2f, 0);
+		ui.giveupButton.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+		ui.giveupButton.gameObject.AddComponent<UIButton>();
+		ui.UniqueStoreObject.transform.SetParent(null, false);
+		ui.UniqueStoreObject.transform.localPosition = ui.inactivePos;
+		ui.UniqueStoreObject.AddComponent<BoxCollider2D>().size = new Vector2(1f, 1f);
+		UIButton enter = ui.UniqueStoreObject.AddComponent<UIButton>();
+		enter.target = ui;
+		enter.method = "ControlUniqueStore";
+	}
+
 	// The ship's grid step in world units.
 	const float Cell = 0.5f;
 
-	// A part: a "Body/Body" sprite, its base point at the joint, a collider over its cells, and (bodies) attach
-	// points 0 and 4 beside the first cell, 1 and 3 beside the second, 2 at its end, as PartManager numbers them.
+	// A part: its origin and "Body/Body" sprite at its centre (the upgrade selector is put on a part's position),
+	// its base point at the joint end, a collider over its cells, and (bodies) attach points 0 and 4 beside the
+	// first cell, 1 and 3 beside the second, 2 at its end, as PartManager numbers them.
 	static PartObject Part(string name, Transform parent, bool root, params Type[] kind)
 	{
 		GameObject go = Make(name, parent, new[] { typeof(PartObject) }.Concat(kind).ToArray());
@@ -210,18 +359,18 @@ public static class Scenes
 		bool isBody = kind.Contains(typeof(BodyObject));
 		part.partType = isBody ? PartData.PartType.Body : PartData.PartType.Weapon;
 		int cells = root ? 1 : isBody ? 2 : 1;
-		float from = root ? -Cell / 2 : 0;
+		float from = -cells * Cell / 2;
 		Make("Body", go.transform).transform.localPosition = Vector3.zero;
 		Make("Body", go.transform.GetChild(go.transform.childCount - 1), typeof(SpriteRenderer));
 		part.basePoint = Make("BasePoint", go.transform, typeof(BasePointObject)).GetComponent<BasePointObject>();
+		part.basePoint.transform.localPosition = new Vector3(root ? 0 : from, 0, 0);
 		BoxCollider2D box = go.GetComponent<BoxCollider2D>() ?? go.AddComponent<BoxCollider2D>();
 		box.size = new Vector2(cells * Cell, Cell);
-		box.offset = new Vector2(from + cells * Cell / 2, 0);
 		if (isBody)
 		{
 			Vector3[] points = root
 				? new[] { new Vector3(Cell / 2, 0, 0), new Vector3(0, Cell / 2, 90), new Vector3(-Cell / 2, 0, 180), new Vector3(0, -Cell / 2, -90), new Vector3(0, 0, 0) }
-				: new[] { new Vector3(Cell / 2, Cell / 2, 90), new Vector3(Cell * 1.5f, Cell / 2, 90), new Vector3(Cell * 2, 0, 0), new Vector3(Cell * 1.5f, -Cell / 2, -90), new Vector3(Cell / 2, -Cell / 2, -90) };
+				: new[] { new Vector3(-Cell / 2, Cell / 2, 90), new Vector3(Cell / 2, Cell / 2, 90), new Vector3(Cell, 0, 0), new Vector3(Cell / 2, -Cell / 2, -90), new Vector3(-Cell / 2, -Cell / 2, -90) };
 			for (int i = 0; i < (root ? 4 : 5); i++)
 			{
 				AttachPointObject ap = Make("AttachPoint" + i, go.transform, typeof(AttachPointObject)).GetComponent<AttachPointObject>();
@@ -242,12 +391,14 @@ public static class Scenes
 		gun.point.transform.localPosition = new Vector3(Cell, 0, 0);
 	}
 
-	// A missile flies toward its Direction child; its trigger child carries the tag the meteor reads.
+	// A missile flies toward its Direction child; its trigger child carries the tag the meteor reads. The
+	// lightning missile hits by distance through the trigger script on itself (each reads the other there).
 	static GameObject Missile(string name, Type kind, string tag)
 	{
-		GameObject go = Make(name, null, kind);
+		bool lightning = kind == typeof(LightingMissileObject);
+		GameObject go = Make(name, null, lightning ? new[] { kind, typeof(MissileTrigger), typeof(CircleCollider2D) } : new[] { kind });
 		MissileObject missile = (MissileObject)go.GetComponent(kind);
-		GameObject trigger = Make("missileObj", go.transform, typeof(MissileTrigger), typeof(CircleCollider2D));
+		GameObject trigger = lightning ? go : Make("missileObj", go.transform, typeof(MissileTrigger), typeof(CircleCollider2D));
 		trigger.tag = tag;
 		trigger.GetComponent<CircleCollider2D>().radius = 0.15f;
 		trigger.GetComponent<CircleCollider2D>().isTrigger = true;
@@ -266,7 +417,7 @@ public static class Scenes
 		"WeaponObject", "UIButtonForInventoryBody", "UIButtonForInventoryWeapon", "AudioObject", "BootLoader",
 		"UII18NLabel", "UISorter", "TextWrapper", "SpriteFade", "SpriteAnimaton", "AutoRotation", "ObjectBase",
 		"UITouchEventHandler", "UIButton", "UI2DTouchSensor", "UIButtonForBuyUnique", "SavePacketData",
-		"UIDropdownInventoryCheck", "HoldOnIconAlign",
+		"UIDropdownInventoryCheck", "HoldOnIconAlign", "UIButtonForMotherInformation",
 	};
 
 	static bool IsSceneScript(Type t)

@@ -6,6 +6,16 @@ using UnityEngine;
 /// </summary>
 public class ButtonObject : ObjectBase
 {
+	/// <summary>
+	/// The open and close clips show and hide the button where it stands, so it keeps its place.
+	/// </summary>
+	public override void SetState(ObjectState state)
+	{
+		Vector3 pos = cachedTransform.localPosition;
+		base.SetState(state);
+		cachedTransform.localPosition = pos;
+	}
+
 	void Update()
 	{
 		if (currentState != ObjectState.Active)

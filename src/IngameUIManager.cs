@@ -1093,6 +1093,7 @@ public class IngameUIManager : MonoBehaviour
 			UIMode(false);
 			UIInventoryInformation.instance.closeInformation();
 			ChangeUI();
+			TutorialManager.Instance.TutorialStep(TutorialManager.TutorialType.Start);
 
 		}
 	}

@@ -123,6 +123,7 @@ public class ObjectManager : ObjectBase
 
         if (looseParts.Count == 0)
         {
+            PartManager.Instance.SaveSpaceShip();
             InventoryManager.Instance.SaveInventory();
             return;
         }

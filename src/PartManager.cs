@@ -516,6 +516,8 @@ public class PartManager : ObjectBase
 		isSearch = false;
 		if (attachPoint != null)
 		{
+			// The part was just detached (drifting away); it stays on its new point.
+			activept.isDetach = false;
 			activept.cachedTransform.parent = attachPoint.cachedTransform;
 			activept.cachedTransform.localPosition = Vector3.zero - activept.basePoint.cachedTransform.localPosition;
 			activept.cachedTransform.localRotation = Quaternion.identity;

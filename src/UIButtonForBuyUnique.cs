@@ -61,7 +61,13 @@ public class UIButtonForBuyUnique : UIButton
 
         IngameUIManager.Instance.DisplayGold(-price);
         ObjectManager.Instance.SendInventory();
+        // The sold-out mark follows the normal body count at once.
+        bool soldOut = ObjectManager.totalNormalBodyCount >= ObjectManager.limitBodyCount;
+        IngameUIManager.Instance.soldOutMark.SetActive(soldOut);
+        IngameUIManager.Instance.nonSoldOutObject.SetActive(!soldOut);
         GameManager.buyPart++;
         TutorialManager.Instance.TutorialStep(TutorialManager.TutorialType.BuyParts);
+        // Die is the step after a breakdown that opens the store with the arrow on an item, as BuyParts.
+        TutorialManager.Instance.TutorialStep(TutorialManager.TutorialType.Die);
     }
 }

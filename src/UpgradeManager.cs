@@ -437,6 +437,9 @@ public class UpgradeManager : MonoBehaviour
         
         Destroy(selectedPart.gameObject);
 
+        // Saves the ship without the sold part; the parts that fell off it go to the inventory.
+        ObjectManager.Instance.SendInventory();
+
         InactiveSelector();
 
         GameManager.sellPart ++; // 매각 횟수가 ++됨.

@@ -1,6 +1,6 @@
 // Stand-in for the phone's push notifications and the Java class com.calnotix.AN_PushFixer that caches the
 // last one (reached through AndroidJavaObject), headless, for the host. The host's `push` command calls
-// PushService.Receive; GetPrevPush returns the last payload received, else "".
+// PushService.Receive; GetPrevPush hands over the last payload received once, else "".
 using System;
 
 public static class PushService
@@ -23,7 +23,9 @@ public static class PushService
                 Console.WriteLine("[Push] AN_PushFixer.Fix");
                 return null;
             case "GetPrevPush":
-                return prevPush;
+                string push = prevPush;
+                prevPush = string.Empty;
+                return push;
         }
         throw new Exception("java.lang.NoSuchMethodError: com.calnotix.AN_PushFixer." + methodName);
     }
