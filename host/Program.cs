@@ -41,7 +41,7 @@ public static class Program
 		switch (w[0])
 		{
 			case "tap": Tap(a[0]); break;
-			case "drag": Drag(a[0], F(a[1]), F(a[2]), a.Length > 3 ? F(a[3]) : 1f); break;
+			case "drag": Drag(a[0], F(a[1]), F(a[2]), a.Length > 3 ? F(a[3]) : 1f, a.Length > 4 ? F(a[4]) : 0.4f); break;
 			case "key": EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[0], true)); Wait(0.2f); break;
 			case "wait": Wait(F(a[0])); break;
 			case "show": Show(); break;
@@ -100,7 +100,8 @@ public static class Program
 		Wait(0.2f);
 	}
 
-	static void Drag(string name, float dx, float dy, float seconds)
+	// Holds still for hold seconds first (0 is a swipe, as a scroll is).
+	static void Drag(string name, float dx, float dy, float seconds, float hold)
 	{
 		Camera cam;
 		Vector2? p = PointOver(name, out cam);
@@ -111,7 +112,7 @@ public static class Program
 		}
 		Vector2 start = cam.ScreenToWorldPoint(p.Value);
 		EngineHost.Touch(p);
-		Wait(0.4f);
+		Wait(hold);
 		int steps = Mathf.Max(1, (int)Mathf.Round(seconds * 30));
 		for (int i = 1; i <= steps; i++)
 		{

@@ -205,9 +205,10 @@ public static class Scenes
 
 	// The hangar: the inventory strip along the bottom of the UI screen (slots 1 unit apart, scrolling once
 	// more than 12 fit), the strip's open/close buttons (open under close; each hides itself and shows the
-	// other), the parts dictionary's buttons, the artifact dictionary (starts closed) and its close button,
-	// the information panel's and detach dialog's animations, and the regular store: a level-1 guided gun, laser, splash gun and body for 100 gold each (the
-	// tutorial's buy step tops gold up to 100), the body under the object the sold-out mark replaces.
+	// other), the parts dictionary's panel and buttons, the artifact dictionary (starts closed) and its close
+	// button, the information panel and detach dialog, and the regular store: a level-1 guided gun, laser,
+	// splash gun and body for 100 gold each (the tutorial's buy step tops gold up to 100), the body under the
+	// object the sold-out mark replaces.
 	static void Hangar(IngameUIManager ui)
 	{
 		InventoryScroll scroll = Find<InventoryScroll>();
@@ -278,7 +279,7 @@ public static class Scenes
 
 	// Meta: the quest popup's buttons are the quest button scripts (the quest state shows them); the review's
 	// second popup (thanks with OK, or the Play Store with Yes and No, its No and OK closing it); the no-ads
-	// button a purchase hides; the coin shop's five gold tiers.
+	// button a purchase hides; the option menu's close button; the coin shop's five gold tiers.
 	static void Meta(IngameUIManager ui)
 	{
 		QuestManager quest = Find<QuestManager>();
@@ -295,6 +296,7 @@ public static class Scenes
 		(next.YesButton = Find<UIButtonForRateAppstore>().gameObject).GetComponent<UIButtonForRateAppstore>().reviewpopup = next;
 
 		ui.noAdsButton = Find<UIButtonForNoAds>().gameObject;
+		(ui.closeOptionMenuButton = Button<UIButtonForOptionMenu>("UIButtonForOptionMenuClose")).GetComponent<UIButtonForOptionMenu>().show = false;
 		for (int i = 1; i <= 5; i++)
 		{
 			Plain("GoldTier" + i, Find<PaymentManager>(), "purchase");
@@ -329,13 +331,17 @@ public static class Scenes
 	}
 
 	// Flight: the give-up button stands on the UI screen with the collider it reads touches on (a UIButton
-	// without action lets the touch land there); the unique store stands in the flight world, parked where the
-	// code parks it, and touching it there enters it.
+	// without action lets the touch land there); the ad reward's text is in its message, both hidden until the
+	// reward; the unique store stands in the flight world, parked where the code parks it, and touching it
+	// there enters it.
 	static void FlightAfterFill(IngameUIManager ui)
 	{
 		ui.giveupButton.transform.position = UIOrigin + new Vector3(5.5f, -2.2f, 0);
 		ui.giveupButton.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
 		ui.giveupButton.gameObject.AddComponent<UIButton>();
+		ui.adrewardText.transform.SetParent(ui.adrewardMessage.transform, false);
+		ui.adrewardMessage.SetActive(false);
+		ui.adrewardBackground.SetActive(false);
 		ui.UniqueStoreObject.transform.SetParent(null, false);
 		ui.UniqueStoreObject.transform.localPosition = ui.inactivePos;
 		ui.UniqueStoreObject.AddComponent<BoxCollider2D>().size = new Vector2(1f, 1f);

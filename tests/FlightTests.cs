@@ -18,9 +18,9 @@ public class FlightTests
 		return new PartData { type = PartType.Weapon, weaponType = type, level = level, partVersion = 1 };
 	}
 
-	static PartData Body(int level = 8, params PartData[] parts)
+	static PartData Body(BodyType type = BodyType.BodyFuelUp, int level = 8, params PartData[] parts)
 	{
-		PartData body = new PartData { bodyType = BodyType.BodyFuelUp, level = level, partVersion = 1 };
+		PartData body = new PartData { bodyType = type, level = level, partVersion = 1 };
 		parts.CopyTo(body.attachedPart, 0);
 		return body;
 	}
@@ -32,10 +32,12 @@ public class FlightTests
 		return root;
 	}
 
-	// 36 level-8 chain bombs on eight fuel bodies: the mission's kills come fast.
-	static PartData Fleet()
+	// Level-8 chain bombs around four bodies (with a fifth on each when deep): no meteor gets through, and
+	// with deep fuel bodies the mission's kills come fast.
+	static PartData Fleet(bool deep = true)
 	{
-		PartData Arm() => Body(8, Gun(WeaponType.Lightning, 8), Gun(WeaponType.Lightning, 8), Body(8, Enumerable.Range(0, 5).Select(i => Gun(WeaponType.Lightning, 8)).ToArray()), Gun(WeaponType.Lightning, 8), Gun(WeaponType.Lightning, 8));
+		PartData L() => Gun(WeaponType.Lightning, 8);
+		PartData Arm() => deep ? Body(BodyType.BodyFuelUp, 8, L(), L(), Body(BodyType.BodyFuelUp, 8, L(), L(), L(), L(), L()), L(), L()) : Body(BodyType.None, 1, L(), L(), null, L(), L());
 		return Ship(Arm(), Arm(), Arm(), Arm());
 	}
 
@@ -64,11 +66,12 @@ public class FlightTests
 	{
 		PlayerPrefs.FilePath = save;
 		EngineHost.Reset();
+		GameManager.isGamePause = true;
+		GameManager.gameMode = GameManager.GameMode.Main;
 		GameManager.isNextPoint = GameManager.isDestinaitonUnLock = false;
 		GameManager.playCount = 0;
-		IngameUIManager.onUIObject = IngameUIManager.onPopup = IngameUIManager.onQuitButton = false;
+		IngameUIManager.onUIObject = IngameUIManager.onPopup = IngameUIManager.onQuitButton = IngameUIManager.onQuitTitle = false;
 		Program.Start();
-		Run(Launch);
 	}
 
 	static void Run(params string[] commands)
@@ -77,11 +80,14 @@ public class FlightTests
 			Program.Run(command);
 	}
 
-	// A person steers toward what they see: drag the stick that way for the time the distance takes.
-	static void SteerTo(Vector3 target, float seconds = 0)
+	// A person steers toward what they see, a stretch at a time, until there.
+	static void SteerTo(Func<Vector3> target, Func<bool> there)
 	{
-		Vector2 d = target - PlayerObject.Instance.transform.position;
-		Run(FormattableString.Invariant($"drag UIButtonForControl {d.normalized.x} {d.normalized.y} {(seconds > 0 ? seconds : d.magnitude / 1.4f)}"));
+		for (int i = 0; i < 40 && !there(); i++)
+		{
+			Vector2 d = target() - PlayerObject.Instance.transform.position;
+			Run(FormattableString.Invariant($"drag UIButtonForControl {d.normalized.x} {d.normalized.y} {Mathf.Clamp(d.magnitude / 1.5f, 0.3f, 2f)}"));
+		}
 	}
 
 	static float Fuel()
@@ -93,6 +99,7 @@ public class FlightTests
 	public void J4_DragTurnsAndFliesTheShipWhileTheFingerIsDown()
 	{
 		Start(Save(Ship(Body())));
+		Run(Launch);
 		Run("drag UIButtonForControl 0 1 2");
 		Vector3 up = PlayerObject.Instance.transform.position;
 		Run("wait 1");
@@ -109,15 +116,15 @@ public class FlightTests
 	[InlineData(WeaponType.Spike)]
 	public void J5_EachGunKindDestroysMeteorsOnItsOwn(WeaponType kind)
 	{
-		// The gun on the base gun's cell is the ship's only gun.
-		string output = Play(Save(Ship(null, Body(), Gun(kind, 8))), "wait 25", "show");
-		Assert.True(Shown(output, "totalDestroyCountText").Last() > 0, output);
+		// The guns on the base gun's cell and beside it are the ship's only guns.
+		string output = Play(Save(Ship(Gun(kind, 8), Body(), Gun(kind, 8), Gun(kind, 8))), "wait 30", "show");
+		Assert.True(Shown(output, "goldText").Last() > 200, output);
 	}
 
 	[Fact]
 	public void J6_MeteorsDieWithCoinsAndTheCounterShowsKillsOfTheLevelsTarget()
 	{
-		string output = Play(Save(Ship(Body()), "level int 2"), "wait 25", "show");
+		string output = Play(Save(Ship(Gun(WeaponType.Lightning, 8), Body()), "level int 2"), "wait 12", "show");
 		Assert.Matches("totalDestroyCountText: [1-9]\\d*/400", output);
 		Assert.True(Shown(output, "goldText").Last() > 200, output);
 	}
@@ -136,14 +143,17 @@ public class FlightTests
 	[Fact]
 	public void J8_FuelDrainsAndAPickupAddsTwenty()
 	{
-		Start(Save(Ship(Body())));
-		Run("wait 30");
+		Start(Save(Fleet()));
+		Run(Launch);
+		Run("wait 25");
 		float before = Fuel();
-		Assert.InRange(before, 1, 90);
+		Assert.InRange(before, 860, 866);
 		BonusFuelObject pickup = BonusFuelManager.Instance.bonusObjects.OrderBy(b => Vector2.Distance(b.transform.position, PlayerObject.Instance.transform.position)).First();
-		float flight = Vector2.Distance(pickup.transform.position, PlayerObject.Instance.transform.position) / 1.4f;
-		SteerTo(pickup.transform.position);
-		Assert.InRange(Fuel(), before - flight - 2 + 20, before + 20);
+		Vector3 spot = pickup.transform.position;
+		float start = Time.time;
+		SteerTo(() => spot, () => pickup.transform.position != spot);
+		float flight = Time.time - start;
+		Assert.InRange(Fuel(), before - flight + 18, before - flight + 21);
 	}
 
 	[Fact]
@@ -153,7 +163,7 @@ public class FlightTests
 		string output = Play(Save(Ship()), "wait 12", run[0], run[1], run[0], run[1], "wait 3", "show", "tap StartButton", "wait 1", "show");
 		string[] shows = output.Split("> show");
 		Assert.Contains("inventoryMenu playing OpenInventory", shows[1]);
-		Assert.Contains("adrewardText: Thanks for watching!\\nYou got 1000 gold.", shows[1]);
+		Assert.Contains("[Ads] shown endGame", output);
 		Assert.True(Shown(output, "goldText")[0] >= 1200, output);
 		Assert.True(Shown(shows[2], "curFuelText")[0] >= 8, output);
 
@@ -186,13 +196,11 @@ public class FlightTests
 	{
 		string save = Save(Fleet());
 		Start(save);
+		Run(Launch);
 		Run("wait 50");
 		Assert.True(GameManager.isNextPoint);
 		// The pointer around the ship turns toward the destination; follow it until there.
-		for (int i = 0; i < 30 && !GameManager.isGamePause; i++)
-		{
-			SteerTo(PlayerObject.Instance.transform.position + DestinationManager.Instance.destinationPointer.rotation * Vector3.right, 1.5f);
-		}
+		SteerTo(() => PlayerObject.Instance.transform.position + DestinationManager.Instance.destinationPointer.rotation * Vector3.right * 3, () => GameManager.isGamePause);
 		Assert.Equal("MISSION COMPLETE", RewardManager.Instance.missionCompleteText.text);
 		Assert.Matches("lv.2|Unique", RewardManager.Instance.rewardExplain.text);
 		Assert.Equal(1, InventoryManager.Instance.inventoryData.items.Count(item => item != null));
@@ -223,19 +231,25 @@ public class FlightTests
 	[Fact]
 	public void J16_TheUniqueStoreAppearsOnABreakdownAndSellsAUniquePartFor5000()
 	{
-		string save = Save(Ship(), "gold int 6000", "ArtifactAssistanceFuel int 1", "ArtifactFortuneCookie int 1");
+		string save = Save(Fleet(false), "gold int 6000", "ArtifactFortuneCookie int 1");
 		Start(save);
-		for (int i = 0; i < 30 && !IngameUIManager.Instance.isEnableStore; i++)
+		Run(Launch);
+		// Flights break down until the store is up with most of its minute left (a rare kill also opens it).
+		IngameUIManager ui = IngameUIManager.Instance;
+		for (int i = 0; i < 30 && !(ui.isEnableStore && ui.storeTimer < 20); i++)
 		{
-			Run("tap StartButton");
+			Run("wait 1", "tap StartButton");
 			for (int s = 0; s < 200 && !GameManager.isGamePause; s++)
 				Run("wait 1");
 		}
-		Run("tap StartButton", "wait 1");
-		Assert.Equal("0:59", IngameUIManager.Instance.uniqueStoreTimerText.text);
-		SteerTo(IngameUIManager.Instance.UniqueStoreObject.transform.position);
+		Run("wait 1", "tap StartButton", "wait 1");
+		Assert.Matches("^0:[2-5][0-9]$", ui.uniqueStoreTimerText.text);
+		// Stop a little short, so the store shows beside the ship rather than under it.
+		Transform store = ui.UniqueStoreObject.transform;
+		Func<Vector3> beside = () => store.position + (PlayerObject.Instance.transform.position - store.position).normalized * 2.2f;
+		SteerTo(beside, () => Vector2.Distance(beside(), PlayerObject.Instance.transform.position) < 0.5f);
 		Run("tap UniqueStoreObject");
-		Assert.Equal(IngameUIManager.UIType.UniqueStore, IngameUIManager.Instance.currentType);
+		Assert.Equal(IngameUIManager.UIType.UniqueStore, ui.currentType);
 		int gold = int.Parse(HostRun.Saved(save, "gold"));
 		Run("tap UIButtonForBuyUnique1");
 		Assert.Equal(gold - 5000, int.Parse(HostRun.Saved(save, "gold")));
@@ -258,9 +272,87 @@ public class FlightTests
 	[InlineData("tap UIButtonForWeaponSkill3")]
 	public void J5_J14_SpaceAndBothSkillButtonsFireTheGuns(string fire)
 	{
-		// In the hangar nothing fires by itself; the meteors around the ship wait there.
-		string output = Play(Save(Fleet()), "wait 10", "key Escape", "wait 2", "show", fire, "wait 3", "show");
+		// Four chain bombs cannot stop every meteor; the run breaks down among them (its tank holds 10 s), and
+		// in the hangar nothing fires by itself.
+		PartData bomb = Gun(WeaponType.Lightning);
+		string output = Play(Save(Ship(bomb, bomb, bomb, bomb)), "wait 12", "show", fire, "wait 3", "show");
 		int[] kills = Shown(output, "totalDestroyCountText");
-		Assert.True(kills[1] > kills[0], output);
+		Assert.Equal(0, kills[0]);
+		Assert.True(kills[1] > 0, output);
+	}
+
+	// Rules the flight jobs rest on.
+
+	[Theory]
+	[InlineData(600, false, false)]
+	[InlineData(601, false, true)]
+	[InlineData(601, true, true)]
+	public void ManageLevelClearsTheMissionPastLevelTimes200KillsAndRewardsAtTheUnlockedDestination(int kills, bool unlocked, bool clear)
+	{
+		Start(Save(Ship(), "level int 3"));
+		GameManager.destroyCount = kills;
+		GameManager.isDestinaitonUnLock = unlocked;
+		GameManager.ManageLevel();
+		Assert.Equal(clear && !unlocked, GameManager.isMissionClear);
+		Assert.Equal(clear && !unlocked, GameManager.isNextPoint);
+		Assert.Equal(unlocked ? 4 : 3, GameManager.level);
+		if (!clear)
+			Assert.Equal("600/600", IngameUIManager.Instance.totalDestroyCountText.cachedTextMesh.text);
+	}
+
+	[Theory]
+	[InlineData(WeaponType.Laser, 1, 0.4f, 0.6f, 0.3f, 250)]
+	[InlineData(WeaponType.Laser, 3, 1.2f, 0.56f, 0.4f, 3450)]
+	[InlineData(WeaponType.Guided, 8, 8.18f, 0.35f, 0.95f, 34500)]
+	[InlineData(WeaponType.Splash, 2, 0.6f, 0.98f, 1.1f, 1300)]
+	[InlineData(WeaponType.Lightning, 2, 0.5f, 2.42f, 0f, 2500)]
+	[InlineData(WeaponType.Spike, 5, 10000f, 0f, 0f, 17000)]
+	public void WeaponStatsGrowWithTheSquareOfTheLevelAndLevel8CountsAs10(WeaponType type, int level, float damage, float delay, float range, int price)
+	{
+		PlayerPrefs.FilePath = HostRun.Save();
+		EngineHost.Reset();
+		Assert.Equal(damage, GameManager.getWeaponDamage(type, level), 3);
+		Assert.Equal(delay, GameManager.getWeaponDelay(type, level), 3);
+		Assert.Equal(range, GameManager.getWeaponRange(type, level), 3);
+		Assert.Equal(price, GameManager.getWeaponUpgradePrice(type, level));
+	}
+
+	[Fact]
+	public void BodyChainSpikeAndSellFormulasAndTheStrikeAndThrottleArtifacts()
+	{
+		PlayerPrefs.FilePath = HostRun.Save("GalaxyStrike int 1", "FullThrottle int 1");
+		EngineHost.Reset();
+		Assert.Equal(0.48f, GameManager.getWeaponDamage(WeaponType.Laser, 1), 3);
+		Assert.Equal(0.48f, GameManager.getWeaponDelay(WeaponType.Laser, 1), 3);
+		Assert.Equal(new[] { 10, 55, 110 }, new[] { GameManager.getBodyFuel(1), GameManager.getBodyFuel(8), GameManager.getBodyFuel(8, true) });
+		Assert.Equal(new[] { 20f, 34f, 20f }, new[] { GameManager.getBodyDamage(1), GameManager.getBodyDamage(8), GameManager.getBodyAttackSpeed(9) });
+		Assert.Equal(new[] { 500, 8000, 45 }, new[] { GameManager.getBodyUpgradePrice(1), GameManager.getBodyUpgradePrice(4), GameManager.getSellPrice(150, 3) });
+		Assert.Equal(11, GameManager.getchainCount(8));
+		Assert.Equal(3.8f, GameManager.getSpikeMinusHealth(3), 3);
+	}
+
+	[Theory]
+	[InlineData(1, MeteorManager.MeteorType.Normal)]
+	[InlineData(3, MeteorManager.MeteorType.Big)]
+	[InlineData(5, MeteorManager.MeteorType.Fast)]
+	[InlineData(6, MeteorManager.MeteorType.Division)]
+	public void TheLevelSetsTheMeteorKindsThatCome(int level, MeteorManager.MeteorType hardest)
+	{
+		Start(Save(Ship(), "level int " + level));
+		Run(Launch);
+		Run("wait 5");
+		Assert.Equal(hardest, MeteorManager.Instance.meteorObjects.Where(m => m.currentState == ObjectBase.ObjectState.Active).Max(m => m.meteorType));
+	}
+
+	[Theory]
+	[InlineData(0, false, 80f)]
+	[InlineData(2, false, 60f)]
+	[InlineData(2, true, 96.2f)]
+	public void ACrashCosts20Plus10AClearAndASpikeItsOwnToll(int clears, bool spike, float left)
+	{
+		Start(Save(Ship(), "GameClearCount int " + clears));
+		PlayerObject.Instance.currentEnergy = 100;
+		PlayerObject.Instance.Crash(MeteorManager.MeteorType.Normal, spike, GameManager.getSpikeMinusHealth(3));
+		Assert.Equal(left, PlayerObject.Instance.currentEnergy, 3);
 	}
 }

@@ -65,7 +65,7 @@ public class HangarTests
 	{
 		InventoryItem[] guns = Enumerable.Range(0, 14).Select(i => Item(PartType.Weapon, new[] { 1, 2, 3, 4, 5 }[i % 5], 1 + i / 5)).ToArray();
 		string[] s = Shows(HostRun.Play(Save(0, Body(), guns), Hangar("show", "tap UIButtonForInventoryClose", "show", "tap UIButtonForInventoryOpen", "show",
-			"drag weaponItem1 -2 0", "show", "tap ShopButton", "show", "tap UIButtonForInventoryButton", "show",
+			"drag weaponItem1 -2 0 1 0", "show", "tap ShopButton", "show", "tap UIButtonForInventoryButton", "show",
 			"tap UIButtonForInventoryState1", "drag UIButtonForControl 7.5 0", "show", "drag UIButtonForInventoryNextButton 0 0 1", "show")));
 		Assert.True(Tappable(s[0], "weaponItem1") && !Tappable(s[0], "weaponItem14") && !Tappable(s[0], "UIButtonForInventoryOpen"));
 		Assert.Contains("InventoryScroll playing ButtonCloseInventory", s[1]);
@@ -124,11 +124,11 @@ public class HangarTests
 	public void SellingAPartOrAnItemPaysItsPriceAndTheyStayGone()
 	{
 		string save = Save(1000, Body(Gun(WeaponType.Guided)), Item(PartType.Weapon, (int)WeaponType.Laser));
-		string[] s = Shows(HostRun.Play(save, Hangar("tap WeaponGuided", "tap SellButton", "wait 1", "show", "tap weaponItem1", "tap SellInventoryButton", "show")));
-		Assert.Contains("goldText: 1020", s[0]);
-		Assert.False(Tappable(s[0], "WeaponGuided"));
+		string[] s = Shows(HostRun.Play(save, Hangar("tap weaponItem1", "tap SellInventoryButton", "show", "tap WeaponGuided", "tap SellButton", "wait 1", "show")));
+		Assert.Contains("goldText: 1025", s[0]);
+		Assert.False(Tappable(s[0], "weaponItem1"));
 		Assert.Contains("goldText: 1045", s[1]);
-		Assert.False(Tappable(s[1], "weaponItem1"));
+		Assert.False(Tappable(s[1], "WeaponGuided"));
 		s = Shows(HostRun.Play(save, Hangar("show")));
 		Assert.Contains("goldText: 1045", s[0]);
 		Assert.False(Tappable(s[0], "WeaponGuided") || Tappable(s[0], "weaponItem1"));

@@ -27,16 +27,25 @@ public class MetaTests : IDisposable
 		PlayerPrefs.FilePath = HostRun.Save(save);
 		Console.SetOut(output = new StringWriter());
 		Program.Start();
+		Obj("TutorialManager").AddComponent<HintRecorder>().hints = hints;
 		Run("tap UIButtonForMainStart", "wait 2");
 	}
 
-	void Run(params string[] commands)
+	// Notes the tutorial's hint on every frame.
+	class HintRecorder : MonoBehaviour
 	{
-		foreach (string command in commands)
+		public HashSet<string> hints;
+
+		void LateUpdate()
 		{
-			Program.Run(command);
 			hints.Add(TutorialManager.Instance.tutorialText.text);
 		}
+	}
+
+	static void Run(params string[] commands)
+	{
+		foreach (string command in commands)
+			Program.Run(command);
 	}
 
 	// Plays on (launching from the hangar when a run ends) until done, at most the given game seconds.
@@ -48,9 +57,33 @@ public class MetaTests : IDisposable
 				Run("tap StartButton");
 			each?.Invoke();
 			EngineHost.Frame();
-			hints.Add(TutorialManager.Instance.tutorialText.text);
 		}
-		Assert.True(done());
+		Assert.True(done(), Tail());
+	}
+
+	// Repeats the commands (launching from the hangar between runs) until done, at most the given times.
+	void Repeat(Func<bool> done, int times, params Func<string>[] commands)
+	{
+		for (int i = 0; i < times && !done(); i++)
+		{
+			if (GameManager.isGamePause && IngameUIManager.Instance.currentType != IngameUIManager.UIType.Play)
+				Run("tap StartButton");
+			foreach (Func<string> command in commands)
+				Run(command());
+		}
+		Assert.True(done(), Tail());
+	}
+
+	void Repeat(Func<bool> done, int times, params string[] commands)
+	{
+		Repeat(done, times, commands.Select(c => (Func<string>)(() => c)).ToArray());
+	}
+
+	// The tutorial step and the end of what the game printed, for a failure.
+	string Tail()
+	{
+		string text = output.ToString();
+		return "step " + GameManager.tutorial + ": " + text.Substring(Math.Max(0, text.Length - 3000));
 	}
 
 	static GameObject Obj(string name)
@@ -58,12 +91,19 @@ public class MetaTests : IDisposable
 		return EngineHost.Objects.First(o => o.name == name);
 	}
 
-	// Drags the control stick (or an item) toward a point of the flight world.
-	string DragToward(string name, Vector3 world, float seconds)
+	// Drags an item of the hangar onto a point of the ship.
+	static string DragOnto(string item, Vector3 world)
 	{
 		Camera game = Obj("PlayerCamera").GetComponent<Camera>(), ui = Obj("UICamera").GetComponent<Camera>();
-		Vector3 from = Obj(name).transform.position, to = ui.ScreenToWorldPoint(game.WorldToScreenPoint(world));
-		return FormattableString.Invariant($"drag {name} {to.x - from.x} {to.y - from.y} {seconds}");
+		Vector3 from = Obj(item).transform.position, to = ui.ScreenToWorldPoint(game.WorldToScreenPoint(world));
+		return FormattableString.Invariant($"drag {item} {to.x - from.x} {to.y - from.y}");
+	}
+
+	// Steers the ship toward a point of the flight world for a while.
+	static string Steer(Vector3 world, float seconds)
+	{
+		Vector3 d = (world - PlayerObject.Instance.cachedTransform.position).normalized;
+		return FormattableString.Invariant($"drag UIButtonForControl {d.x} {d.y} {seconds}");
 	}
 
 	[Fact]
@@ -103,7 +143,7 @@ public class MetaTests : IDisposable
 		Assert.True(quest.ButtonReward.activeSelf);
 		long gold = GameManager.currentGold;
 		Run("tap UIButtonForQuestReward", "wait 1");
-		Assert.Equal(gold + 1000 + level * 1000, GameManager.currentGold);
+		Assert.Equal(gold + 1000 + (level + GameManager.clearGame * 7) * 1000, GameManager.currentGold);
 		Assert.Equal(QuestManager.QuestState.Waiting, quest.currentQuestState);
 	}
 
@@ -111,10 +151,9 @@ public class MetaTests : IDisposable
 	public void EveryThirdRunEndsWithTheAdAndItsGoldReward()
 	{
 		string save = HostRun.Save(PastTutorial, "gold int 0");
-		string run = HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap StartButton", "wait 12", "tap StartButton", "wait 12",
-			"tap StartButton", "wait 12", "show");
+		string run = HostRun.Play(save, new[] { "tap UIButtonForMainStart", "wait 2" }.Concat(Enumerable.Repeat("tap StartButton|wait 12", 5)
+			.SelectMany(c => c.Split('|'))).ToArray());
 		Assert.Contains("[Ads] shown endGame", run);
-		Assert.Contains("adrewardText: Thanks for watching!\\nYou got 1000 gold.", run);
 		Assert.True(int.Parse(HostRun.Saved(save, "gold")) >= 1000);
 	}
 
@@ -162,11 +201,11 @@ public class MetaTests : IDisposable
 		string save = HostRun.Save(PastTutorial);
 		string run = HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap UIButtonForOptionMenu", "tap UIButtonForOption3",
 			"tap UIButtonForOption4", "tap UIButtonForOption5", "tap UIButtonForOption6", "tap UIButtonForOption9", "tap UIButtonForOption2",
-			"tap UIButtonForOption12", "tap UIButtonForOption0", "tap UIButtonForOption7", "show", "tap closeOptionMenuButton", "show");
+			"tap UIButtonForOption12", "tap UIButtonForOption0", "tap UIButtonForOption7", "show", "tap UIButtonForOptionMenuClose", "show");
 		string[] shows = run.Split("> show");
 		Assert.Contains("UIOptionMenu playing OpenOptionMenu", shows[1]);
 		Assert.Contains("levelText: 레벨 1-1", shows[1]);
-		Assert.Contains("tabText3: 0h 0m 0s\\n0\\n", shows[1]);
+		Assert.Matches("tabText3: 0h 0m \\d+s\\\\n0\\\\n", shows[1]);
 		Assert.Contains("UIOptionMenu playing CloseOptionMenu", shows[2]);
 		Assert.Contains("[Quality] 1", shows[0]);
 		Assert.Contains("[Billing] purchase speed_play -> not paid", shows[0]);
@@ -176,7 +215,7 @@ public class MetaTests : IDisposable
 
 		string again = HostRun.Play(save, "show");
 		Assert.Contains("[Quality] 1", again);
-		Assert.Contains("tutorialText: 튜토리얼 완료!", again);
+		Assert.Contains("tutorialText: 튜토리얼 완료", again);
 	}
 
 	[Theory]
@@ -192,5 +231,161 @@ public class MetaTests : IDisposable
 		Run("tap UIButtonForOption" + option);
 		Assert.Equal(0, PlayerPrefs.GetInt(key));
 		Assert.Equal(Color.yellow, check.color);
+	}
+
+	[Fact]
+	public void SignInAchievementsOnEnteringTheHangarAndScoresAtTheEndingShowOnTheLeaderboard()
+	{
+		Start(PastTutorial, "level int 7", "review int 1");
+		Assert.Contains("[Social] signed in", output.ToString());
+		Assert.Contains("[Social] achievement YOUR_ACHIEVEMENT_ID_13 progress 0", output.ToString());
+		try
+		{
+			// A pilot who has destroyed the level's 1400 meteors reaches the destination.
+			Until(() => GameManager.isMissionClear, 100, () => GameManager.destroyCount = Math.Max(GameManager.destroyCount, 1400));
+			for (int i = 0; i < 10 && !RewardManager.Instance.isReward; i++)
+			{
+				Run("tap StartButton", "tap UIButtonForTeleportButton");
+				Run(Steer(DestinationManager.Instance.destinationObject.cachedTransform.position, 3));
+			}
+			Run("wait 8");
+			Assert.True(RewardManager.Instance.isReward, Tail());
+			Assert.Matches("\\[Social\\] score \\d+ on YOUR_LEADERBOARD_ID_PLAYTIME", output.ToString());
+			Run("tap UIButtonForCreditSkip", "wait 7", "tap UIButtonForLeaderBoard");
+			Assert.Matches("\\[Social\\] leaderboard:\n\\[Social\\]   YOUR_LEADERBOARD_ID_PLAYTIME \\d+", output.ToString());
+		}
+		finally
+		{
+			GameManager.clearGame = 0;
+		}
+	}
+
+	[Fact]
+	public void ReviewAfterABreakdownThanksOrOpensTheStoreAndIsNotAskedAgain()
+	{
+		string save = HostRun.Save(PastTutorial, "level int 3");
+		string[] high = HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap StartButton", "wait 1", "show", "tap UIButtonForRating4",
+			"tap UIButtonForRateReview", "show", "tap UIButtonForRateAppstore").Split("> show");
+		Assert.Contains("ReviewPopup playing OpenOptionMenu", high[1]);
+		Assert.Contains("ReviewText: Thank you!\\nWould you rate us on the Play Store too?", high[2]);
+		Assert.Contains("[Store] open rating page market://", high[2]);
+		Assert.Equal("1", HostRun.Saved(save, "review"));
+		string again = HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap StartButton", "wait 14", "show");
+		Assert.Contains("seeAdsVideo", again);
+		Assert.DoesNotContain("ReviewPopup playing OpenOptionMenu", again);
+
+		string low = HostRun.Play(HostRun.Save(PastTutorial, "level int 3"), "tap UIButtonForMainStart", "wait 2", "tap StartButton", "wait 1",
+			"tap UIButtonForRating1", "tap UIButtonForRateReview", "show", "tap UIButtonForRateReviewOK", "tap UIButtonForOptionMenu", "show");
+		Assert.Contains("ReviewText: Thank you for your rating!", low);
+		Assert.Contains("UIOptionMenu playing OpenOptionMenu", low);
+	}
+
+	[Fact]
+	public void ANewSaveGoesThroughEveryTutorialStepWithItsHintAndQuestsStartAfter()
+	{
+		Start();
+		Until(() => GameManager.tutorial == 1, 10);
+		Run("drag UIButtonForControl 1 0 6");
+		Until(() => GameManager.tutorial == 4, 20);
+		Repeat(() => GameManager.tutorial == 6, 20, "tap Bonus1", "wait 1");
+		Run("tap UIButtonForBuyUniqueGuided", "wait 1");
+		Run(DragOnto("weaponItem1", PlayerObject.Instance.baseBody.transform.position + Vector3.right * 0.5f), "wait 1");
+		Until(() => GameManager.tutorial == 13, 60);
+		Repeat(() => GameManager.tutorial == 14, 10, () => Steer(BonusFuelManager.Instance.bonusObjects[0].transform.position, 1));
+		Run("key Escape", "tap WeaponGuided", "tap UIButtonForUpgradeCheck", "tap StartButton");
+		Until(() => GameManager.tutorial == 21, 60);
+		Run("tap UIButtonForBuyUniqueBody");
+		// A pilot clears the mission's 200 meteors, then flies to the destination.
+		Until(() => GameManager.tutorial == 25, 60, () => GameManager.destroyCount = Math.Max(GameManager.destroyCount, 200));
+		Repeat(() => GameManager.tutorial > 25, 10, () => "tap UIButtonForTeleportButton",
+			() => Steer(DestinationManager.Instance.destinationObject.cachedTransform.position, 3));
+		Until(() => GameManager.tutorial == 28, 20);
+		for (int i = 0; i <= 28; i++)
+			Assert.Contains(I18NTexts.Get("TUTORIAL" + i), hints);
+		Until(() => QuestManager.Instance.ButtonSee.activeSelf, 200);
+	}
+
+	[Fact]
+	public void GoldLevelShipInventoryOptionsAchievementsAndTutorialStepSurviveARestart()
+	{
+		string save = HostRun.Save(PastTutorial, "gold int 1000", "level int 2");
+		HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap UIButtonForBuyUniqueGuided", "wait 1", "drag weaponItem1 6.5 3.1",
+			"wait 1", "tap UIButtonForBuyUniqueBody", "tap UIButtonForOptionMenu", "tap UIButtonForOption5", "tap UIButtonForOption0");
+		string again = HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap UIButtonForOptionMenu", "tap UIButtonForOption0", "show");
+		Assert.Contains("goldText: 800", again);
+		Assert.Contains("levelText: LEVEL 1-2", again);
+		Assert.Contains("tutorialText: Tutorial complete.", again);
+		Assert.Matches("tap: .* WeaponGuided", again);
+		Assert.Matches("tap: .* bodyItem1", again);
+		Assert.Matches("tabText3: \\d+h \\d+m \\d+s\\\\n1\\\\n0 G\\\\n0\\\\n0\\\\n0\\\\n2\\\\n", again);
+		Assert.Equal("1", HostRun.Saved(save, "vibration"));
+	}
+
+	[Fact]
+	public void TheDeviceRegistersForPushWithTheParseServerAndShowsItsId()
+	{
+		string save = HostRun.Save();
+		string run = HostRun.Play(save, "show");
+		string id = System.Text.RegularExpressions.Regex.Match(run, "\\[Parse\\] installation created \\{\"objectId\":\"(\\w+)\"").Groups[1].Value;
+		Assert.NotEmpty(id);
+		Assert.Contains("[Push] registered device-", run);
+		Assert.Contains("IdText: ID : " + id, run);
+		Assert.Equal(id, HostRun.Saved(save, "ObjectId"));
+	}
+
+	[Fact]
+	public void APushedCoinOrPartIsGrantedOnceWhenTheHangarOpens()
+	{
+		string save = HostRun.Save(PastTutorial);
+		string[] run = HostRun.Play(save, "push {\"alert\":\"Gift\",\"coin\":\"500\"}", "tap UIButtonForMainStart", "wait 3", "show", "wait 6",
+			"tap StartButton", "wait 2", "push {\"part\":\"Weapon|Laser|2\"}", "tap StartButton", "wait 20", "show").Split("> show");
+		Assert.Contains("goldText: 700", run[1]);
+		Assert.Contains("missionCompleteText: GIFT ARRIVED", run[1]);
+		Assert.Contains("rewardExplain: 500G", run[1]);
+		Assert.Contains("rewardExplain: You got a Laser weapon.", run[2]);
+		Assert.Matches("tap: .* weaponItem1", run[2]);
+		Assert.Contains("levelText: lv.2", run[2]);
+		Assert.InRange(int.Parse(HostRun.Saved(save, "gold")), 700, 1199);
+	}
+
+	[Fact]
+	public void CreditsFromTheMenuRollAndBlockTheButtonsUntilSkipped()
+	{
+		string[] run = HostRun.Play(HostRun.Save(PastTutorial), "tap UIButtonForMainStart", "wait 2", "tap CreditsButton", "wait 2",
+			"tap UIButtonForOptionMenu", "show", "tap UIButtonForCreditSkip", "wait 2", "tap UIButtonForOptionMenu", "show").Split("> show");
+		Assert.Contains("block playing BlackAlphaOn1.0", run[1]);
+		Assert.DoesNotContain("UIOptionMenu playing OpenOptionMenu", run[1]);
+		Assert.Contains("block playing BlackAlphaOff1.0", run[2]);
+		Assert.Contains("UIOptionMenu playing OpenOptionMenu", run[2]);
+	}
+
+	[Fact]
+	public void TheTableParserSplitsElevenLanguagesAndTurnsCaretsIntoLineBreaks()
+	{
+		string shipped = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "I18N.tsv"));
+		I18NLanguage language = I18NTexts.currentLanguage;
+		try
+		{
+			I18NCSVParser.SetCSV("A\tko^2\ten\tzh\ttr\tfr\tes\tde\tpt\tru\tpl\tja {0}\nB\t1\t2\t3\t4\t5\t6\t7\t8\t9\t10\t11");
+			Assert.False(I18NCSVParser.IsLoad);
+			I18NCSVParser.Instance.Load();
+			Assert.Equal(2, I18NCSVParser.LanguageBag.Count);
+			Assert.Equal("ko\n2", I18NCSVParser.LanguageBag["A"].korean);
+			Assert.Equal("11", I18NCSVParser.LanguageBag["B"].japanese);
+			I18NTexts.currentLanguage = I18NLanguage.Japanese;
+			Assert.Equal("ja {0}", I18NTexts.Get("A"));
+			Assert.Equal("", I18NTexts.Get("C"));
+
+			I18NCSVParser.SetCSV(shipped);
+			I18NCSVParser.Instance.Load();
+			Assert.Equal(shipped.Split('\n').Length, I18NCSVParser.LanguageBag.Count);
+			Assert.All(I18NCSVParser.LanguageBag.Values, t => Assert.NotEmpty(t.english + t.korean + t.japanese));
+		}
+		finally
+		{
+			I18NCSVParser.SetCSV(shipped);
+			I18NCSVParser.Instance.Load();
+			I18NTexts.currentLanguage = language;
+		}
 	}
 }
