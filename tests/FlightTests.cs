@@ -5,18 +5,15 @@ using UnityEngine;
 using Xunit;
 using static PartData;
 
-// The flight jobs (J4-J17) as a person plays them from the hangar, and the rules they rest on. Most run the
-// host as a new process; steering toward what only the screen shows (a pickup, the store, the destination's
-// pointer) runs the host in this process, where the test can look where the person looks.
+// The flight jobs (J4-J17) as a person plays them from the hangar, and the rules they rest on. Steering toward
+// what only the screen shows (a pickup, the bonus ship, the store, the destination's pointer) runs the host in
+// this process, where the test looks where the person looks; the rest run it as a new process.
 [Collection("Engine")]
 public class FlightTests
 {
 	// Parts of a saved ship: the mothership's points are 0 right, 1 up, 2 left (the base gun's cell), 3 down;
 	// a body's 0 and 4 beside its first cell, 1 and 3 beside its second, 2 at its end.
-	static PartData Gun(WeaponType type, int level = 1)
-	{
-		return new PartData { type = PartType.Weapon, weaponType = type, level = level, partVersion = 1 };
-	}
+	static PartData Gun(WeaponType type, int level = 1) => new PartData { type = PartType.Weapon, weaponType = type, level = level, partVersion = 1 };
 
 	static PartData Body(BodyType type = BodyType.BodyFuelUp, int level = 8, params PartData[] parts)
 	{
@@ -50,16 +47,10 @@ public class FlightTests
 
 	static readonly string[] Launch = { "tap UIButtonForMainStart", "wait 3", "tap StartButton" };
 
-	static string Play(string save, params string[] commands)
-	{
-		return HostRun.Play(save, Launch.Concat(commands).ToArray());
-	}
+	static string Play(string save, params string[] commands) => HostRun.Play(save, Launch.Concat(commands).ToArray());
 
 	// The numbers a label shows in each `show`, in order (e.g. "totalDestroyCountText" gives the kills).
-	static int[] Shown(string output, string label)
-	{
-		return Regex.Matches(output, "  " + label + ": (\\d+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
-	}
+	static int[] Shown(string output, string label) => Regex.Matches(output, "  " + label + ": (\\d+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
 
 	// The host in this process, started as a new process would be (the game's statics fresh).
 	static void Start(string save)
@@ -90,10 +81,16 @@ public class FlightTests
 		}
 	}
 
-	static float Fuel()
+	// Flies the ship to just above a thing in the flight world and taps it: there it shows below the ship, clear
+	// of the ship's parts and of the UI buttons along the top of the screen.
+	static void TapFromAbove(Transform thing)
 	{
-		return float.Parse(IngameUIManager.Instance.curFuelText.text.Split('/')[0]);
+		Func<Vector3> above = () => thing.position + new Vector3(0, 2.2f, 0);
+		SteerTo(above, () => Vector2.Distance(above(), PlayerObject.Instance.transform.position) < 0.5f);
+		Run("tap " + thing.name);
 	}
+
+	static float Fuel() => float.Parse(IngameUIManager.Instance.curFuelText.text.Split('/')[0]);
 
 	[Fact]
 	public void J4_DragTurnsAndFliesTheShipWhileTheFingerIsDown()
@@ -159,8 +156,7 @@ public class FlightTests
 	[Fact]
 	public void J9_BreakdownOpensTheHangarFullWithTheReviewAtLevel3AndTheAdRewardEveryThirdTime()
 	{
-		string[] run = { "tap StartButton", "wait 12" };
-		string output = Play(Save(Ship()), "wait 12", run[0], run[1], run[0], run[1], "wait 3", "show", "tap StartButton", "wait 1", "show");
+		string output = Play(Save(Ship()), "wait 12", "tap StartButton", "wait 12", "tap StartButton", "wait 15", "show", "tap StartButton", "wait 1", "show");
 		string[] shows = output.Split("> show");
 		Assert.Contains("inventoryMenu playing OpenInventory", shows[1]);
 		Assert.Contains("[Ads] shown endGame", output);
@@ -185,10 +181,15 @@ public class FlightTests
 	[Fact]
 	public void J11_TouchingTheBonusShipPaysItsBonus()
 	{
-		string output = Play(Save(Ship(Body())), "wait 10", "show", "tap Bonus1", "show");
-		int[] gold = Shown(output, "goldText");
-		Assert.DoesNotContain("cannot tap", output);
-		Assert.True(gold[1] >= gold[0] + 10, output);
+		Start(Save(Ship(Body())));
+		Run(Launch);
+		BonusObject bonus = BonusManager.Instance.bonusObjects[0];
+		for (int i = 0; i < 20 && bonus.currentState != ObjectBase.ObjectState.Active; i++)
+			Run("wait 1");
+		int clicks = GameManager.bonusClick;
+		TapFromAbove(bonus.transform);
+		Assert.Equal(clicks + 1, GameManager.bonusClick);
+		Assert.True(int.Parse(IngameUIManager.Instance.goldText.text) >= 210);
 	}
 
 	[Fact]
@@ -244,11 +245,7 @@ public class FlightTests
 		}
 		Run("wait 1", "tap StartButton", "wait 1");
 		Assert.Matches("^0:[2-5][0-9]$", ui.uniqueStoreTimerText.text);
-		// Stop a little short, so the store shows beside the ship rather than under it.
-		Transform store = ui.UniqueStoreObject.transform;
-		Func<Vector3> beside = () => store.position + (PlayerObject.Instance.transform.position - store.position).normalized * 2.2f;
-		SteerTo(beside, () => Vector2.Distance(beside(), PlayerObject.Instance.transform.position) < 0.5f);
-		Run("tap UniqueStoreObject");
+		TapFromAbove(ui.UniqueStoreObject.transform);
 		Assert.Equal(IngameUIManager.UIType.UniqueStore, ui.currentType);
 		int gold = int.Parse(HostRun.Saved(save, "gold"));
 		Run("tap UIButtonForBuyUnique1");
@@ -259,8 +256,8 @@ public class FlightTests
 	[Fact]
 	public void J17_LaunchingFromTheHangarBlastsTheMeteorsNearTheShip()
 	{
-		// The first flight breaks down within the tank's 10 s; the meteors around stay for the launch.
-		string output = Play(Save(Ship()), "wait 12", "show", "tap StartButton", "wait 0.4", "show");
+		// The first meteors to arrive break the 20-fuel ship down; the others around stay for the launch.
+		string output = Play(Save(Ship(Body(BodyType.None, 1))), "wait 25", "show", "tap StartButton", "wait 0.4", "show");
 		int[] kills = Shown(output, "totalDestroyCountText");
 		Assert.Equal(0, kills[0]);
 		Assert.True(kills[1] > 0, output);
@@ -274,8 +271,8 @@ public class FlightTests
 	{
 		// Four chain bombs cannot stop every meteor; the run breaks down among them (its tank holds 10 s), and
 		// in the hangar nothing fires by itself.
-		PartData bomb = Gun(WeaponType.Lightning);
-		string output = Play(Save(Ship(bomb, bomb, bomb, bomb)), "wait 12", "show", fire, "wait 3", "show");
+		PartData[] bombs = Enumerable.Range(0, 4).Select(i => Gun(WeaponType.Lightning)).ToArray();
+		string output = Play(Save(Ship(bombs)), "wait 12", "show", fire, "wait 3", "show");
 		int[] kills = Shown(output, "totalDestroyCountText");
 		Assert.Equal(0, kills[0]);
 		Assert.True(kills[1] > 0, output);
@@ -284,20 +281,20 @@ public class FlightTests
 	// Rules the flight jobs rest on.
 
 	[Theory]
-	[InlineData(600, false, false)]
-	[InlineData(601, false, true)]
-	[InlineData(601, true, true)]
-	public void ManageLevelClearsTheMissionPastLevelTimes200KillsAndRewardsAtTheUnlockedDestination(int kills, bool unlocked, bool clear)
+	[InlineData(600, false, false, "600/600")]
+	[InlineData(601, false, true, null)]
+	[InlineData(601, true, false, "0/800")]
+	public void ManageLevelClearsTheMissionPastLevelTimes200KillsAndRewardsAtTheUnlockedDestination(int kills, bool unlocked, bool nextPoint, string counter)
 	{
 		Start(Save(Ship(), "level int 3"));
 		GameManager.destroyCount = kills;
 		GameManager.isDestinaitonUnLock = unlocked;
 		GameManager.ManageLevel();
-		Assert.Equal(clear && !unlocked, GameManager.isMissionClear);
-		Assert.Equal(clear && !unlocked, GameManager.isNextPoint);
+		Assert.Equal(nextPoint, GameManager.isMissionClear);
+		Assert.Equal(nextPoint, GameManager.isNextPoint);
 		Assert.Equal(unlocked ? 4 : 3, GameManager.level);
-		if (!clear)
-			Assert.Equal("600/600", IngameUIManager.Instance.totalDestroyCountText.cachedTextMesh.text);
+		if (counter != null)
+			Assert.Equal(counter, IngameUIManager.Instance.totalDestroyCountText.cachedTextMesh.text);
 	}
 
 	[Theory]

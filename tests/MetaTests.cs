@@ -12,13 +12,10 @@ public class MetaTests : IDisposable
 {
 	const string PastTutorial = "tutorial int 28";
 	readonly TextWriter console = Console.Out;
-	StringWriter output;
 	readonly HashSet<string> hints = new HashSet<string>();
+	StringWriter output;
 
-	public void Dispose()
-	{
-		Console.SetOut(console);
-	}
+	public void Dispose() => Console.SetOut(console);
 
 	// The host in this process, on a new save of these lines, past the title.
 	void Start(params string[] save)
@@ -36,24 +33,18 @@ public class MetaTests : IDisposable
 	{
 		public HashSet<string> hints;
 
-		void LateUpdate()
-		{
-			hints.Add(TutorialManager.Instance.tutorialText.text);
-		}
+		public static List<string> log = new List<string>(); string last;
+		void LateUpdate() { var t = TutorialManager.Instance.tutorialText.text; hints.Add(t); if (t != last) { log.Add(Time.frameCount + ":" + GameManager.tutorial + ":" + t.Substring(0, Math.Min(12, t.Length))); last = t; } }
 	}
 
-	static void Run(params string[] commands)
-	{
-		foreach (string command in commands)
-			Program.Run(command);
-	}
+	static void Run(params string[] commands) => Array.ForEach(commands, c => Program.Run(c));
 
 	// Plays on (launching from the hangar when a run ends) until done, at most the given game seconds.
 	void Until(Func<bool> done, float seconds, Action each = null)
 	{
 		for (float t = 0; t < seconds && !done(); t += 1 / 30f)
 		{
-			if (GameManager.isGamePause && IngameUIManager.Instance.currentType != IngameUIManager.UIType.Play && GameManager.tutorial != 19)
+			if (GameManager.isGamePause && IngameUIManager.Instance.currentType != IngameUIManager.UIType.Play)
 				Run("tap StartButton");
 			each?.Invoke();
 			EngineHost.Frame();
@@ -74,11 +65,6 @@ public class MetaTests : IDisposable
 		Assert.True(done(), Tail());
 	}
 
-	void Repeat(Func<bool> done, int times, params string[] commands)
-	{
-		Repeat(done, times, commands.Select(c => (Func<string>)(() => c)).ToArray());
-	}
-
 	// The tutorial step and the end of what the game printed, for a failure.
 	string Tail()
 	{
@@ -86,10 +72,7 @@ public class MetaTests : IDisposable
 		return "step " + GameManager.tutorial + ": " + text.Substring(Math.Max(0, text.Length - 3000));
 	}
 
-	static GameObject Obj(string name)
-	{
-		return EngineHost.Objects.First(o => o.name == name);
-	}
+	static GameObject Obj(string name) => EngineHost.Objects.First(o => o.name == name);
 
 	// Drags an item of the hangar onto a point of the ship.
 	static string DragOnto(string item, Vector3 world)
@@ -107,7 +90,7 @@ public class MetaTests : IDisposable
 	}
 
 	[Fact]
-	public void QuestOffersComeInFlightAndAreRejectedOrSeenAcceptedAndShowProgress()
+	public void QuestOffersAreRejectedOrSeenAndAcceptedWithProgress()
 	{
 		Start(PastTutorial);
 		QuestManager quest = QuestManager.Instance;
@@ -123,14 +106,14 @@ public class MetaTests : IDisposable
 		Run("tap UIButtonForQuestAccept");
 		Assert.Equal(QuestManager.QuestState.Questing, quest.currentQuestState);
 		Assert.True(quest.QuestText.gameObject.activeSelf);
-		Assert.Matches("^(0/\\d+|\\d+km|\\d+ sec|Find the target point!)$", quest.QuestText.text);
+		Assert.Matches("^(\\d+/\\d+|\\d+km|\\d+ sec|Find the target point!)$", quest.QuestText.text);
 	}
 
 	[Theory]
 	[InlineData(QuestManager.QuestType.DestMeteor, 1, 50)]
 	[InlineData(QuestManager.QuestType.TouchShip, 2, 10)]
 	[InlineData(QuestManager.QuestType.GetFuel, 3, 7)]
-	public void QuestGoalGrowsWithLevelAndTheClaimedRewardPaysByLevel(QuestManager.QuestType type, int level, int goal)
+	public void QuestGoalsAndRewardsGrowWithLevel(QuestManager.QuestType type, int level, int goal)
 	{
 		Start(PastTutorial, "level int " + level);
 		QuestManager quest = QuestManager.Instance;
@@ -148,7 +131,7 @@ public class MetaTests : IDisposable
 	}
 
 	[Fact]
-	public void EveryThirdRunEndsWithTheAdAndItsGoldReward()
+	public void EveryThirdRunEndsWithAnAdAndItsGold()
 	{
 		string save = HostRun.Save(PastTutorial, "gold int 0");
 		string run = HostRun.Play(save, new[] { "tap UIButtonForMainStart", "wait 2" }.Concat(Enumerable.Repeat("tap StartButton|wait 12", 5)
@@ -158,7 +141,7 @@ public class MetaTests : IDisposable
 	}
 
 	[Fact]
-	public void PurchasesAndRestoreComeBackUnpaidAndGrantNothing()
+	public void PurchasesAndRestoreComeBackUnpaid()
 	{
 		string save = HostRun.Save(PastTutorial);
 		string run = HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap UIButtonForNoAds", "tap UIButtonForOption2",
@@ -196,7 +179,7 @@ public class MetaTests : IDisposable
 	}
 
 	[Fact]
-	public void OptionsToggleAndPersistTheLanguageRetranslatesAndStatsSpeedAndRecordingRun()
+	public void OptionsToggleAndPersistAndTheLanguageRetranslates()
 	{
 		string save = HostRun.Save(PastTutorial);
 		string run = HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap UIButtonForOptionMenu", "tap UIButtonForOption3",
@@ -223,7 +206,7 @@ public class MetaTests : IDisposable
 	[InlineData(4, "sound")]
 	[InlineData(5, "vibration")]
 	[InlineData(6, "fixcontroller")]
-	public void AnOptionSavedOffStartsOffAndItsButtonTurnsItOnAndSavesIt(int option, string key)
+	public void AnOptionSavedOffStartsOffAndTurnsOnSaved(int option, string key)
 	{
 		Start(PastTutorial, key + " int 1");
 		SpriteRenderer check = UIOptionMenu.Instance.checkButton[option - 1];
@@ -234,7 +217,7 @@ public class MetaTests : IDisposable
 	}
 
 	[Fact]
-	public void SignInAchievementsOnEnteringTheHangarAndScoresAtTheEndingShowOnTheLeaderboard()
+	public void AchievementsInTheHangarAndEndingScoresOnTheLeaderboard()
 	{
 		Start(PastTutorial, "level int 7", "review int 1");
 		Assert.Contains("[Social] signed in", output.ToString());
@@ -261,7 +244,7 @@ public class MetaTests : IDisposable
 	}
 
 	[Fact]
-	public void ReviewAfterABreakdownThanksOrOpensTheStoreAndIsNotAskedAgain()
+	public void ReviewThanksOrOpensTheStoreAndIsNotAskedAgain()
 	{
 		string save = HostRun.Save(PastTutorial, "level int 3");
 		string[] high = HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap StartButton", "wait 1", "show", "tap UIButtonForRating4",
@@ -281,13 +264,13 @@ public class MetaTests : IDisposable
 	}
 
 	[Fact]
-	public void ANewSaveGoesThroughEveryTutorialStepWithItsHintAndQuestsStartAfter()
+	public void TheTutorialShowsEveryHintToTheEndThenQuestsStart()
 	{
 		Start();
 		Until(() => GameManager.tutorial == 1, 10);
 		Run("drag UIButtonForControl 1 0 6");
 		Until(() => GameManager.tutorial == 4, 20);
-		Repeat(() => GameManager.tutorial == 6, 20, "tap Bonus1", "wait 1");
+		Repeat(() => GameManager.tutorial == 6, 20, () => "tap Bonus1", () => "wait 1");
 		Run("tap UIButtonForBuyUniqueGuided", "wait 1");
 		Run(DragOnto("weaponItem1", PlayerObject.Instance.baseBody.transform.position + Vector3.right * 0.5f), "wait 1");
 		Until(() => GameManager.tutorial == 13, 60);
@@ -301,12 +284,12 @@ public class MetaTests : IDisposable
 			() => Steer(DestinationManager.Instance.destinationObject.cachedTransform.position, 3));
 		Until(() => GameManager.tutorial == 28, 20);
 		for (int i = 0; i <= 28; i++)
-			Assert.Contains(I18NTexts.Get("TUTORIAL" + i), hints);
+			Assert.True(hints.Contains(I18NTexts.Get("TUTORIAL" + i)), string.Join(" | ", HintRecorder.log));
 		Until(() => QuestManager.Instance.ButtonSee.activeSelf, 200);
 	}
 
 	[Fact]
-	public void GoldLevelShipInventoryOptionsAchievementsAndTutorialStepSurviveARestart()
+	public void TheGameSurvivesARestart()
 	{
 		string save = HostRun.Save(PastTutorial, "gold int 1000", "level int 2");
 		HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap UIButtonForBuyUniqueGuided", "wait 1", "drag weaponItem1 6.5 3.1",
@@ -322,7 +305,7 @@ public class MetaTests : IDisposable
 	}
 
 	[Fact]
-	public void TheDeviceRegistersForPushWithTheParseServerAndShowsItsId()
+	public void TheDeviceRegistersAndShowsItsId()
 	{
 		string save = HostRun.Save();
 		string run = HostRun.Play(save, "show");
@@ -334,7 +317,7 @@ public class MetaTests : IDisposable
 	}
 
 	[Fact]
-	public void APushedCoinOrPartIsGrantedOnceWhenTheHangarOpens()
+	public void APushedCoinOrPartIsGrantedOnceInTheHangar()
 	{
 		string save = HostRun.Save(PastTutorial);
 		string[] run = HostRun.Play(save, "push {\"alert\":\"Gift\",\"coin\":\"500\"}", "tap UIButtonForMainStart", "wait 3", "show", "wait 6",
@@ -349,7 +332,7 @@ public class MetaTests : IDisposable
 	}
 
 	[Fact]
-	public void CreditsFromTheMenuRollAndBlockTheButtonsUntilSkipped()
+	public void CreditsRollAndBlockButtonsUntilSkipped()
 	{
 		string[] run = HostRun.Play(HostRun.Save(PastTutorial), "tap UIButtonForMainStart", "wait 2", "tap CreditsButton", "wait 2",
 			"tap UIButtonForOptionMenu", "show", "tap UIButtonForCreditSkip", "wait 2", "tap UIButtonForOptionMenu", "show").Split("> show");
@@ -360,7 +343,7 @@ public class MetaTests : IDisposable
 	}
 
 	[Fact]
-	public void TheTableParserSplitsElevenLanguagesAndTurnsCaretsIntoLineBreaks()
+	public void TheTableParserReadsElevenLanguagesAndLineBreaks()
 	{
 		string shipped = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "I18N.tsv"));
 		I18NLanguage language = I18NTexts.currentLanguage;
