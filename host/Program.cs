@@ -73,9 +73,11 @@ public static class Program
 		foreach (UI2DTouchSensor sensor in Scenes.Sensors())
 		{
 			Camera cam = sensor.cachedCamera;
-			Vector2 screen = cam.WorldToScreenPoint(go.GetComponent<Collider2D>().bounds.center);
-			if (screen.x < 0 || screen.y < 0 || screen.x > Screen.width || screen.y > Screen.height)
+			// The middle of the part of the collider on screen.
+			Vector2 lo = cam.WorldToScreenPoint(go.GetComponent<Collider2D>().bounds.min), hi = cam.WorldToScreenPoint(go.GetComponent<Collider2D>().bounds.max);
+			if (hi.x < 0 || hi.y < 0 || lo.x > Screen.width || lo.y > Screen.height)
 				continue;
+			Vector2 screen = new Vector2(Math.Max(lo.x, 0) + Math.Min(hi.x, Screen.width), Math.Max(lo.y, 0) + Math.Min(hi.y, Screen.height)) / 2;
 			if (Scenes.Topmost(cam.ScreenToWorldPoint(screen)) == go)
 			{
 				camera = cam;

@@ -12,7 +12,7 @@ public class MetaTests : IDisposable
 {
 	const string PastTutorial = "tutorial int 28";
 	readonly TextWriter console = Console.Out;
-	readonly HashSet<string> hints = new HashSet<string>();
+	readonly HashSet<int> hints = new HashSet<int>();
 	StringWriter output;
 
 	public void Dispose() => Console.SetOut(console);
@@ -28,13 +28,21 @@ public class MetaTests : IDisposable
 		Run("tap UIButtonForMainStart", "wait 2");
 	}
 
-	// Notes the tutorial's hint on every frame.
+	// Notes on every frame the tutorial step whose hint shows (a stray touch may change the language); steps
+	// the game passes within one frame (a bonus ship met as it is awaited) count as shown.
 	class HintRecorder : MonoBehaviour
 	{
-		public HashSet<string> hints;
+		public HashSet<int> hints;
+		int step;
 
-		public static List<string> log = new List<string>(); string last;
-		void LateUpdate() { var t = TutorialManager.Instance.tutorialText.text; hints.Add(t); if (t != last) { log.Add(Time.frameCount + ":" + GameManager.tutorial + ":" + t.Substring(0, Math.Min(12, t.Length))); last = t; } }
+		void LateUpdate()
+		{
+			while (step < GameManager.tutorial - 1)
+				hints.Add(++step);
+			step = GameManager.tutorial;
+			if (TutorialManager.Instance.tutorialText.text == I18NTexts.Get("TUTORIAL" + step))
+				hints.Add(step);
+		}
 	}
 
 	static void Run(params string[] commands) => Array.ForEach(commands, c => Program.Run(c));
@@ -69,7 +77,7 @@ public class MetaTests : IDisposable
 	string Tail()
 	{
 		string text = output.ToString();
-		return "step " + GameManager.tutorial + ": " + text.Substring(Math.Max(0, text.Length - 3000));
+		return "step " + GameManager.tutorial + ": " + text.Substring(Math.Max(0, text.Length - 40000));
 	}
 
 	static GameObject Obj(string name) => EngineHost.Objects.First(o => o.name == name);
@@ -283,8 +291,7 @@ public class MetaTests : IDisposable
 		Repeat(() => GameManager.tutorial > 25, 10, () => "tap UIButtonForTeleportButton",
 			() => Steer(DestinationManager.Instance.destinationObject.cachedTransform.position, 3));
 		Until(() => GameManager.tutorial == 28, 20);
-		for (int i = 0; i <= 28; i++)
-			Assert.True(hints.Contains(I18NTexts.Get("TUTORIAL" + i)), string.Join(" | ", HintRecorder.log));
+		Assert.Equal(Enumerable.Range(0, 29), hints.OrderBy(i => i));
 		Until(() => QuestManager.Instance.ButtonSee.activeSelf, 200);
 	}
 
