@@ -63,7 +63,9 @@ public static class Program
 			EngineHost.Frame();
 	}
 
-	// The screen point over NAME, through the camera of a touch sensor that finds NAME topmost there.
+	// The screen point over NAME, through the camera of a touch sensor that finds NAME topmost there. Every
+	// sensor takes a touch, so the point is one where no other camera's sensor finds a handler (a finger there
+	// touches NAME only): the middle of the part of the collider on screen, else a point of a 5 x 5 grid on it.
 	static Vector2? PointOver(string name, out Camera camera)
 	{
 		camera = null;
@@ -73,15 +75,21 @@ public static class Program
 		foreach (UI2DTouchSensor sensor in Scenes.Sensors())
 		{
 			Camera cam = sensor.cachedCamera;
-			// The middle of the part of the collider on screen.
 			Vector2 lo = cam.WorldToScreenPoint(go.GetComponent<Collider2D>().bounds.min), hi = cam.WorldToScreenPoint(go.GetComponent<Collider2D>().bounds.max);
 			if (hi.x < 0 || hi.y < 0 || lo.x > Screen.width || lo.y > Screen.height)
 				continue;
-			Vector2 screen = new Vector2(Math.Max(lo.x, 0) + Math.Min(hi.x, Screen.width), Math.Max(lo.y, 0) + Math.Min(hi.y, Screen.height)) / 2;
-			if (Scenes.Topmost(cam.ScreenToWorldPoint(screen)) == go)
+			lo = new Vector2(Math.Max(lo.x, 0), Math.Max(lo.y, 0));
+			hi = new Vector2(Math.Min(hi.x, Screen.width), Math.Min(hi.y, Screen.height));
+			for (int i = -1; i < 25; i++)
 			{
-				camera = cam;
-				return screen;
+				float u = i < 0 ? 0.5f : (i % 5 + 0.5f) / 5, v = i < 0 ? 0.5f : (i / 5 + 0.5f) / 5;
+				Vector2 screen = new Vector2(lo.x + (hi.x - lo.x) * u, lo.y + (hi.y - lo.y) * v);
+				if (Scenes.Topmost(cam.ScreenToWorldPoint(screen)) == go &&
+					Scenes.Sensors().All(s => s.cachedCamera == cam || Scenes.Topmost(s.cachedCamera.ScreenToWorldPoint(screen)) == null))
+				{
+					camera = cam;
+					return screen;
+				}
 			}
 		}
 		return null;

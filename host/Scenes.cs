@@ -328,6 +328,8 @@ public static class Scenes
 		next.YesButton.SetActive(false);
 		next.NoButton.SetActive(false);
 		next.OKButton.SetActive(false);
+		// The credits' skip button is the skip script, shown while credits roll.
+		(Find<UIEndScreen>().skipButton = Find<UIButtonForCreditSkip>().transform).gameObject.SetActive(false);
 	}
 
 	// Flight: the give-up button stands on the UI screen with the collider it reads touches on (a UIButton

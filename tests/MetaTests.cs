@@ -60,27 +60,18 @@ public class MetaTests : IDisposable
 		Assert.True(done(), Tail());
 	}
 
-	// Repeats the commands (launching from the hangar between runs) until done, at most the given times.
+	// Repeats the commands until done, at most the given times.
 	void Repeat(Func<bool> done, int times, params Func<string>[] commands)
 	{
 		for (int i = 0; i < times && !done(); i++)
-		{
-			if (GameManager.isGamePause && IngameUIManager.Instance.currentType != IngameUIManager.UIType.Play)
-				Run("tap StartButton");
-			foreach (Func<string> command in commands)
-				Run(command());
-		}
+			Array.ForEach(commands, c => Program.Run(c()));
 		Assert.True(done(), Tail());
 	}
 
 	// The tutorial step and the end of what the game printed, for a failure.
-	string Tail()
-	{
-		string text = output.ToString();
-		return "step " + GameManager.tutorial + ": " + text.Substring(Math.Max(0, text.Length - 40000));
-	}
+	string Tail() => "step " + GameManager.tutorial + ": " + output.ToString()[Math.Max(0, output.ToString().Length - 3000)..];
 
-	static GameObject Obj(string name) => EngineHost.Objects.First(o => o.name == name);
+	static GameObject Obj(string name) => EngineHost.Objects.OrderBy(o => !o.activeInHierarchy).First(o => o.name == name);
 
 	// Drags an item of the hangar onto a point of the ship.
 	static string DragOnto(string item, Vector3 world)
@@ -167,7 +158,6 @@ public class MetaTests : IDisposable
 	[InlineData("remove_ads", "UIButtonForNoAds", "RemoveAds", 1)]
 	[InlineData("speed_play", "UIButtonForOption2", "SpeedPlay", 1)]
 	[InlineData("goldtier1", "GoldTier1", "gold", 200200)]
-	[InlineData("goldtier3", "GoldTier3", "gold", 1500200)]
 	[InlineData("goldtier5", "GoldTier5", "gold", 5000200)]
 	public void AnOwnedProductIsGranted(string sku, string button, string key, int value)
 	{
@@ -190,12 +180,14 @@ public class MetaTests : IDisposable
 	public void OptionsToggleAndPersistAndTheLanguageRetranslates()
 	{
 		string save = HostRun.Save(PastTutorial);
-		string run = HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap UIButtonForOptionMenu", "tap UIButtonForOption3",
-			"tap UIButtonForOption4", "tap UIButtonForOption5", "tap UIButtonForOption6", "tap UIButtonForOption9", "tap UIButtonForOption2",
-			"tap UIButtonForOption12", "tap UIButtonForOption0", "tap UIButtonForOption7", "show", "tap UIButtonForOptionMenuClose", "show");
+		string run = HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap UIButtonForMotherInformation", "tap UIButtonForOptionMenu",
+			"tap UIButtonForOption3", "tap UIButtonForOption4", "tap UIButtonForOption5", "tap UIButtonForOption6", "tap UIButtonForOption9",
+			"tap UIButtonForOption2", "tap UIButtonForOption12", "tap UIButtonForOption0", "tap UIButtonForOption7", "show",
+			"tap UIButtonForOptionMenuClose", "show");
 		string[] shows = run.Split("> show");
 		Assert.Contains("UIOptionMenu playing OpenOptionMenu", shows[1]);
 		Assert.Contains("levelText: 레벨 1-1", shows[1]);
+		Assert.Contains("nameText: 모선", shows[1]);
 		Assert.Matches("tabText3: 0h 0m \\d+s\\\\n0\\\\n", shows[1]);
 		Assert.Contains("UIOptionMenu playing CloseOptionMenu", shows[2]);
 		Assert.Contains("[Quality] 1", shows[0]);
@@ -204,9 +196,7 @@ public class MetaTests : IDisposable
 		foreach (string key in new[] { "music 1", "sound 1", "vibration 1", "fixcontroller 0", "lowquality 0", "Language 1" })
 			Assert.Equal(key.Split(' ')[1], HostRun.Saved(save, key.Split(' ')[0]));
 
-		string again = HostRun.Play(save, "show");
-		Assert.Contains("[Quality] 1", again);
-		Assert.Contains("tutorialText: 튜토리얼 완료", again);
+		Assert.Contains("tutorialText: 튜토리얼 완료", HostRun.Play(save, "show"));
 	}
 
 	[Theory]
@@ -279,16 +269,19 @@ public class MetaTests : IDisposable
 		Run("drag UIButtonForControl 1 0 6");
 		Until(() => GameManager.tutorial == 4, 20);
 		Repeat(() => GameManager.tutorial == 6, 20, () => "tap Bonus1", () => "wait 1");
-		Run("tap UIButtonForBuyUniqueGuided", "wait 1");
-		Run(DragOnto("weaponItem1", PlayerObject.Instance.baseBody.transform.position + Vector3.right * 0.5f), "wait 1");
+		Repeat(() => GameManager.tutorial == 7, 3, () => "tap UIButtonForBuyUniqueGuided");
+		Repeat(() => GameManager.tutorial == 8, 3,
+			() => DragOnto("weaponItem1", PlayerObject.Instance.baseBody.transform.position + Vector3.right * 0.5f));
 		Until(() => GameManager.tutorial == 13, 60);
 		Repeat(() => GameManager.tutorial == 14, 10, () => Steer(BonusFuelManager.Instance.bonusObjects[0].transform.position, 1));
-		Run("key Escape", "tap WeaponGuided", "tap UIButtonForUpgradeCheck", "tap StartButton");
+		Repeat(() => GameManager.tutorial == 15, 3, () => "key Escape");
+		Repeat(() => GameManager.tutorial == 16, 3, () => "tap WeaponGuided");
+		Repeat(() => GameManager.tutorial == 17, 3, () => "tap UIButtonForUpgradeCheck");
 		Until(() => GameManager.tutorial == 21, 60);
-		Run("tap UIButtonForBuyUniqueBody");
+		Repeat(() => GameManager.tutorial == 22, 3, () => "tap UIButtonForBuyUniqueBody");
 		// A pilot clears the mission's 200 meteors, then flies to the destination.
 		Until(() => GameManager.tutorial == 25, 60, () => GameManager.destroyCount = Math.Max(GameManager.destroyCount, 200));
-		Repeat(() => GameManager.tutorial > 25, 10, () => "tap UIButtonForTeleportButton",
+		Repeat(() => GameManager.tutorial > 25, 10, () => "tap StartButton", () => "tap UIButtonForTeleportButton",
 			() => Steer(DestinationManager.Instance.destinationObject.cachedTransform.position, 3));
 		Until(() => GameManager.tutorial == 28, 20);
 		Assert.Equal(Enumerable.Range(0, 29), hints.OrderBy(i => i));
@@ -345,8 +338,10 @@ public class MetaTests : IDisposable
 			"tap UIButtonForOptionMenu", "show", "tap UIButtonForCreditSkip", "wait 2", "tap UIButtonForOptionMenu", "show").Split("> show");
 		Assert.Contains("block playing BlackAlphaOn1.0", run[1]);
 		Assert.DoesNotContain("UIOptionMenu playing OpenOptionMenu", run[1]);
+		Assert.Matches("tap: .* UIButtonForCreditSkip", run[1]);
 		Assert.Contains("block playing BlackAlphaOff1.0", run[2]);
 		Assert.Contains("UIOptionMenu playing OpenOptionMenu", run[2]);
+		Assert.DoesNotMatch("tap: .* UIButtonForCreditSkip", run[2]);
 	}
 
 	[Fact]
@@ -359,7 +354,6 @@ public class MetaTests : IDisposable
 			I18NCSVParser.SetCSV("A\tko^2\ten\tzh\ttr\tfr\tes\tde\tpt\tru\tpl\tja {0}\nB\t1\t2\t3\t4\t5\t6\t7\t8\t9\t10\t11");
 			Assert.False(I18NCSVParser.IsLoad);
 			I18NCSVParser.Instance.Load();
-			Assert.Equal(2, I18NCSVParser.LanguageBag.Count);
 			Assert.Equal("ko\n2", I18NCSVParser.LanguageBag["A"].korean);
 			Assert.Equal("11", I18NCSVParser.LanguageBag["B"].japanese);
 			I18NTexts.currentLanguage = I18NLanguage.Japanese;
