@@ -233,7 +233,7 @@ public class MetaTests : IDisposable
 			Assert.True(RewardManager.Instance.isReward, Tail());
 			Assert.Matches("\\[Social\\] score \\d+ on YOUR_LEADERBOARD_ID_PLAYTIME", output.ToString());
 			Run("tap UIButtonForCreditSkip", "wait 7", "tap UIButtonForLeaderBoard");
-			Assert.Matches("\\[Social\\] leaderboard:\n\\[Social\\]   YOUR_LEADERBOARD_ID_PLAYTIME \\d+", output.ToString());
+			Assert.Matches("\\[Social\\]   YOUR_LEADERBOARD_ID_PLAYTIME \\d+", output.ToString().Split("> tap UIButtonForLeaderBoard")[1]);
 		}
 		finally
 		{
