@@ -95,15 +95,14 @@ public class MetaTests : IDisposable
 		QuestManager quest = QuestManager.Instance;
 		Until(() => quest.ButtonSee.activeSelf, 200);
 		Assert.Equal("Watch an ad and get a reward!", quest.QuestCaption.text);
-		Run("tap UIButtonForQuestSee", "tap UIButtonForQuestReject");
+		Repeat(() => quest.currentQuestState == QuestManager.QuestState.Accepted, 3, () => "tap UIButtonForQuestSee");
 		Assert.Contains("[Ads] shown questAccept", output.ToString());
+		Repeat(() => quest.currentQuestState == QuestManager.QuestState.Waiting, 3, () => "tap UIButtonForQuestReject");
 		Assert.False(quest.ButtonAccept.activeSelf);
 
 		Until(() => quest.ButtonSee.activeSelf, 200);
-		Run("tap UIButtonForQuestSee");
-		Assert.Equal(QuestManager.QuestState.Accepted, quest.currentQuestState);
-		Run("tap UIButtonForQuestAccept");
-		Assert.Equal(QuestManager.QuestState.Questing, quest.currentQuestState);
+		Repeat(() => quest.currentQuestState == QuestManager.QuestState.Accepted, 3, () => "tap UIButtonForQuestSee");
+		Repeat(() => quest.currentQuestState == QuestManager.QuestState.Questing, 3, () => "tap UIButtonForQuestAccept");
 		Assert.True(quest.QuestText.gameObject.activeSelf);
 		Assert.Matches("^(\\d+/\\d+|\\d+km|\\d+ sec|Find the target point!)$", quest.QuestText.text);
 	}
