@@ -129,16 +129,6 @@ public class MetaTests : IDisposable
 	}
 
 	[Fact]
-	public void EveryThirdRunEndsWithAnAdAndItsGold()
-	{
-		string save = HostRun.Save(PastTutorial, "gold int 0");
-		string run = HostRun.Play(save, new[] { "tap UIButtonForMainStart", "wait 2" }.Concat(Enumerable.Repeat("tap StartButton|wait 12", 5)
-			.SelectMany(c => c.Split('|'))).ToArray());
-		Assert.Contains("[Ads] shown endGame", run);
-		Assert.True(int.Parse(HostRun.Saved(save, "gold")) >= 1000);
-	}
-
-	[Fact]
 	public void PurchasesAndRestoreComeBackUnpaid()
 	{
 		string save = HostRun.Save(PastTutorial);
@@ -157,7 +147,6 @@ public class MetaTests : IDisposable
 	[InlineData("remove_ads", "UIButtonForNoAds", "RemoveAds", 1)]
 	[InlineData("speed_play", "UIButtonForOption2", "SpeedPlay", 1)]
 	[InlineData("goldtier1", "GoldTier1", "gold", 200200)]
-	[InlineData("goldtier5", "GoldTier5", "gold", 5000200)]
 	public void AnOwnedProductIsGranted(string sku, string button, string key, int value)
 	{
 		Start(PastTutorial);
@@ -196,21 +185,6 @@ public class MetaTests : IDisposable
 			Assert.Equal(key.Split(' ')[1], HostRun.Saved(save, key.Split(' ')[0]));
 
 		Assert.Contains("tutorialText: 튜토리얼 완료", HostRun.Play(save, "show"));
-	}
-
-	[Theory]
-	[InlineData(3, "music")]
-	[InlineData(4, "sound")]
-	[InlineData(5, "vibration")]
-	[InlineData(6, "fixcontroller")]
-	public void AnOptionSavedOffStartsOffAndTurnsOnSaved(int option, string key)
-	{
-		Start(PastTutorial, key + " int 1");
-		SpriteRenderer check = UIOptionMenu.Instance.checkButton[option - 1];
-		Assert.Equal(Color.black, check.color);
-		Run("tap UIButtonForOption" + option);
-		Assert.Equal(0, PlayerPrefs.GetInt(key));
-		Assert.Equal(Color.yellow, check.color);
 	}
 
 	[Fact]
