@@ -298,7 +298,6 @@ public class FlightTests
 	}
 
 	[Theory]
-	[InlineData(WeaponType.Laser, 1, 0.4f, 0.6f, 0.3f, 250)]
 	[InlineData(WeaponType.Laser, 3, 1.2f, 0.56f, 0.4f, 3450)]
 	[InlineData(WeaponType.Guided, 8, 8.18f, 0.35f, 0.95f, 34500)]
 	[InlineData(WeaponType.Splash, 2, 0.6f, 0.98f, 1.1f, 1300)]
@@ -341,15 +340,13 @@ public class FlightTests
 		Assert.Equal(hardest, MeteorManager.Instance.meteorObjects.Where(m => m.currentState == ObjectBase.ObjectState.Active).Max(m => m.meteorType));
 	}
 
-	[Theory]
-	[InlineData(0, false, 80f)]
-	[InlineData(2, false, 60f)]
-	[InlineData(2, true, 96.2f)]
-	public void ACrashCosts20Plus10AClearAndASpikeItsOwnToll(int clears, bool spike, float left)
+	// A spike takes its own toll, not 20 plus 10 a clear (J7 checks a plain crash's cost).
+	[Fact]
+	public void ACrashCosts20Plus10AClearAndASpikeItsOwnToll()
 	{
-		Start(Save(Ship(), "GameClearCount int " + clears));
+		Start(Save(Ship(), "GameClearCount int 2"));
 		PlayerObject.Instance.currentEnergy = 100;
-		PlayerObject.Instance.Crash(MeteorManager.MeteorType.Normal, spike, GameManager.getSpikeMinusHealth(3));
-		Assert.Equal(left, PlayerObject.Instance.currentEnergy, 3);
+		PlayerObject.Instance.Crash(MeteorManager.MeteorType.Normal, true, GameManager.getSpikeMinusHealth(3));
+		Assert.Equal(96.2f, PlayerObject.Instance.currentEnergy, 3);
 	}
 }

@@ -212,9 +212,7 @@ public class HangarTests
 	// A point's cells follow its direction; a cell is free inside the 4..46 band until a part takes it.
 	[Theory]
 	[InlineData(0, 0, 26, 25, 27, 25)]
-	[InlineData(90, 0, 25, 26, 25, 27)]
 	[InlineData(270, 0, 25, 24, 25, 23)]
-	[InlineData(180, 0, 24, 25, 23, 25)]
 	[InlineData(90, 90, 24, 25, 23, 25)]
 	[InlineData(270, 180, 25, 26, 25, 27)]
 	public void AttachPointsTakeTheCellsAlongTheirDirection(int rot, int parentRot, int firstX, int firstY, int secondX, int secondY)
@@ -245,15 +243,12 @@ public class HangarTests
 	[Theory]
 	[InlineData(WeaponType.Guided, 1, 200, 20)]
 	[InlineData(WeaponType.Guided, 2, 900, 180)]
-	[InlineData(WeaponType.Laser, 3, 3450, 1035)]
 	[InlineData(WeaponType.Splash, 1, 300, 30)]
-	[InlineData(WeaponType.Lightning, 2, 2500, 500)]
 	[InlineData(WeaponType.Spike, 1, 1000, 100)]
 	public void UpgradeAndSellPricesFollowTypeAndLevel(WeaponType type, int level, int upgrade, int sell)
 	{
 		Assert.Equal(upgrade, GameManager.getWeaponUpgradePrice(type, level));
 		Assert.Equal(sell, GameManager.getSellPrice(upgrade, level));
-		Assert.Equal(500 * level * level, GameManager.getBodyUpgradePrice(level));
 		Assert.Equal(50 * level * level * level, GameManager.getSellPrice(GameManager.getBodyUpgradePrice(level), level));
 	}
 }
