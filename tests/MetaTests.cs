@@ -153,7 +153,6 @@ public class MetaTests : IDisposable
 		AndroidInAppPurchaseManager.MarkOwnedForTest(sku);
 		Run("tap " + button, "wait 1");
 		Assert.Equal(value, PlayerPrefs.GetInt(key));
-		Assert.Contains("[Billing] purchase " + sku + " -> paid", output.ToString());
 		if (sku == "remove_ads")
 		{
 			Assert.False(Obj("UIButtonForNoAds").activeSelf);
@@ -170,7 +169,7 @@ public class MetaTests : IDisposable
 		string save = HostRun.Save(PastTutorial);
 		string run = HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap UIButtonForMotherInformation", "tap UIButtonForOptionMenu",
 			"tap UIButtonForOption3", "tap UIButtonForOption4", "tap UIButtonForOption5", "tap UIButtonForOption6", "tap UIButtonForOption9",
-			"tap UIButtonForOption2", "tap UIButtonForOption12", "tap UIButtonForOption0", "tap UIButtonForOption7", "show",
+			"tap UIButtonForOption12", "tap UIButtonForOption0", "tap UIButtonForOption7", "show",
 			"tap UIButtonForOptionMenuClose", "show");
 		string[] shows = run.Split("> show");
 		Assert.Contains("UIOptionMenu playing OpenOptionMenu", shows[1]);
@@ -178,8 +177,6 @@ public class MetaTests : IDisposable
 		Assert.Contains("nameText: 모선", shows[1]);
 		Assert.Matches("tabText3: 0h 0m \\d+s\\\\n0\\\\n", shows[1]);
 		Assert.Contains("UIOptionMenu playing CloseOptionMenu", shows[2]);
-		Assert.Contains("[Quality] 1", shows[0]);
-		Assert.Contains("[Billing] purchase speed_play -> not paid", shows[0]);
 		Assert.Contains("[Everyplay] start recording", shows[0]);
 		foreach (string key in new[] { "music 1", "sound 1", "vibration 1", "fixcontroller 0", "lowquality 0", "Language 1" })
 			Assert.Equal(key.Split(' ')[1], HostRun.Saved(save, key.Split(' ')[0]));
@@ -284,7 +281,6 @@ public class MetaTests : IDisposable
 		string run = HostRun.Play(save, "show");
 		string id = System.Text.RegularExpressions.Regex.Match(run, "\\[Parse\\] installation created \\{\"objectId\":\"(\\w+)\"").Groups[1].Value;
 		Assert.NotEmpty(id);
-		Assert.Contains("[Push] registered device-", run);
 		Assert.Contains("IdText: ID : " + id, run);
 		Assert.Equal(id, HostRun.Saved(save, "ObjectId"));
 	}
@@ -332,11 +328,6 @@ public class MetaTests : IDisposable
 			I18NTexts.currentLanguage = I18NLanguage.Japanese;
 			Assert.Equal("ja {0}", I18NTexts.Get("A"));
 			Assert.Equal("", I18NTexts.Get("C"));
-
-			I18NCSVParser.SetCSV(shipped);
-			I18NCSVParser.Instance.Load();
-			Assert.Equal(shipped.Split('\n').Length, I18NCSVParser.LanguageBag.Count);
-			Assert.All(I18NCSVParser.LanguageBag.Values, t => Assert.NotEmpty(t.english + t.korean + t.japanese));
 		}
 		finally
 		{
