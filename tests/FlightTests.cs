@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 using static PartData;
 
 // The flight jobs (J4-J17) as a person plays them from the hangar, and the rules they rest on. Steering toward
@@ -11,24 +12,6 @@ using static PartData;
 [Collection("Engine")]
 public class FlightTests
 {
-	// Parts of a saved ship: the mothership's points are 0 right, 1 up, 2 left (the base gun's cell), 3 down;
-	// a body's 0 and 4 beside its first cell, 1 and 3 beside its second, 2 at its end.
-	static PartData Gun(WeaponType type, int level = 1) => new PartData { type = PartType.Weapon, weaponType = type, level = level, partVersion = 1 };
-
-	static PartData Body(BodyType type = BodyType.BodyFuelUp, int level = 8, params PartData[] parts)
-	{
-		PartData body = new PartData { bodyType = type, level = level, partVersion = 1 };
-		parts.CopyTo(body.attachedPart, 0);
-		return body;
-	}
-
-	static PartData Ship(params PartData[] parts)
-	{
-		PartData root = new PartData();
-		parts.CopyTo(root.attachedPart, 0);
-		return root;
-	}
-
 	// Level-8 chain bombs around four bodies (with a fifth on each when deep): no meteor gets through, and
 	// with deep fuel bodies the mission's kills come fast.
 	static PartData Fleet(bool deep = true)
@@ -38,32 +21,12 @@ public class FlightTests
 		return Ship(Arm(), Arm(), Arm(), Arm());
 	}
 
-	// A save past the tutorial with this ship.
-	static string Save(PartData ship, params string[] lines)
-	{
-		string data = Convert.ToBase64String(NCLibrary.Util.SerializeToStream(ship).ToArray());
-		return HostRun.Save(new[] { "tutorial int 28", "isNewVersionForShip int 1", "gamedata string " + data }.Concat(lines).ToArray());
-	}
-
 	static readonly string[] Launch = { "tap UIButtonForMainStart", "wait 3", "tap StartButton" };
 
 	static string Play(string save, params string[] commands) => HostRun.Play(save, Launch.Concat(commands).ToArray());
 
 	// The numbers a label shows in each `show`, in order (e.g. "totalDestroyCountText" gives the kills).
 	static int[] Shown(string output, string label) => Regex.Matches(output, "  " + label + ": (\\d+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
-
-	// The host in this process, started as a new process would be (the game's statics fresh).
-	static void Start(string save)
-	{
-		PlayerPrefs.FilePath = save;
-		EngineHost.Reset();
-		GameManager.isGamePause = true;
-		GameManager.gameMode = GameManager.GameMode.Main;
-		GameManager.isNextPoint = GameManager.isDestinaitonUnLock = false;
-		GameManager.playCount = 0;
-		IngameUIManager.onUIObject = IngameUIManager.onPopup = IngameUIManager.onQuitButton = IngameUIManager.onQuitTitle = false;
-		Program.Start();
-	}
 
 	static void Run(params string[] commands)
 	{

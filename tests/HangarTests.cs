@@ -1,7 +1,7 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static HostRun;
 using static PartData;
 
 // The hangar jobs (J18-J25) as a person works the hangar after the tutorial, each checked again after a
@@ -11,37 +11,9 @@ using static PartData;
 [Collection("Engine")]
 public class HangarTests
 {
-	static PartData Gun(WeaponType type, int level = 1)
-	{
-		return new PartData { type = PartType.Weapon, weaponType = type, level = level, partVersion = 1 };
-	}
-
-	// A plain body (or the mothership) with these parts on its points 0, 1, 2, ...
-	static PartData Body(params PartData[] parts)
-	{
-		PartData body = new PartData { partVersion = 1 };
-		parts.CopyTo(body.attachedPart, 0);
-		return body;
-	}
-
 	static InventoryItem Item(PartType type, int kind, int level = 1, int count = 1)
 	{
 		return new InventoryItem { objectType = type, weaponType = (WeaponType)kind, bodyType = (BodyType)kind, level = level, count = count, partVersion = 1 };
-	}
-
-	static string Data(object o)
-	{
-		return Convert.ToBase64String(NCLibrary.Util.SerializeToStream(o).ToArray());
-	}
-
-	// A save past the tutorial with this gold, ship and inventory.
-	static string Save(int gold, PartData ship, params InventoryItem[] items)
-	{
-		InventoryData inventory = new InventoryData();
-		for (int i = 0; i < items.Length; i++)
-			(inventory.items[i] = items[i]).number = i;
-		return HostRun.Save("tutorial int 28", "gold int " + gold, "isNewVersionForShip int 1", "isNewVersionForInventory int 1",
-			"gamedata string " + Data(ship), "invendata string " + Data(inventory));
 	}
 
 	static string[] Hangar(params string[] commands)
@@ -64,7 +36,7 @@ public class HangarTests
 	public void InventoryStripOpensClosesScrollsSwitchesToTheStoreZoomsAndPans()
 	{
 		InventoryItem[] guns = Enumerable.Range(0, 14).Select(i => Item(PartType.Weapon, new[] { 1, 2, 3, 4, 5 }[i % 5], 1 + i / 5)).ToArray();
-		string[] s = Shows(HostRun.Play(Save(0, Body(), guns), Hangar("show", "tap UIButtonForInventoryClose", "show", "tap UIButtonForInventoryOpen", "show",
+		string[] s = Shows(HostRun.Play(Save(0, Ship(), guns), Hangar("show", "tap UIButtonForInventoryClose", "show", "tap UIButtonForInventoryOpen", "show",
 			"drag weaponItem1 -2 0 1 0", "show", "tap ShopButton", "show", "tap UIButtonForInventoryButton", "show",
 			"tap UIButtonForInventoryState1", "drag UIButtonForControl 7.5 0", "show", "drag UIButtonForInventoryNextButton 0 0 1", "show")));
 		Assert.True(Tappable(s[0], "weaponItem1") && !Tappable(s[0], "weaponItem14") && !Tappable(s[0], "UIButtonForInventoryOpen"));
@@ -81,7 +53,7 @@ public class HangarTests
 	[Fact]
 	public void InformationShowsASlotAPartAndTheMothership()
 	{
-		string[] s = Shows(HostRun.Play(Save(0, Body(Gun(WeaponType.Guided)), Item(PartType.Body, 0, 3)),
+		string[] s = Shows(HostRun.Play(Save(0, Ship(Gun(WeaponType.Guided)), Item(PartType.Body, 0, 3)),
 			Hangar("tap bodyItem1", "show", "tap WeaponGuided", "show", "tap UIButtonForMotherInformation", "show")));
 		Assert.Contains("nameText: Body <color=yellow><size=30>lv.3</size></color>", s[0]);
 		Assert.Contains("inventorySellPriceText: 1350G", s[0]);
@@ -94,7 +66,7 @@ public class HangarTests
 	[Fact]
 	public void AttachingAPartFromTheInventorySnapsItOnAndSavesIt()
 	{
-		string save = Save(100, Body(), Item(PartType.Weapon, (int)WeaponType.Guided));
+		string save = Save(100, Ship(), Item(PartType.Weapon, (int)WeaponType.Guided));
 		string[] s = Shows(HostRun.Play(save, Hangar("drag weaponItem1 6.7 2.1", "wait 1", "show")));
 		Assert.True(Tappable(s[0], "WeaponGuided") && !Tappable(s[0], "weaponItem1"));
 		Assert.Contains("nameText: Guided Missile", s[0]);
@@ -106,7 +78,7 @@ public class HangarTests
 	public void PartsSwapPlacesAndAPartWithChildrenAsksBeforeItAndTheyGoToTheInventory()
 	{
 		// A body on the right with a guided gun at its end, a laser below the mothership.
-		string save = Save(0, Body(Body(null, null, Gun(WeaponType.Guided)), null, null, Gun(WeaponType.Laser)));
+		string save = Save(0, Ship(Body(BodyType.None, 1, null, null, Gun(WeaponType.Guided)), null, null, Gun(WeaponType.Laser)));
 		string[] s = Shows(HostRun.Play(save, Hangar("drag WeaponLaser 1.375 -0.05", "wait 1", "tap WeaponGuided", "show",
 			"drag BodyNone 0 -1.5", "show", "tap DetachNo", "show", "drag BodyNone 0 -1.5", "tap DetachYes", "wait 2", "show")));
 		Assert.Contains("nameText: Guided Missile", s[0]);
@@ -123,7 +95,7 @@ public class HangarTests
 	[Fact]
 	public void SellingAPartOrAnItemPaysItsPriceAndTheyStayGone()
 	{
-		string save = Save(1000, Body(Gun(WeaponType.Guided)), Item(PartType.Weapon, (int)WeaponType.Laser));
+		string save = Save(1000, Ship(Gun(WeaponType.Guided)), Item(PartType.Weapon, (int)WeaponType.Laser));
 		string[] s = Shows(HostRun.Play(save, Hangar("tap weaponItem1", "tap SellInventoryButton", "show", "tap WeaponGuided", "tap SellButton", "wait 1", "show")));
 		Assert.Contains("goldText: 1025", s[0]);
 		Assert.False(Tappable(s[0], "weaponItem1"));
@@ -137,7 +109,7 @@ public class HangarTests
 	[Fact]
 	public void UpgradingPaysItsPriceNeedsTheGoldAndStopsAtLevelSeven()
 	{
-		string save = Save(1000, Body(Gun(WeaponType.Guided), Gun(WeaponType.Laser, 7)));
+		string save = Save(1000, Ship(Gun(WeaponType.Guided), Gun(WeaponType.Laser, 7)));
 		string[] s = Shows(HostRun.Play(save, Hangar("tap WeaponGuided", "tap UIButtonForUpgradeCheck", "show", "tap UIButtonForUpgradeCheck", "show",
 			"wait 1", "show", "tap WeaponLaser", "tap UIButtonForUpgradeCheck", "show")));
 		Assert.Contains("goldText: 800", s[0]);
@@ -156,7 +128,7 @@ public class HangarTests
 	[Fact]
 	public void TheStoreSellsForItsPriceAndMarksBodiesSoldOutAtTheLimit()
 	{
-		string save = Save(350, Body(), Item(PartType.Body, 0, 1, 9));
+		string save = Save(350, Ship(), Item(PartType.Body, 0, 1, 9));
 		string[] s = Shows(HostRun.Play(save, Hangar("tap ShopButton", "show", "tap UIButtonForBuyUniqueBody", "show",
 			"tap UIButtonForBuyUniqueGuided", "tap UIButtonForBuyUniqueGuided", "tap UIButtonForBuyUniqueGuided", "show")));
 		Assert.True(Tappable(s[0], "UIButtonForBuyUniqueBody"));
@@ -173,7 +145,7 @@ public class HangarTests
 	[Fact]
 	public void PartsAndArtifactDictionariesOpenAndClose()
 	{
-		string[] s = Shows(HostRun.Play(Save(0, Body()), Hangar("tap UIButtonForPartsOpenButton", "show", "tap UIButtonForPartsCloseButton", "show",
+		string[] s = Shows(HostRun.Play(Save(0, Ship()), Hangar("tap UIButtonForPartsOpenButton", "show", "tap UIButtonForPartsCloseButton", "show",
 			"tap UIButtonForArtifactOpenButton", "show", "tap ArtifactCloseButton", "show")));
 		Assert.Contains("partsDictionary playing ArtifactDictionaryOpen", s[0]);
 		Assert.Contains("partsDictionary playing ArtifactDictionaryClose", s[1]);

@@ -20,10 +20,8 @@ public class MetaTests : IDisposable
 	// The host in this process, on a new save of these lines, past the title.
 	void Start(params string[] save)
 	{
-		EngineHost.Reset();
-		PlayerPrefs.FilePath = HostRun.Save(save);
 		Console.SetOut(output = new StringWriter());
-		Program.Start();
+		HostRun.Start(HostRun.Save(save));
 		Obj("TutorialManager").AddComponent<HintRecorder>().hints = hints;
 		Run("tap UIButtonForMainStart", "wait 2");
 	}
