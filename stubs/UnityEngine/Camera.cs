@@ -37,7 +37,7 @@ namespace UnityEngine
         public int height;
     }
 
-    // The size is set by EngineHost.SetScreen (1280 x 720 unless the host says otherwise).
+    // 1280 x 720.
     public static class Screen
     {
         public static int width { get { return EngineHost.s_screenWidth; } }

@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    // Contract with host/ (see the team brief). Beyond it: FrameTime, SetScreen, LastException.
+    // The host's handle on the engine: scenes, prefabs, frames, input, and Reset for a new start.
     public static class EngineHost
     {
         // Game time of one Frame() at timeScale 1.
@@ -14,9 +14,6 @@ namespace UnityEngine
 
         // Set by Application.Quit().
         public static bool QuitRequested;
-
-        // The last exception a script threw (it is printed as "[Log] ..." and the frame goes on, as in Unity).
-        public static Exception LastException;
 
         internal static readonly List<GameObject> s_objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
@@ -68,12 +65,6 @@ namespace UnityEngine
         {
             go.m_isPrefab = true;
             RefreshTree(go);
-        }
-
-        public static void SetScreen(int width, int height)
-        {
-            s_screenWidth = width;
-            s_screenHeight = height;
         }
 
         public static void Touch(Vector2? screenPos) { Input.Feed(screenPos); }
@@ -167,7 +158,6 @@ namespace UnityEngine
             s_pendingLevel = -1;
             s_loadedLevel = 0;
             QuitRequested = false;
-            LastException = null;
             s_time = s_fixedTime = s_fixedAccumulator = 0;
             s_deltaTime = 0f;
             s_timeScale = 1f;
@@ -329,7 +319,6 @@ namespace UnityEngine
 
         internal static void Report(Exception e)
         {
-            LastException = e;
             Console.Out.WriteLine("[Log] " + e.GetType().Name + ": " + e.Message);
             Console.Error.WriteLine(e);
         }
