@@ -17,7 +17,6 @@ namespace UnityEngine
     public static class Application
     {
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-        public static int loadedLevel { get { return EngineHost.s_loadedLevel; } }
 
         // Done at the end of the current frame (EngineHost.Frame), as Unity.
         public static void LoadLevel(int index) { EngineHost.s_pendingLevel = index; }
@@ -32,7 +31,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Out.WriteLine("[Log] " + message); }
-        public static void LogWarning(object message) { Console.Out.WriteLine("[Log] " + message); }
         public static void LogError(object message) { Console.Out.WriteLine("[Log] " + message); }
     }
 
@@ -45,13 +43,8 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        internal static int s_level;
-
-        public static int GetQualityLevel() { return s_level; }
-
         public static void SetQualityLevel(int index, bool applyExpensiveChanges = true)
         {
-            s_level = index;
             Console.Out.WriteLine("[Quality] " + index);
         }
     }

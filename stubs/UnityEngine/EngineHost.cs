@@ -26,7 +26,6 @@ namespace UnityEngine
         static bool s_loading;
         static bool s_compact;
         internal static int s_pendingLevel = -1;
-        internal static int s_loadedLevel;
 
         internal static double s_time, s_fixedTime;
         static double s_fixedAccumulator;
@@ -85,7 +84,6 @@ namespace UnityEngine
             }
             s_destroyQueue.Clear();
             Compact();
-            s_loadedLevel = index;
             s_loading = true;
             try
             {
@@ -156,7 +154,6 @@ namespace UnityEngine
             Physics2D.s_pairs.Clear();
             s_loading = false;
             s_pendingLevel = -1;
-            s_loadedLevel = 0;
             QuitRequested = false;
             s_time = s_fixedTime = s_fixedAccumulator = 0;
             s_deltaTime = 0f;
@@ -165,7 +162,6 @@ namespace UnityEngine
             s_frameCount = 0;
             Input.Reset();
             PlayerPrefs.Unload();
-            QualitySettings.s_level = 0;
         }
 
         internal static void Register(Component c)
