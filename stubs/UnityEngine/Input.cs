@@ -15,7 +15,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; internal set; }
         public Vector2 position { get; internal set; }
         public Vector2 deltaPosition { get; internal set; }
         public TouchPhase phase { get; internal set; }
@@ -62,7 +61,7 @@ namespace UnityEngine
             Vector2 delta = down && s_wasDown ? s_position - previous : Vector2.zero;
             TouchPhase phase = !down ? TouchPhase.Ended : !s_wasDown ? TouchPhase.Began : delta != Vector2.zero ? TouchPhase.Moved : TouchPhase.Stationary;
             s_touchCount = down || s_wasDown ? 1 : 0;
-            s_touch = new Touch { fingerId = 0, position = s_position, deltaPosition = delta, phase = phase };
+            s_touch = new Touch { position = s_position, deltaPosition = delta, phase = phase };
             s_mouseDown = down && !s_wasDown;
             s_mouseHeld = down;
             s_mouseUp = !down && s_wasDown;

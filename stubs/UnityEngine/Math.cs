@@ -320,7 +320,6 @@ namespace UnityEngine
         public const float PI = MathF.PI;
         public const float Infinity = float.PositiveInfinity;
         public const float Rad2Deg = 57.29578f;
-        public const float Deg2Rad = PI / 180f;
 
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
@@ -341,6 +340,5 @@ namespace UnityEngine
 
         // Max exclusive, as Unity; an empty range returns min.
         public static int Range(int min, int max) { return max > min ? s_random.Next(min, max) : min; }
-        public static float Range(float min, float max) { return min + (max - min) * s_random.NextSingle(); }
     }
 }

@@ -55,15 +55,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_seconds = seconds; }
     }
 
-    // Waits while keepWaiting (a nested enumerator that yields null until then), as Unity's.
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
     // A running coroutine. It resumes after Update: null (or any other object) = next frame,
     // WaitForSeconds = scaled time, a nested IEnumerator runs at once as a sub-coroutine, a
     // Coroutine = when that one ends. It stops when its object is deactivated or destroyed.

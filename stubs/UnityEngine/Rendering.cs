@@ -137,12 +137,6 @@ namespace UnityEngine
     {
         public float time;
         public float value;
-
-        public Keyframe(float time, float value)
-        {
-            this.time = time;
-            this.value = value;
-        }
     }
 
     // Linear between keys, held flat outside them; 0 with no keys.
