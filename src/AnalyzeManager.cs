@@ -1,9 +1,8 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Game analytics. The backend is an outside service, so events are recorded plainly: each one is
-/// printed and kept in events.
+/// printed.
 /// </summary>
 public static class AnalyzeManager
 {
@@ -45,8 +44,6 @@ public static class AnalyzeManager
         Body_BodyFuelUp
     }
 
-    public static List<string> events = new List<string>();
-
     public static void init()
     {
         Record("init");
@@ -69,7 +66,6 @@ public static class AnalyzeManager
 
     private static void Record(string analyzeEvent)
     {
-        events.Add(analyzeEvent);
         Debug.Log("[Analyze] " + analyzeEvent);
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's Social API and UnityEngine.SocialPlatforms (the sign-in, achievement and
 // leaderboard service; Google Play Games on the phone), headless, for the host. Sign-in succeeds; each report
-// is recorded and printed; the leaderboard prints the best score recorded on each board.
+// is printed; the leaderboard prints the best score recorded on each board.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
@@ -32,9 +32,6 @@ namespace UnityEngine
 
         private static readonly LocalUser user = new LocalUser();
 
-        /// <summary>Achievement id -> the last progress reported.</summary>
-        public static readonly Dictionary<string, double> Achievements = new Dictionary<string, double>();
-
         /// <summary>Leaderboard id -> the best score reported.</summary>
         public static readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
 
@@ -45,7 +42,6 @@ namespace UnityEngine
 
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            Achievements[achievementID] = progress;
             Console.WriteLine("[Social] achievement " + achievementID + " progress " + progress);
             callback(true);
         }

@@ -20,12 +20,6 @@ namespace UnityEngine
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
 
-        // Done as soon as it is made.
-        public bool isDone
-        {
-            get { return true; }
-        }
-
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             Uri uri;
