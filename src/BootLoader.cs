@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 /// <summary>
 /// The boot scene (scene 0): loads the translation table, applies the saved language, starts
@@ -19,14 +18,8 @@ public class BootLoader : MonoBehaviour
         I18NCSVParser.SetCSV(i18nTable);
         I18NCSVParser.Instance.Load();
 
-        // "Language" is written by the options; without it the device language is used when the
-        // table has it, else English.
-        I18NLanguage systemLanguage;
-        if (!Enum.TryParse(Application.systemLanguage.ToString(), out systemLanguage) || systemLanguage == I18NLanguage.None)
-        {
-            systemLanguage = I18NLanguage.English;
-        }
-        I18NTexts.currentLanguage = (I18NLanguage)PlayerPrefs.GetInt("Language", (int)systemLanguage);
+        // "Language" is written by the options; without it the game starts in English.
+        I18NTexts.currentLanguage = (I18NLanguage)PlayerPrefs.GetInt("Language", (int)I18NLanguage.English);
 
         if (!m_isBillingStarted)
         {
