@@ -1,5 +1,5 @@
 // Stand-in for the Android plug-in's push registration (GoogleCloudMessageService), headless, for the host:
-// registering reports a device id generated once per process, on the next frame as a phone would.
+// registering reports a device id made from this machine's name, on the next frame as a phone would.
 using System;
 using UnityEngine;
 
@@ -13,7 +13,7 @@ public class GoogleCloudMessageService
     public static event Action<GCMRegistrationResult> ActionCMDRegistrationResult;
 
     private static readonly GoogleCloudMessageService m_instance = new GoogleCloudMessageService();
-    private static readonly string deviceId = "device-" + Guid.NewGuid().ToString("N");
+    private static readonly string deviceId = "device-" + Environment.MachineName;
 
     public static GoogleCloudMessageService instance
     {

@@ -1,17 +1,16 @@
 // Stand-in for the Parse server's REST endpoint api.parse.com/1/installations (the game's push backend),
 // in process, reached only through the WWW stand-in. A POST makes an installation and answers its new
 // objectId; a repost for the same deviceToken answers the same installation (the game's second post
-// carries the saved id). Installations live for the process.
+// carries the saved id). Installations are kept in a file beside the save (its name + ".parse"), so a
+// later start finds them again.
 using System;
-using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Text.Json;
 
 internal static class ParseServer
 {
     internal const string Host = "api.parse.com";
-
-    // deviceToken -> reply for its installation.
-    private static readonly Dictionary<string, string> installations = new Dictionary<string, string>();
 
     internal static (int status, string reply) Answer(string method, string path, byte[] body)
     {
@@ -34,8 +33,12 @@ internal static class ParseServer
             return (400, "{\"code\":107,\"error\":\"invalid JSON\"}");
         }
 
-        string reply;
-        if (!string.IsNullOrEmpty(deviceToken) && installations.TryGetValue(deviceToken, out reply))
+        // One installation a line: deviceToken, tab, reply.
+        string file = UnityEngine.PlayerPrefs.FilePath + ".parse";
+        string known = deviceToken + "\t";
+        string reply = string.IsNullOrEmpty(deviceToken) || !File.Exists(file) ? null
+            : File.ReadLines(file).FirstOrDefault(l => l.StartsWith(known))?.Substring(known.Length);
+        if (reply != null)
         {
             Console.WriteLine("[Parse] installation updated " + reply);
             return (200, reply);
@@ -51,7 +54,7 @@ internal static class ParseServer
                 DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'") + "\"}";
         if (!string.IsNullOrEmpty(deviceToken))
         {
-            installations[deviceToken] = reply;
+            File.AppendAllText(file, deviceToken + "\t" + reply + "\n");
         }
         Console.WriteLine("[Parse] installation created " + reply + " for device " + deviceToken);
         return (201, reply);
