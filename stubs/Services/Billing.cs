@@ -53,8 +53,8 @@ public class AndroidInAppPurchaseManager
     public static event Action<BillingResult> ActionBillingSetupFinished;
     public static event Action<BillingResult> ActionRetrieveProducsFinished;
 
-    // Products a test has marked owned. Nothing else adds to it.
-    private static readonly HashSet<string> owned = new HashSet<string>();
+    // Products a test has marked owned. Nothing else adds to it; EngineHost.Reset empties it.
+    internal static readonly HashSet<string> owned = new HashSet<string>();
 
     public readonly ProductInventory inventory = new ProductInventory();
 

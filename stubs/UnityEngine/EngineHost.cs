@@ -134,7 +134,7 @@ namespace UnityEngine
                 LoadLevel(s_pendingLevel);
         }
 
-        // Tests: drops all objects (they compare equal to null after), scenes, resources, input, time.
+        // Tests: drops all objects (they compare equal to null after), scenes, resources, input, time, owned products.
         public static void Reset()
         {
             foreach (GameObject go in s_objects)
@@ -162,6 +162,7 @@ namespace UnityEngine
             s_frameCount = 0;
             Input.Reset();
             PlayerPrefs.Unload();
+            AndroidInAppPurchaseManager.owned.Clear();
         }
 
         internal static void Register(Component c)
