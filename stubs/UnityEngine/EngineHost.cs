@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    // Contract with host/ (see the team brief). Beyond it: FrameTime, SetScreen, LastException.
+    // The host's handle on the engine: scenes, prefabs, frames, input, and Reset for a new start.
     public static class EngineHost
     {
         // Game time of one Frame() at timeScale 1.
@@ -14,9 +14,6 @@ namespace UnityEngine
 
         // Set by Application.Quit().
         public static bool QuitRequested;
-
-        // The last exception a script threw (it is printed as "[Log] ..." and the frame goes on, as in Unity).
-        public static Exception LastException;
 
         internal static readonly List<GameObject> s_objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
@@ -29,7 +26,6 @@ namespace UnityEngine
         static bool s_loading;
         static bool s_compact;
         internal static int s_pendingLevel = -1;
-        internal static int s_loadedLevel;
 
         internal static double s_time, s_fixedTime;
         static double s_fixedAccumulator;
@@ -70,12 +66,6 @@ namespace UnityEngine
             RefreshTree(go);
         }
 
-        public static void SetScreen(int width, int height)
-        {
-            s_screenWidth = width;
-            s_screenHeight = height;
-        }
-
         public static void Touch(Vector2? screenPos) { Input.Feed(screenPos); }
         public static void PressKey(KeyCode key) { Input.Press(key); }
 
@@ -94,7 +84,6 @@ namespace UnityEngine
             }
             s_destroyQueue.Clear();
             Compact();
-            s_loadedLevel = index;
             s_loading = true;
             try
             {
@@ -145,7 +134,7 @@ namespace UnityEngine
                 LoadLevel(s_pendingLevel);
         }
 
-        // Tests: drops all objects (they compare equal to null after), scenes, resources, input, time.
+        // Tests: drops all objects (they compare equal to null after), scenes, resources, input, time, owned products.
         public static void Reset()
         {
             foreach (GameObject go in s_objects)
@@ -165,9 +154,7 @@ namespace UnityEngine
             Physics2D.s_pairs.Clear();
             s_loading = false;
             s_pendingLevel = -1;
-            s_loadedLevel = 0;
             QuitRequested = false;
-            LastException = null;
             s_time = s_fixedTime = s_fixedAccumulator = 0;
             s_deltaTime = 0f;
             s_timeScale = 1f;
@@ -175,7 +162,7 @@ namespace UnityEngine
             s_frameCount = 0;
             Input.Reset();
             PlayerPrefs.Unload();
-            QualitySettings.s_level = 0;
+            AndroidInAppPurchaseManager.owned.Clear();
         }
 
         internal static void Register(Component c)
@@ -329,7 +316,6 @@ namespace UnityEngine
 
         internal static void Report(Exception e)
         {
-            LastException = e;
             Console.Out.WriteLine("[Log] " + e.GetType().Name + ": " + e.Message);
             Console.Error.WriteLine(e);
         }
