@@ -65,10 +65,12 @@ public static class Program
 
 	// The screen point over NAME, through the camera of a touch sensor that finds NAME topmost there. Every
 	// sensor takes a touch, so the point is one where no other camera's sensor finds a handler (a finger there
-	// touches NAME only): the middle of the part of the collider on screen, else a point of a 5 x 5 grid on it.
+	// touches NAME only) where there is one: the middle of the part of the collider on screen, else a point of
+	// a 5 x 5 grid on it; else the first point where NAME is topmost in its own camera.
 	static Vector2? PointOver(string name, out Camera camera)
 	{
 		camera = null;
+		Vector2? shared = null;
 		GameObject go = EngineHost.Objects.FirstOrDefault(o => o.activeInHierarchy && o.name == name && o.GetComponent<UITouchEventHandler>() != null && o.GetComponent<Collider2D>() != null);
 		if (go == null)
 			return null;
@@ -84,15 +86,33 @@ public static class Program
 			{
 				float u = i < 0 ? 0.5f : (i % 5 + 0.5f) / 5, v = i < 0 ? 0.5f : (i / 5 + 0.5f) / 5;
 				Vector2 screen = new Vector2(lo.x + (hi.x - lo.x) * u, lo.y + (hi.y - lo.y) * v);
-				if (Scenes.Topmost(cam.ScreenToWorldPoint(screen)) == go &&
-					Scenes.Sensors().All(s => s.cachedCamera == cam || Scenes.Topmost(s.cachedCamera.ScreenToWorldPoint(screen)) == null))
+				if (Scenes.Topmost(cam.ScreenToWorldPoint(screen)) != go)
+					continue;
+				if (shared == null)
+				{
+					shared = screen;
+					camera = cam;
+				}
+				if (Scenes.Sensors().All(s => s.cachedCamera == cam || Scenes.Topmost(s.cachedCamera.ScreenToWorldPoint(screen)) == null))
 				{
 					camera = cam;
 					return screen;
 				}
 			}
 		}
-		return null;
+		return shared;
+	}
+
+	// Whether a camera sees this point.
+	static bool Seen(Vector3 world)
+	{
+		return EngineHost.Objects.Select(o => o.GetComponent<Camera>()).Any(c =>
+		{
+			if (c == null || !c.enabled || !c.gameObject.activeInHierarchy)
+				return false;
+			Vector3 p = c.WorldToScreenPoint(world);
+			return p.x >= 0 && p.y >= 0 && p.x <= Screen.width && p.y <= Screen.height;
+		});
 	}
 
 	static void Tap(string name)
@@ -139,7 +159,7 @@ public static class Program
 		foreach (GameObject go in EngineHost.Objects.Where(o => o.activeInHierarchy))
 		{
 			TextMesh t = go.GetComponent<TextMesh>();
-			if (t != null && !string.IsNullOrEmpty(t.text) && t.color.a > 0)
+			if (t != null && !string.IsNullOrEmpty(t.text) && t.color.a > 0 && Seen(go.transform.position))
 				Console.WriteLine("  " + go.name + ": " + t.text.Replace("\n", "\\n"));
 		}
 		foreach (GameObject go in EngineHost.Objects.Where(o => o.activeInHierarchy))

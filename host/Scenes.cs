@@ -1,6 +1,6 @@
 // The scenes, built in code since scene files are not written: scene 0 holds the boot loader; scene 1 holds one
 // object per script the scene holds, the prefabs the code instantiates, and a blank placeholder of the field's
-// type for every other reference a script holds. UI lives around the UI camera at x = 1000, the flight world
+// type for every other reference a script holds. UI lives around the UI camera at x = -1000, the flight world
 // around the origin.
 using System;
 using System.Collections;
@@ -12,7 +12,7 @@ using UnityEngine;
 
 public static class Scenes
 {
-	static readonly Vector3 UIOrigin = new Vector3(1000, 0, 0);
+	static readonly Vector3 UIOrigin = new Vector3(-1000, 0, 0);
 	static Dictionary<string, Component> named;
 	static List<Component> filled;
 	static int slot;
@@ -126,9 +126,6 @@ public static class Scenes
 		Hangar(ui);
 		Meta(ui);
 
-		// Panels the back key reads as open by their position start where they stand closed.
-		Find<UIOptionMenu>().transform.localPosition = new Vector3(0, -10, 0);
-
 		Camera uiCam = uiCamera.GetComponent<Camera>(), gameCam = playerCamera.GetComponent<Camera>();
 		Find<ObjectManager>().uiCamera = uiCam;
 		Find<ObjectManager>().playerCamera = gameCam;
@@ -167,9 +164,11 @@ public static class Scenes
 		prefabs.Add(meteor);
 
 		MissileManager missiles = Find<MissileManager>();
-		prefabs.Add(missiles.laserMissileGameObject = Missile("LaserMissile", typeof(LaserMissileObject), "LaserGun"));
+		// The laser pool's clones are "NormalMissile"s; the splash pool's "LaserMissile"s spin their missile
+		// (a placeholder child) and end in a blast.
+		prefabs.Add(missiles.laserMissileGameObject = Missile("LaserMissile", typeof(NormalMissileObject), "LaserGun"));
 		prefabs.Add(missiles.guideMissileGameObject = Missile("GuideMissile", typeof(GuidedMissileObject), "GuidedGun"));
-		prefabs.Add(missiles.splashMissileGameObject = Missile("SplashMissile", typeof(NormalMissileObject), "SplashGun"));
+		prefabs.Add(missiles.splashMissileGameObject = Missile("SplashMissile", typeof(LaserMissileObject), "SplashGun"));
 		prefabs.Add(missiles.lightingMissileGameObject = Missile("LightningMissile", typeof(LightingMissileObject), "Lighting"));
 
 		GameObject fuel = Make("BonusFuel", null, typeof(BonusFuelObject), typeof(CircleCollider2D));
@@ -194,7 +193,8 @@ public static class Scenes
 		HangarAfterFill();
 		MetaAfterFill();
 		FlightAfterFill(ui);
-		ui.coinShop.transform.localPosition = new Vector3(0, -10, 0);
+		Panels(ui);
+		Texts();
 		ui.promotionPopup.SetActive(false);
 		foreach (GameObject prefab in prefabs)
 		{
@@ -242,6 +242,8 @@ public static class Scenes
 		ui.openArtifactButton = artifact;
 		Plain("ArtifactCloseButton", artifact, "UIArtifactClose");
 		ui.closeArtifactButton = (UIButton)named["ArtifactCloseButton/UIButton"];
+		// The store bar's inventory tab leaves the store: it is the store's close button.
+		ui.closeStoreMenuButton = Find<UIButtonForInventoryButton>();
 
 		ui.nonSoldOutObject = Make("nonSoldOutObject", ui.storeMenu.transform);
 		ui.soldOutMark = Make("soldOutMark", ui.storeMenu.transform);
@@ -295,6 +297,12 @@ public static class Scenes
 		Find<UIButtonForRateReview>().Nextreviewpopup = next;
 		(next.YesButton = Find<UIButtonForRateAppstore>().gameObject).GetComponent<UIButtonForRateAppstore>().reviewpopup = next;
 
+		// The credits start at local (999, 999) and rise: their parent stands so that they cross the UI screen
+		// from below. They come first among the end screen's children, which the code counts.
+		Transform roll = Make("creditsRoll", Find<UIEndScreen>().transform).transform;
+		roll.localPosition = new Vector3(-999, -1004, 0);
+		Find<UIEndScreen>().credits = Make("credits", roll).transform;
+
 		ui.noAdsButton = Find<UIButtonForNoAds>().gameObject;
 		(ui.closeOptionMenuButton = Button<UIButtonForOptionMenu>("UIButtonForOptionMenuClose")).GetComponent<UIButtonForOptionMenu>().show = false;
 		for (int i = 1; i <= 5; i++)
@@ -332,15 +340,26 @@ public static class Scenes
 		(Find<UIEndScreen>().skipButton = Find<UIButtonForCreditSkip>().transform).gameObject.SetActive(false);
 	}
 
-	// Flight: the give-up button stands on the UI screen with the collider it reads touches on (a UIButton
-	// without action lets the touch land there); the ad reward's text is in its message, both hidden until the
-	// reward; the unique store stands in the flight world, parked where the code parks it, and touching it
-	// there enters it.
+	// Flight: the give-up button stands on the UI screen and gives up the run; the ad reward's text is in its
+	// message, both hidden until the reward; the unique store stands in the flight world, parked where the
+	// code parks it, and touching it there enters it. Texts stand in what the game moves and hides: the kill
+	// counter in the mission, the next-point caption in the next point, the fuel in the flight display, the
+	// hint in the tutorial's message box. The joystick's marker stands where its local position is a world one.
 	static void FlightAfterFill(IngameUIManager ui)
 	{
 		ui.giveupButton.transform.position = UIOrigin + new Vector3(5.5f, -2.2f, 0);
 		ui.giveupButton.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
-		ui.giveupButton.gameObject.AddComponent<UIButton>();
+		UIButton giveUp = ui.giveupButton.gameObject.AddComponent<UIButton>();
+		giveUp.target = ui;
+		giveUp.method = "GiveUp";
+		ui.totalDestroyCountText.transform.SetParent(ui.totalMission, false);
+		ui.nextPointText.transform.SetParent(ui.nextPoint, false);
+		ui.nextPoint.localPosition = ui.inactivePos;
+		ui.nextPointText.GetComponent<TextMesh>().text = "Reach the destination!";
+		ui.curFuelText.transform.SetParent(ui.fuelObject.transform, false);
+		TutorialManager tutorial = Find<TutorialManager>();
+		tutorial.tutorialText.transform.SetParent(tutorial.tutorialMessage.transform, false);
+		Find<UIButtonForControl>().firstPoint.SetParent(null);
 		ui.adrewardText.transform.SetParent(ui.adrewardMessage.transform, false);
 		ui.adrewardMessage.SetActive(false);
 		ui.adrewardBackground.SetActive(false);
@@ -350,6 +369,81 @@ public static class Scenes
 		UIButton enter = ui.UniqueStoreObject.AddComponent<UIButton>();
 		enter.target = ui;
 		enter.method = "ControlUniqueStore";
+	}
+
+	// Where a closed panel stands, from its open place: out of every camera's view, and beyond the back key's
+	// checks (a closed store at x > 2, a closed coin shop or option menu at y < -2).
+	static readonly Vector3 Away = new Vector3(2000, -10, 0);
+
+	// The panels the game opens and closes by clips, with the buttons that stand in them: the title (the code
+	// parks it), the stores, the option menu, the coin shop, the quit dialog, the review popups, the information
+	// panel (Sell and Upgrade in its part view), the detach dialog, the inventory strip, the give-up button and
+	// the store bar (its buttons stand in it already); the skill buttons stand in the flight display. Each starts where the game starts it: the strip open, the
+	// rest closed.
+	static void Panels(IngameUIManager ui)
+	{
+		Transform title = Find<UIButtonForMainStart>().mainScreen.transform;
+		title.SetParent(null);
+		title.position = UIOrigin;
+		Find<UIButtonForMainStart>().transform.SetParent(title);
+		Find<UIButtonForMainScreen>().transform.SetParent(title);
+
+		Panel(ui.storeMenu, "OpenStore", "CloseStore");
+		Panel(ui.uniqueStoreMenu, "OpenStore", "CloseStore", ui.uniqueStoreMenu.BuyButton);
+		Panel(Find<UIOptionMenu>(), "OpenOptionMenu", "CloseOptionMenu", Enumerable.Range(0, 13).Select(i => named["UIButtonForOption" + i + "/UIButtonForOption"]).Append(ui.closeOptionMenuButton).ToArray());
+		Panel(ui.coinShop.transform, "OpenOptionMenu", "CloseOptionMenu", Enumerable.Range(1, 5).Select(i => named["GoldTier" + i + "/UIButton"]).Append(ui.closeCoinShopButton).ToArray());
+		Panel(ui.QuitGameUI, "OpenOptionMenu", "CloseOptionMenu", Find<UIButtonForQuitGame>(), Find<UIButtonForReturn>());
+		Panel(ui.reviewpopup, "OpenOptionMenu", "CloseOptionMenu", ui.reviewpopup.ratingstar.Append<Component>(Find<UIButtonForRateReview>()).ToArray());
+		ReviewPopup next = (ReviewPopup)named["ReviewPopupNext/ReviewPopup"];
+		Panel(next, "OpenOptionMenu", "CloseOptionMenu", next.YesButton.transform, next.NoButton.transform, next.OKButton.transform);
+		UIInventoryInformation info = Find<UIInventoryInformation>();
+		foreach (string button in new[] { "SellButton/UIButton", "UIButtonForUpgradeCheck/UIButtonForUpgradeCheck" })
+			named[button].transform.SetParent(info.partInformation.transform);
+		Panel(info, "OpenStore", "CloseStore");
+		Animation infoClips = info.GetComponent<Animation>();
+		infoClips.places["ChangeInformation"] = infoClips.places["OpenStore"];
+		Panel(Find<UIDetachCheck>(), "OpenCheckSell", "CloseCheckSell", named["DetachYes/UIButton"], named["DetachNo/UIButton"]);
+		Transform strip = Find<InventoryScroll>().transform;
+		Vector3 open = strip.localPosition;
+		Panel(strip, "ButtonOpenInventory", "ButtonCloseInventory");
+		strip.localPosition = open;
+		Panel(ui.giveupButton, "OpenGiveUpButton", "CloseGiveUpButton");
+		Panel(ui.storeBar, "OpenStoreBar", "CloseStoreBar");
+		Find<UIButtonForWeaponSkill2>().transform.SetParent(ui.fuelObject.transform);
+		Find<UIButtonForWeaponSkill3>().transform.SetParent(ui.fuelObject.transform);
+	}
+
+	// Texts stand on the UI screen in what shows them: the reward's in its box (which starts where the code
+	// hides it), the quest's in its popup and compass, the upgrade's in the information panel's part view, the
+	// inventory's page on the strip, the tutorial's message box in the middle.
+	static void Texts()
+	{
+		RewardManager reward = Find<RewardManager>();
+		reward.transform.position = UIOrigin;
+		reward.missionCompleteText.transform.SetParent(reward.missionComplete, false);
+		reward.rewardExplain.transform.SetParent(reward.missionComplete, false);
+		reward.missionComplete.localPosition = new Vector3(999, 999, 999);
+		QuestManager quest = Find<QuestManager>();
+		quest.questPopup.transform.position = quest.questCompass.transform.position = UIOrigin;
+		foreach (TextMesh text in new[] { quest.QuestCaption, quest.QuestTitle, quest.QuestText })
+			text.transform.SetParent(quest.questPopup.transform, false);
+		quest.distanceText.transform.SetParent(quest.questCompass.transform, false);
+		UpgradeManager upgrade = Find<UpgradeManager>();
+		upgrade.upgradePrice.transform.SetParent(Find<UIInventoryInformation>().partInformation.transform, false);
+		upgrade.sellPriceText.transform.SetParent(Find<UIInventoryInformation>().partInformation.transform, false);
+		Find<InventoryManager>().pageText.transform.SetParent(Find<InventoryScroll>().transform, false);
+		Find<TutorialManager>().tutorialMessage.transform.position = UIOrigin;
+	}
+
+	// Gives the panel its open place (where it stands) and its closed place, puts the buttons in it and closes it.
+	static void Panel(Component panel, string open, string close, params Component[] buttons)
+	{
+		foreach (Component button in buttons)
+			button.transform.SetParent(panel.transform);
+		Animation clips = panel.GetComponent<Animation>();
+		clips.places[open] = panel.transform.localPosition;
+		clips.places[close] = panel.transform.localPosition + Away;
+		panel.transform.localPosition = clips.places[close];
 	}
 
 	// The ship's grid step in world units.
@@ -399,18 +493,16 @@ public static class Scenes
 		gun.point.transform.localPosition = new Vector3(Cell, 0, 0);
 	}
 
-	// A missile flies toward its Direction child; its trigger child carries the tag the meteor reads. The
-	// lightning missile hits by distance through the trigger script on itself (each reads the other there).
+	// A missile flies toward its Direction child; its trigger, collider and the tag the meteor reads are on the
+	// missile itself, where the trigger looks for it first.
 	static GameObject Missile(string name, Type kind, string tag)
 	{
-		bool lightning = kind == typeof(LightingMissileObject);
-		GameObject go = Make(name, null, lightning ? new[] { kind, typeof(MissileTrigger), typeof(CircleCollider2D) } : new[] { kind });
+		GameObject go = Make(name, null, kind, typeof(MissileTrigger), typeof(CircleCollider2D));
 		MissileObject missile = (MissileObject)go.GetComponent(kind);
-		GameObject trigger = lightning ? go : Make("missileObj", go.transform, typeof(MissileTrigger), typeof(CircleCollider2D));
-		trigger.tag = tag;
-		trigger.GetComponent<CircleCollider2D>().radius = 0.15f;
-		trigger.GetComponent<CircleCollider2D>().isTrigger = true;
-		missile.missileObj = trigger.GetComponent<MissileTrigger>();
+		go.tag = tag;
+		go.GetComponent<CircleCollider2D>().radius = 0.15f;
+		go.GetComponent<CircleCollider2D>().isTrigger = true;
+		missile.missileObj = go.GetComponent<MissileTrigger>();
 		missile.Direction = Make("Direction", go.transform).transform;
 		missile.Direction.localPosition = new Vector3(1, 0, 0);
 		return go;

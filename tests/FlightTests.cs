@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -53,7 +54,8 @@ public class FlightTests
 		Run("tap " + thing.name);
 	}
 
-	static float Fuel() => float.Parse(IngameUIManager.Instance.curFuelText.text.Split('/')[0]);
+	// The fuel the screen shows.
+	static float Fuel() => Shown(Screen(), "curFuelText").Single();
 
 	[Fact]
 	public void J4_DragTurnsAndFliesTheShipWhileTheFingerIsDown()
@@ -76,9 +78,13 @@ public class FlightTests
 	[InlineData(WeaponType.Spike)]
 	public void J5_EachGunKindDestroysMeteorsOnItsOwn(WeaponType kind)
 	{
-		// The guns on the base gun's cell and beside it are the ship's only guns.
-		string output = Play(Save(Ship(Gun(kind, 8), Body(), Gun(kind, 8), Gun(kind, 8))), "wait 30", "show");
-		Assert.True(Shown(output, "goldText").Last() > 200, output);
+		// The ship's only guns: three around the mothership, seven on a body with a second body; its missiles
+		// still hit after a minute of flight.
+		PartData G() => Gun(kind, 8);
+		string output = Play(Save(Ship(G(), Body(BodyType.BodyFuelUp, 8, G(), G(), Body(BodyType.BodyFuelUp, 8, G(), G(), G(), G(), G()), G(), G()), G(), G())),
+			"wait 30", "show", "wait 40", "show");
+		int[] gold = Shown(output, "goldText");
+		Assert.True(gold[0] > 200 && gold[1] > gold[0], output);
 	}
 
 	[Fact]
@@ -94,10 +100,22 @@ public class FlightTests
 	[InlineData(1)]
 	public void J7_ACrashCostsTwentyPlusTenAClearAndVibratesWhenOn(int vibrationOff)
 	{
-		string output = Play(Save(Ship(Body()), "GameClearCount int 1", "vibration int " + vibrationOff), "wait 30", "show");
-		// 30 s drain 120 to 90; a crash takes 30 more.
-		Assert.True(Shown(output, "curFuelText").Last() <= 60, output);
-		Assert.Equal(vibrationOff == 0, output.Contains("[Vibrate]"));
+		Start(Save(Ship(Body()), "GameClearCount int 1", "vibration int " + vibrationOff));
+		Run(Launch);
+		TextWriter console = Console.Out;
+		StringWriter printed = new StringWriter();
+		Console.SetOut(printed);
+		// Flies until the fuel falls by more than its drain in one frame: the first crash (or crashes).
+		float fuel = PlayerObject.Instance.currentEnergy;
+		for (int i = 0; i < 1800 && PlayerObject.Instance.currentEnergy > fuel - 5; i++)
+		{
+			fuel = PlayerObject.Instance.currentEnergy;
+			EngineHost.Frame();
+		}
+		Console.SetOut(console);
+		float lost = fuel - PlayerObject.Instance.currentEnergy;
+		Assert.True(lost > 29.9f && Mathf.Abs(lost - Mathf.Round(lost / 30) * 30) < 0.1f, "lost " + lost);
+		Assert.Equal(vibrationOff == 0, printed.ToString().Contains("[Vibrate]"));
 	}
 
 	[Fact]
@@ -114,6 +132,9 @@ public class FlightTests
 		SteerTo(() => spot, () => pickup.transform.position != spot);
 		float flight = Time.time - start;
 		Assert.InRange(Fuel(), before - flight + 18, before - flight + 21);
+		// The fuel shows in flight only.
+		Run("tap ButtonObject");
+		Assert.DoesNotContain("curFuelText", Screen());
 	}
 
 	[Fact]
@@ -133,11 +154,11 @@ public class FlightTests
 	[Fact]
 	public void J10_TheGiveUpButtonAndEscapeReturnToTheHangarWithoutRefuelling()
 	{
-		string output = Play(Save(Ship()), "wait 2", "tap ButtonObject", "show", "tap StartButton", "wait 2", "key Escape", "show");
+		string output = Play(Save(Ship()), "wait 2", "tap ButtonObject", "show", "tap StartButton", "wait 2", "key Escape", "show", "tap StartButton", "show");
 		string[] shows = output.Split("> show");
 		Assert.Contains("inventoryMenu playing OpenInventory", shows[1]);
 		Assert.Contains("inventoryMenu playing OpenInventory", shows[2]);
-		Assert.True(Shown(shows[2], "curFuelText")[0] <= 6, output);
+		Assert.True(Shown(shows[3], "curFuelText")[0] <= 6, output);
 		Assert.DoesNotContain("seeAdsVideo", output);
 	}
 
@@ -163,6 +184,10 @@ public class FlightTests
 		Run(Launch);
 		Run("wait 50");
 		Assert.True(GameManager.isNextPoint);
+		// The next point's caption shows in place of the kill counter.
+		string screen = Screen();
+		Assert.Contains("nextPointText: ", screen);
+		Assert.DoesNotContain("totalDestroyCountText", screen);
 		// The pointer around the ship turns toward the destination; follow it until there.
 		SteerTo(() => PlayerObject.Instance.transform.position + DestinationManager.Instance.destinationPointer.rotation * Vector3.right * 3, () => GameManager.isGamePause);
 		Assert.Equal("MISSION COMPLETE", RewardManager.Instance.missionCompleteText.text);
@@ -208,6 +233,8 @@ public class FlightTests
 		}
 		Run("wait 1", "tap StartButton", "wait 1");
 		Assert.Matches("^0:[2-5][0-9]$", ui.uniqueStoreTimerText.text);
+		// Its items are for sale only inside.
+		Assert.DoesNotContain(" UIButtonForBuyUnique1", Screen());
 		TapFromAbove(ui.UniqueStoreObject.transform);
 		Assert.Equal(IngameUIManager.UIType.UniqueStore, ui.currentType);
 		int gold = int.Parse(HostRun.Saved(save, "gold"));
@@ -232,13 +259,16 @@ public class FlightTests
 	[InlineData("tap UIButtonForWeaponSkill3")]
 	public void J5_J14_SpaceAndBothSkillButtonsFireTheGuns(string fire)
 	{
-		// Four chain bombs cannot stop every meteor; the run breaks down among them (its tank holds 10 s), and
-		// in the hangar nothing fires by itself.
-		PartData[] bombs = Enumerable.Range(0, 4).Select(i => Gun(WeaponType.Lightning)).ToArray();
-		string output = Play(Save(Ship(bombs)), "wait 12", "show", fire, "wait 3", "show");
-		int[] kills = Shown(output, "totalDestroyCountText");
-		Assert.Equal(0, kills[0]);
-		Assert.True(kills[1] > 0, output);
+		Start(Save(Ship(Gun(WeaponType.Lightning), Body(), Gun(WeaponType.Lightning))));
+		Run(Launch);
+		Run("wait 1");
+		// In flight with the clock held (nothing fires by itself) and every gun ready, the key or a skill fires them.
+		Time.timeScale = 0;
+		foreach (WeaponObject gun in PlayerObject.Instance.guns)
+			gun.shotTime = Time.time - gun.delay - 1;
+		Run(fire);
+		Time.timeScale = 1;
+		Assert.All(PlayerObject.Instance.guns, gun => Assert.Equal(Time.time, gun.shotTime));
 	}
 
 	// Rules the flight jobs rest on.

@@ -38,16 +38,23 @@ public class HangarTests
 		InventoryItem[] guns = Enumerable.Range(0, 14).Select(i => Item(PartType.Weapon, new[] { 1, 2, 3, 4, 5 }[i % 5], 1 + i / 5)).ToArray();
 		string[] s = Shows(HostRun.Play(Save(0, Ship(), guns), Hangar("show", "tap UIButtonForInventoryClose", "show", "tap UIButtonForInventoryOpen", "show",
 			"drag weaponItem1 -2 0 1 0", "show", "tap ShopButton", "show", "tap UIButtonForInventoryButton", "show",
-			"tap UIButtonForInventoryState1", "drag UIButtonForControl 7.5 0", "show", "drag UIButtonForInventoryNextButton 0 0 1", "show")));
+			"tap UIButtonForInventoryState1", "drag UIButtonForControl 7.5 0", "show", "drag UIButtonForInventoryNextButton 0 0 1", "show",
+			"tap ShopButton", "key Escape", "show")));
 		Assert.True(Tappable(s[0], "weaponItem1") && !Tappable(s[0], "weaponItem14") && !Tappable(s[0], "UIButtonForInventoryOpen"));
+		Assert.False(Tappable(s[0], "UIButtonForBuyUniqueGuided"));
 		Assert.Contains("InventoryScroll playing ButtonCloseInventory", s[1]);
-		Assert.True(Tappable(s[1], "UIButtonForInventoryOpen") && !Tappable(s[1], "UIButtonForInventoryClose"));
+		Assert.True(Tappable(s[1], "UIButtonForInventoryOpen") && !Tappable(s[1], "UIButtonForInventoryClose") && !Tappable(s[1], "weaponItem1"));
 		Assert.Contains("InventoryScroll playing ButtonOpenInventory", s[2]);
 		Assert.True(Tappable(s[3], "weaponItem14") && !Tappable(s[3], "weaponItem1"));
 		Assert.Contains("StoreMenu playing OpenStore", s[4]);
+		Assert.True(Tappable(s[4], "UIButtonForBuyUniqueGuided"));
 		Assert.Contains("StoreMenu playing CloseStore", s[5]);
+		Assert.False(Tappable(s[5], "UIButtonForBuyUniqueGuided"));
 		Assert.False(Tappable(s[6], "UIButtonForMotherInformation"));
 		Assert.True(Tappable(s[7], "UIButtonForMotherInformation"));
+		// The back key closes the open store.
+		Assert.Contains("StoreMenu playing CloseStore", s[8]);
+		Assert.False(Tappable(s[8], "UIButtonForBuyUniqueGuided") || Tappable(s[8], "UIButtonForQuitGame"));
 	}
 
 	[Fact]
@@ -96,7 +103,12 @@ public class HangarTests
 	public void SellingAPartOrAnItemPaysItsPriceAndTheyStayGone()
 	{
 		string save = Save(1000, Ship(Gun(WeaponType.Guided)), Item(PartType.Weapon, (int)WeaponType.Laser));
-		string[] s = Shows(HostRun.Play(save, Hangar("tap weaponItem1", "tap SellInventoryButton", "show", "tap WeaponGuided", "tap SellButton", "wait 1", "show")));
+		string[] s = Shows(HostRun.Play(save, Hangar("show", "tap WeaponGuided", "tap UIButtonForMotherInformation", "show",
+			"tap weaponItem1", "tap SellInventoryButton", "show", "tap WeaponGuided", "tap SellButton", "wait 1", "show")));
+		// With nothing chosen, or the mothership, there is nothing to sell or upgrade.
+		foreach (string shown in s.Take(2))
+			Assert.False(Tappable(shown, "SellButton") || Tappable(shown, "UIButtonForUpgradeCheck"));
+		s = s.Skip(2).ToArray();
 		Assert.Contains("goldText: 1025", s[0]);
 		Assert.False(Tappable(s[0], "weaponItem1"));
 		Assert.Contains("goldText: 1045", s[1]);

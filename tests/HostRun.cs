@@ -67,6 +67,17 @@ public static class HostRun
 		Program.Start();
 	}
 
+	// What `show` prints now, of the host in this process.
+	public static string Screen()
+	{
+		TextWriter console = Console.Out;
+		StringWriter screen = new StringWriter();
+		Console.SetOut(screen);
+		Program.Show();
+		Console.SetOut(console);
+		return screen.ToString();
+	}
+
 	public static string Play(string save, params string[] commands)
 	{
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\"")

@@ -130,8 +130,9 @@ public class MetaTests : IDisposable
 	public void PurchasesAndRestoreComeBackUnpaid()
 	{
 		string save = HostRun.Save(PastTutorial);
-		string run = HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap UIButtonForNoAds", "tap UIButtonForOption2",
-			"tap GoldTier1", "tap GoldTier5", "tap UIButtonForRestore", "show");
+		string run = HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap UIButtonForNoAds", "tap UIButtonForOptionMenu", "tap UIButtonForOption2",
+			"tap UIButtonForOptionMenuClose", "tap UIButtonForShowCoinShopOpen", "tap GoldTier1", "tap GoldTier5", "tap UIButtonForShowCoinShopClose",
+			"tap UIButtonForRestore", "show");
 		foreach (string sku in new[] { "remove_ads", "speed_play", "goldtier1", "goldtier5" })
 			Assert.Contains("[Billing] purchase " + sku + " -> not paid", run);
 		Assert.Equal(4, run.Split("[Dialog] Purchase failed: The purchase could not be completed.").Length - 1);
@@ -143,13 +144,13 @@ public class MetaTests : IDisposable
 
 	[Theory]
 	[InlineData("remove_ads", "UIButtonForNoAds", "RemoveAds", 1)]
-	[InlineData("speed_play", "UIButtonForOption2", "SpeedPlay", 1)]
-	[InlineData("goldtier1", "GoldTier1", "gold", 200200)]
-	public void AnOwnedProductIsGranted(string sku, string button, string key, int value)
+	[InlineData("speed_play", "UIButtonForOptionMenu UIButtonForOption2", "SpeedPlay", 1)]
+	[InlineData("goldtier1", "UIButtonForShowCoinShopOpen GoldTier1", "gold", 200200)]
+	public void AnOwnedProductIsGranted(string sku, string buttons, string key, int value)
 	{
 		Start(PastTutorial);
 		AndroidInAppPurchaseManager.MarkOwnedForTest(sku);
-		Run("tap " + button, "wait 1");
+		Run(buttons.Split(' ').Select(button => "tap " + button).Append("wait 1").ToArray());
 		Assert.Equal(value, PlayerPrefs.GetInt(key));
 		if (sku == "remove_ads")
 		{
@@ -168,18 +169,23 @@ public class MetaTests : IDisposable
 		string run = HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap UIButtonForMotherInformation", "tap UIButtonForOptionMenu",
 			"tap UIButtonForOption3", "tap UIButtonForOption4", "tap UIButtonForOption5", "tap UIButtonForOption6", "tap UIButtonForOption9",
 			"tap UIButtonForOption12", "tap UIButtonForOption0", "tap UIButtonForOption7", "show",
-			"tap UIButtonForOptionMenuClose", "show");
+			"tap UIButtonForOptionMenuClose", "show", "tap UIButtonForOptionMenu", "key Escape", "show", "tap UIButtonForShowCoinShopOpen", "key Escape", "show");
 		string[] shows = run.Split("> show");
 		Assert.Contains("UIOptionMenu playing OpenOptionMenu", shows[1]);
 		Assert.Contains("levelText: 레벨 1-1", shows[1]);
 		Assert.Contains("nameText: 모선", shows[1]);
 		Assert.Matches("tabText3: 0h 0m \\d+s\\\\n0\\\\n", shows[1]);
 		Assert.Contains("UIOptionMenu playing CloseOptionMenu", shows[2]);
+		// The back key closes the open options and the open coin shop, not the game.
+		Assert.DoesNotMatch("tap: .*UIButtonForOption3", shows[3]);
+		Assert.Contains("coinShop playing CloseOptionMenu", shows[4]);
+		Assert.DoesNotMatch("tap: .*GoldTier1", shows[4]);
+		Assert.DoesNotContain("QuitGameUI", shows[3] + shows[4]);
 		Assert.Contains("[Everyplay] start recording", shows[0]);
 		foreach (string key in new[] { "music 1", "sound 1", "vibration 1", "fixcontroller 0", "lowquality 0", "Language 1" })
 			Assert.Equal(key.Split(' ')[1], HostRun.Saved(save, key.Split(' ')[0]));
 
-		Assert.Contains("tutorialText: 튜토리얼 완료", HostRun.Play(save, "show"));
+		Assert.Contains("tutorialText: 튜토리얼 완료", HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "show"));
 	}
 
 	[Fact]
@@ -260,8 +266,8 @@ public class MetaTests : IDisposable
 	public void TheGameSurvivesARestart()
 	{
 		string save = HostRun.Save(PastTutorial, "gold int 1000", "level int 2");
-		HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap UIButtonForBuyUniqueGuided", "wait 1", "drag weaponItem1 6.5 3.1",
-			"wait 1", "tap UIButtonForBuyUniqueBody", "tap UIButtonForOptionMenu", "tap UIButtonForOption5", "tap UIButtonForOption0");
+		HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap ShopButton", "tap UIButtonForBuyUniqueGuided", "wait 1", "drag weaponItem1 6.5 3.1",
+			"wait 1", "tap ShopButton", "tap UIButtonForBuyUniqueBody", "tap UIButtonForOptionMenu", "tap UIButtonForOption5", "tap UIButtonForOption0");
 		string again = HostRun.Play(save, "tap UIButtonForMainStart", "wait 2", "tap UIButtonForOptionMenu", "tap UIButtonForOption0", "show");
 		Assert.Contains("goldText: 800", again);
 		Assert.Contains("levelText: LEVEL 1-2", again);
@@ -288,27 +294,40 @@ public class MetaTests : IDisposable
 	{
 		string save = HostRun.Save(PastTutorial);
 		string[] run = HostRun.Play(save, "push {\"alert\":\"Gift\",\"coin\":\"500\"}", "tap UIButtonForMainStart", "wait 3", "show", "wait 6",
-			"tap StartButton", "wait 2", "push {\"part\":\"Weapon|Laser|2\"}", "tap StartButton", "wait 20", "show").Split("> show");
+			"tap StartButton", "wait 2", "push {\"part\":\"Weapon|Laser|2\"}", "tap StartButton", "wait 12", "show", "wait 6",
+			"show").Split("> show");
 		Assert.Contains("goldText: 700", run[1]);
 		Assert.Contains("missionCompleteText: GIFT ARRIVED", run[1]);
 		Assert.Contains("rewardExplain: 500G", run[1]);
 		Assert.Contains("rewardExplain: You got a Laser weapon.", run[2]);
-		Assert.Matches("tap: .* weaponItem1", run[2]);
-		Assert.Contains("levelText: lv.2", run[2]);
+		Assert.Matches("tap: .* weaponItem1", run[3]);
+		Assert.Contains("levelText: lv.2", run[3]);
 		Assert.InRange(int.Parse(HostRun.Saved(save, "gold")), 700, 1199);
 	}
 
 	[Fact]
-	public void CreditsRollAndBlockButtonsUntilSkipped()
+	public void CreditsRollAcrossTheScreenAndBlockButtonsUntilSkipped()
 	{
-		string[] run = HostRun.Play(HostRun.Save(PastTutorial), "tap UIButtonForMainStart", "wait 2", "tap CreditsButton", "wait 2",
-			"tap UIButtonForOptionMenu", "show", "tap UIButtonForCreditSkip", "wait 2", "tap UIButtonForOptionMenu", "show").Split("> show");
-		Assert.Contains("block playing BlackAlphaOn1.0", run[1]);
-		Assert.DoesNotContain("UIOptionMenu playing OpenOptionMenu", run[1]);
-		Assert.Matches("tap: .* UIButtonForCreditSkip", run[1]);
-		Assert.Contains("block playing BlackAlphaOff1.0", run[2]);
-		Assert.Contains("UIOptionMenu playing OpenOptionMenu", run[2]);
-		Assert.DoesNotMatch("tap: .* UIButtonForCreditSkip", run[2]);
+		Start(PastTutorial);
+		Camera ui = Obj("UICamera").GetComponent<Camera>();
+		Run("tap CreditsButton", "tap UIButtonForOptionMenu");
+		string rolling = HostRun.Screen();
+		// The credits rise from below the UI camera's view into it.
+		float[] heights = Enumerable.Range(0, 8).Select(i =>
+		{
+			float height = ui.WorldToScreenPoint(UIEndScreen.Instance.credits.position).y;
+			Run("wait 1");
+			return height;
+		}).ToArray();
+		Run("tap UIButtonForCreditSkip", "wait 2", "tap UIButtonForOptionMenu");
+		string skipped = HostRun.Screen();
+		Assert.Contains("block playing BlackAlphaOn1.0", rolling);
+		Assert.DoesNotContain("UIOptionMenu playing OpenOptionMenu", rolling);
+		Assert.Matches("tap: .* UIButtonForCreditSkip", rolling);
+		Assert.True(heights[0] < 0 && heights.Any(h => h > 0 && h < Screen.height), string.Join(" ", heights));
+		Assert.Contains("block playing BlackAlphaOff1.0", skipped);
+		Assert.Contains("UIOptionMenu playing OpenOptionMenu", skipped);
+		Assert.DoesNotMatch("tap: .* UIButtonForCreditSkip", skipped);
 	}
 
 	[Fact]

@@ -8,11 +8,11 @@ public class StartTests
 	[Fact]
 	public void BootLoadsTheTableAppliesTheSavedLanguageAndOpensTheTitle()
 	{
-		string english = HostRun.Play(HostRun.Save(), "show");
-		Assert.Contains("tutorialText: Welcome, pilot!", english);
-		Assert.Contains(" UIButtonForMainStart ", english);
+		string title = HostRun.Play(HostRun.Save(), "show");
+		Assert.Matches("tap: .* UIButtonForMainStart ", title);
 
-		string korean = HostRun.Play(HostRun.Save("Language int 1"), "show");
+		// The first hint, once the title has gone.
+		string korean = HostRun.Play(HostRun.Save("Language int 1"), "tap UIButtonForMainStart", "wait 3", "show");
 		Assert.Contains("tutorialText: 환영합니다, 파일럿!", korean);
 	}
 
@@ -23,6 +23,7 @@ public class StartTests
 		Assert.Contains("levelText: LEVEL 1-1", fresh);
 		Assert.Contains("tutorialText: Welcome, pilot!", fresh);
 		Assert.DoesNotContain("inventoryMenu playing OpenInventory", fresh);
+		Assert.DoesNotMatch("tap: .*UIButtonForMainStart", fresh);
 
 		string hangar = HostRun.Play(HostRun.Save(PastTutorial), "tap UIButtonForMainStart", "wait 3", "show");
 		Assert.Contains("inventoryMenu playing OpenInventory", hangar);
@@ -43,6 +44,7 @@ public class StartTests
 		string[] shows = hangar.Split("> show");
 		Assert.Contains("QuitGameUI playing OpenOptionMenu", shows[1]);
 		Assert.Contains("QuitGameUI playing CloseOptionMenu", shows[2]);
+		Assert.DoesNotMatch("tap: .*UIButtonForQuitGame", shows[2]);
 		Assert.Contains("[App] Quit", shows[2]);
 		Assert.Equal(3, shows.Length);
 	}

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's rendering, animation, particle and audio components (headless, for the host): they keep what scripts set; nothing is drawn or played.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -103,7 +104,7 @@ namespace UnityEngine
         }
     }
 
-    // Plays nothing; remembers the clip last asked for.
+    // Plays nothing; remembers the clip last asked for and puts the object where the clip leaves it.
     public class Animation : Behaviour
     {
         public AnimationClip clip { get; set; }
@@ -111,15 +112,19 @@ namespace UnityEngine
         // The clip name of the last Play (host/tests read it), null after Stop.
         public string LastPlayed { get; private set; }
 
+        // The local position a clip leaves the object at (its last key), for the clips the scene gives one.
+        public readonly Dictionary<string, Vector3> places = new Dictionary<string, Vector3>();
+
         public bool Play()
         {
-            LastPlayed = clip != null ? clip.name : "";
-            return true;
+            return Play(clip != null ? clip.name : "");
         }
 
         public bool Play(string animation)
         {
             LastPlayed = animation;
+            if (places.TryGetValue(animation, out Vector3 place))
+                transform.localPosition = place;
             return true;
         }
 
