@@ -260,10 +260,6 @@ public static class Scenes
 		}
 		Find<TutorialManager>().buyButton = ui.storeMenu.BuyButton[0].transform;
 		Find<UIInventoryInformation>().gameObject.AddComponent<Animation>();
-		// The panel's clips place it by its local position in the UI, so it stands under a UI root.
-		Transform uiRoot = new GameObject("UIRoot").transform;
-		uiRoot.position = UIOrigin;
-		Find<UIInventoryInformation>().transform.SetParent(uiRoot);
 		Find<UIDetachCheck>().gameObject.AddComponent<Animation>();
 	}
 
@@ -378,8 +374,8 @@ public static class Scenes
 	// The panels the game opens and closes by clips, with the buttons that stand in them: the title (the code
 	// parks it), the stores, the option menu, the coin shop, the quit dialog, the review popups, the information
 	// panel (Sell and Upgrade in its part view), the detach dialog, the inventory strip, the give-up button and
-	// the store bar (its buttons stand in it already); the skill buttons stand in the flight display. Each starts where the game starts it: the strip open, the
-	// rest closed.
+	// the store bar (its buttons are in it); the skill buttons stand in the flight display. Each starts where the
+	// game starts it: the strip open, the rest closed.
 	static void Panels(IngameUIManager ui)
 	{
 		Transform title = Find<UIButtonForMainStart>().mainScreen.transform;
@@ -428,9 +424,8 @@ public static class Scenes
 		foreach (TextMesh text in new[] { quest.QuestCaption, quest.QuestTitle, quest.QuestText })
 			text.transform.SetParent(quest.questPopup.transform, false);
 		quest.distanceText.transform.SetParent(quest.questCompass.transform, false);
-		UpgradeManager upgrade = Find<UpgradeManager>();
-		upgrade.upgradePrice.transform.SetParent(Find<UIInventoryInformation>().partInformation.transform, false);
-		upgrade.sellPriceText.transform.SetParent(Find<UIInventoryInformation>().partInformation.transform, false);
+		foreach (TextMesh text in new[] { Find<UpgradeManager>().upgradePrice, Find<UpgradeManager>().sellPriceText })
+			text.transform.SetParent(Find<UIInventoryInformation>().partInformation.transform, false);
 		Find<InventoryManager>().pageText.transform.SetParent(Find<InventoryScroll>().transform, false);
 		Find<TutorialManager>().tutorialMessage.transform.position = UIOrigin;
 	}

@@ -105,7 +105,7 @@ public class FlightTests
 		TextWriter console = Console.Out;
 		StringWriter printed = new StringWriter();
 		Console.SetOut(printed);
-		// Flies until the fuel falls by more than its drain in one frame: the first crash (or crashes).
+		// Flies until the fuel falls by more than its drain in a frame: the first crash (or crashes at once).
 		float fuel = PlayerObject.Instance.currentEnergy;
 		for (int i = 0; i < 1800 && PlayerObject.Instance.currentEnergy > fuel - 5; i++)
 		{

@@ -313,18 +313,15 @@ public class MetaTests : IDisposable
 		Run("tap CreditsButton", "tap UIButtonForOptionMenu");
 		string rolling = HostRun.Screen();
 		// The credits rise from below the UI camera's view into it.
-		float[] heights = Enumerable.Range(0, 8).Select(i =>
-		{
-			float height = ui.WorldToScreenPoint(UIEndScreen.Instance.credits.position).y;
-			Run("wait 1");
-			return height;
-		}).ToArray();
+		float below = ui.WorldToScreenPoint(UIEndScreen.Instance.credits.position).y;
+		Run("wait 4");
+		float shown = ui.WorldToScreenPoint(UIEndScreen.Instance.credits.position).y;
 		Run("tap UIButtonForCreditSkip", "wait 2", "tap UIButtonForOptionMenu");
 		string skipped = HostRun.Screen();
 		Assert.Contains("block playing BlackAlphaOn1.0", rolling);
 		Assert.DoesNotContain("UIOptionMenu playing OpenOptionMenu", rolling);
 		Assert.Matches("tap: .* UIButtonForCreditSkip", rolling);
-		Assert.True(heights[0] < 0 && heights.Any(h => h > 0 && h < Screen.height), string.Join(" ", heights));
+		Assert.True(below < 0 && shown > 0 && shown < Screen.height, below + " " + shown);
 		Assert.Contains("block playing BlackAlphaOff1.0", skipped);
 		Assert.Contains("UIOptionMenu playing OpenOptionMenu", skipped);
 		Assert.DoesNotMatch("tap: .* UIButtonForCreditSkip", skipped);
