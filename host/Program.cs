@@ -103,13 +103,11 @@ public static class Program
 		return shared;
 	}
 
-	// Whether a camera sees this point.
-	static bool Seen(Vector3 world)
+	// Whether one of the cameras sees this point.
+	static bool Seen(Camera[] cameras, Vector3 world)
 	{
-		return EngineHost.Objects.Select(o => o.GetComponent<Camera>()).Any(c =>
+		return cameras.Any(c =>
 		{
-			if (c == null || !c.enabled || !c.gameObject.activeInHierarchy)
-				return false;
 			Vector3 p = c.WorldToScreenPoint(world);
 			return p.x >= 0 && p.y >= 0 && p.x <= Screen.width && p.y <= Screen.height;
 		});
@@ -156,10 +154,11 @@ public static class Program
 
 	public static void Show()
 	{
+		Camera[] cameras = EngineHost.Objects.Select(o => o.GetComponent<Camera>()).Where(c => c != null && c.enabled && c.gameObject.activeInHierarchy).ToArray();
 		foreach (GameObject go in EngineHost.Objects.Where(o => o.activeInHierarchy))
 		{
 			TextMesh t = go.GetComponent<TextMesh>();
-			if (t != null && !string.IsNullOrEmpty(t.text) && t.color.a > 0 && Seen(go.transform.position))
+			if (t != null && !string.IsNullOrEmpty(t.text) && t.color.a > 0 && Seen(cameras, go.transform.position))
 				Console.WriteLine("  " + go.name + ": " + t.text.Replace("\n", "\\n"));
 		}
 		foreach (GameObject go in EngineHost.Objects.Where(o => o.activeInHierarchy))
