@@ -2,17 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The give-up button shown in flight; its touch gives up the run (IngameUIManager.GiveUp), as the
-/// back key does.
+/// back key does. The open and close clips that follow each state change place it.
 /// </summary>
 public class ButtonObject : ObjectBase
 {
-	/// <summary>
-	/// Keeps the button where it stands; the open and close clips show and hide it.
-	/// </summary>
-	public override void SetState(ObjectState state)
-	{
-		Vector3 pos = cachedTransform.localPosition;
-		base.SetState(state);
-		cachedTransform.localPosition = pos;
-	}
 }
