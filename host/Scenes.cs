@@ -293,11 +293,10 @@ public static class Scenes
 		Find<UIButtonForRateReview>().Nextreviewpopup = next;
 		(next.YesButton = Find<UIButtonForRateAppstore>().gameObject).GetComponent<UIButtonForRateAppstore>().reviewpopup = next;
 
-		// The credits start at local (999, 999) and rise: their parent stands so that they cross the UI screen
-		// from below. They come first among the end screen's children, which the code counts.
-		Transform roll = Make("creditsRoll", Find<UIEndScreen>().transform).transform;
-		roll.localPosition = new Vector3(-999, -1004, 0);
-		Find<UIEndScreen>().credits = Make("credits", roll).transform;
+		// The credits stand below the UI screen and rise across it. They come first among the end screen's
+		// children, which the code counts.
+		Find<UIEndScreen>().credits = Make("credits", Find<UIEndScreen>().transform).transform;
+		Find<UIEndScreen>().credits.localPosition = new Vector3(0, -5, 0);
 
 		ui.noAdsButton = Find<UIButtonForNoAds>().gameObject;
 		(ui.closeOptionMenuButton = Button<UIButtonForOptionMenu>("UIButtonForOptionMenuClose")).GetComponent<UIButtonForOptionMenu>().show = false;

@@ -159,10 +159,10 @@ public class AudioManager : MonoBehaviour
             if(sfxObjectList[i] != null )
                 switch (i)
                 {
-                    // Restoring volume uses 0.3 instead of the 0.2 set in Awake, and FuelWarning
-                    // no longer loops after this.
+                    // Restoring volume uses 0.3 instead of the 0.2 set in Awake.
                     case (int)SFXType.Linker:
                     case (int)SFXType.BonusShip:
+                    case (int)SFXType.FuelWarning:
                         sfxObjectList[i].Set(sfxList[i], true, 0.3f, 1f, false)
                     .SetPriority(10);
                         break;

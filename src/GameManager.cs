@@ -120,14 +120,12 @@ public class GameManager : MonoBehaviour
             GoogleCloudMessageService.instance.RgisterDevice();
             GoogleCloudMessageService.instance.InitPushNotifications();
             GoogleCloudMessageService.instance.InitParsePushNotifications();
-            GoogleCloudMessageService.ActionCMDRegistrationResult += (result) =>
-            {
-                StartCoroutine (regParsePush(result.RegistrationDeviceId));  
-            };
+            GoogleCloudMessageService.ActionCMDRegistrationResult += OnRegistrationResult;
 
             //AndroidPushFixer 때문에 잠시 동안 푸시 토큰이 안나오던 문제!
             AndroidJavaObject currentActivity = new AndroidJavaObject("com.calnotix.AN_PushFixer");
             currentActivity.CallStatic("Fix");
+            currentActivity.Dispose();
             
         }
         else
@@ -139,6 +137,18 @@ public class GameManager : MonoBehaviour
         }
 
         Everyplay.ReadyForRecording += OnReadyForRecording;
+    }
+
+    void OnRegistrationResult(GCMRegistrationResult result)
+    {
+        StartCoroutine (regParsePush(result.RegistrationDeviceId));
+    }
+
+    // The static events outlive this scene: a reloaded scene's manager subscribes anew.
+    void OnDestroy()
+    {
+        GoogleCloudMessageService.ActionCMDRegistrationResult -= OnRegistrationResult;
+        Everyplay.ReadyForRecording -= OnReadyForRecording;
     }
 
     /// <summary>

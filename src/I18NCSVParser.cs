@@ -97,11 +97,13 @@ public class I18NCSVParser
             return;
         LanguageBag.Clear();
         // Every line needs at least 12 columns and a unique key; a shorter line or repeated key
-        // throws, including any trailing empty line.
+        // throws. Blank lines, such as the one after a final newline, are skipped.
         string[] lineArray = m_csvText.Split('\n');
 
         for (int i = 0; i < lineArray.Length; i++)
         {
+            if (string.IsNullOrWhiteSpace(lineArray[i]))
+                continue;
             string[] tabArray = lineArray[i].Split('\t');
 
             for (int j = 1; j < tabArray.Length; j++)

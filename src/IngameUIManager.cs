@@ -501,7 +501,7 @@ public class IngameUIManager : MonoBehaviour
 			// The running camera animation is stopped first so two animations do not fight over
 			// orthographicSize.
 			StopCoroutine("CameraAanim");
-			StartCoroutine (CameraAanim (false));
+			StartCoroutine ("CameraAanim", false);
 
 			GameManager.gameMode = GameManager.GameMode.UI;
 			if (giveupButton.currentState == ButtonObject.ObjectState.Active)
@@ -540,7 +540,7 @@ public class IngameUIManager : MonoBehaviour
 			MoveCenterPosition();
 
 			StopCoroutine("CameraAanim");
-			StartCoroutine (CameraAanim (true));
+			StartCoroutine ("CameraAanim", true);
 
 			GameManager.gameMode = GameManager.GameMode.Play;
 			refreshShipChild();
@@ -1744,6 +1744,7 @@ public class IngameUIManager : MonoBehaviour
 		string prevPush;
 		AndroidJavaObject obj = new AndroidJavaObject("com.calnotix.AN_PushFixer");
 		prevPush = obj.CallStatic<string>("GetPrevPush");
+		obj.Dispose();
 
 		string alert = getField("alert", prevPush);
 		string title = getField("title", prevPush);

@@ -129,8 +129,8 @@ public class InventoryManager : ObjectBase
 		}		
 		yield return null;
 
-		LoadReward();
 		LoadInventory();
+		LoadReward();
 	}
 
 	public void LoadReward()
@@ -160,6 +160,7 @@ public class InventoryManager : ObjectBase
 			}			
 		}
 		
+		SaveInventory();
 		PlayerPrefs.SetString("rewarddata", string.Empty);		
 	}
 	
@@ -410,8 +411,11 @@ public class InventoryManager : ObjectBase
 					switch(reward.objectType)
 					{
 						case PartType.Body:
-							item.count++;
-							bCreate = false;
+							if(item.bodyType == reward.bodyType)
+							{
+								item.count++;
+								bCreate = false;
+							}
 							break;
 						case PartType.Weapon:
 							if(item.weaponType == reward.weaponType)
@@ -441,6 +445,7 @@ public class InventoryManager : ObjectBase
 			switch(reward.objectType)
 			{
 				case PartType.Body:
+					item.bodyType = reward.bodyType;
 					item.level = reward.level;
 					break;
 				case PartType.Weapon:

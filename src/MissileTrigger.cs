@@ -33,7 +33,7 @@ public class MissileTrigger : ObjectBase{
     }
 
     public void CalMissile(MeteorObject meteor, string tag){
-        if(GameManager.isGamePause  && m_cachedMissilObject == null)
+        if(GameManager.isGamePause  || m_cachedMissilObject == null)
             return;
         LightingMissileObject tmpLighting = null;
         // An unrecognised tag does nothing.

@@ -138,9 +138,9 @@ public class NS_GameCenterManager : MonoBehaviour {
                       GameManager.upgradePart };
         for (int i = 0; i < tempNum; i++)
         {
-            // Progress is a fraction of the goal, e.g. 37 destroyed against 100 gives 0.37; values
-            // past the goal go above 1.
-            float temp = ((float)tempDataList[i] / (float)achievementGoal[i]);
+            // Progress is a percent of the goal, e.g. 37 destroyed against 100 gives 37; values
+            // past the goal go above 100.
+            float temp = ((float)tempDataList[i] / (float)achievementGoal[i]) * 100f;
 
             Social.ReportProgress(achievementID[i], temp,
              (bool success) =>
@@ -157,8 +157,8 @@ public class NS_GameCenterManager : MonoBehaviour {
     }
     public void ReportProgress(AchievementType name)
     {
-        // Reports full completion for a single achievement.
-        float temp = 1.0f;
+        // Reports full completion (100 percent) for a single achievement.
+        float temp = 100f;
         Social.ReportProgress(achievementID[((int)name)], temp,
          (bool success) =>
          {

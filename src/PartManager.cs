@@ -130,10 +130,11 @@ public class PartManager : ObjectBase
 
 		for (int i = 0; i < partObjectArray.Length; ++i)
 		{
-			// When both this part and the active part are bodies, marks this body's base point.
-			// The else-if below repeats the same two type tests, so its branch is never reached.
+			// When both this part and an attached active part are bodies, marks this body's base point;
+			// a body not yet attached marks the bodies it can swap with instead.
 			if (partObjectArray[i].partType == PartData.PartType.Body &&
-				activePart.partType == PartData.PartType.Body)
+				activePart.partType == PartData.PartType.Body &&
+				activePart.prevApo != null)
 			{
 				GameObject markObject = (GameObject)Instantiate(prefabAvailMark);
 				temp.Add(markObject);
@@ -961,7 +962,8 @@ public class PartManager : ObjectBase
 	{
 		if (dragPt == null)
 			return;
-		// The mouse position passes through ScreenToWorldPoint twice.
+		// The mouse position passes through ScreenToWorldPoint twice, as the collider bounds it is
+		// tested against passed through it once when the part was pressed.
 		var touchPos = CameraManager.Instance.cachedCamera.ScreenToWorldPoint(
 				CameraManager.Instance.cachedCamera.ScreenToWorldPoint(Input.mousePosition));
 

@@ -88,9 +88,7 @@ public class PartObject : ObjectBase {
            isDetach = false;
         } else
         {
-            // Uses world position as a local target, so both match only while the parent sits at
-            // the origin.
-            cachedTransform.localPosition = Vector2.Lerp(cachedTransform.position, targetPosForDetach, Time.deltaTime);
+            cachedTransform.position = Vector2.Lerp(cachedTransform.position, targetPosForDetach, Time.deltaTime);
         }
     }
 

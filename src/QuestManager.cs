@@ -208,29 +208,7 @@ public class QuestManager : MonoBehaviour {
 						QuestText.text = "0/" + questGoal;
 						break;
 					case QuestType.DestMeteorType:
-						// Higher levels widen the random pick of meteor types; the range passed to
-						// Util.Rand is 1 at levels 1-2, 2 at 3-4, 3 at 5, 4 above.
-						int Randmax = 1;
-						switch(GameManager.level) {
-							case 1:
-							case 2:
-								Randmax = 1;
-								break;
-							case 3:
-							case 4:
-								Randmax = 2;
-								break;
-							case 5:
-								Randmax = 3;
-								break;
-							default:
-								Randmax = 4;
-								break;
-						}
-						// The meteor type is rolled again here, so it may differ from the one
-						// shown in the offer caption.
-						int rnd = Util.Rand(0, Randmax);
-						GameManager.missionMeteorType = (MeteorManager.MeteorType)rnd;
+						// The meteor type is the one QuestCal rolled for the offer caption.
 						questGoal = 30 * GameManager.level;
 						QuestText.text = questStep + "/" + questGoal;
 						break;
@@ -259,7 +237,7 @@ public class QuestManager : MonoBehaviour {
 						Time.timeScale = 1.5f;
 						break;
 				}
-				QuestCaption.GetComponent<TextWrapper>().Set(QuestText.text);
+				QuestCaption.GetComponent<TextWrapper>().Set(QuestCaption.text);
 				SpritePopup.color = Color.white;
 				QuestTitle.color = Color.white;
 				// Popup toggles, so it closes an open popup when the quest starts.
@@ -373,8 +351,11 @@ public class QuestManager : MonoBehaviour {
 						Randmax = 4;
 						break;
 				}
-				int rnd = Util.Rand(0, Randmax);
-				GameManager.missionMeteorType = (MeteorManager.MeteorType)rnd;
+				// Higher levels widen the random pick of meteor types; a reload keeps the type.
+				if(!reload) {
+					int rnd = Util.Rand(0, Randmax);
+					GameManager.missionMeteorType = (MeteorManager.MeteorType)rnd;
+				}
 				questGoal = 30 * GameManager.level;
 				QuestCaption.text = I18NTexts.Get(QuestCaption, "QUEST_TYPEMETEOR", questGoal, GameManager.missionMeteorType);
 				break;
@@ -390,7 +371,8 @@ public class QuestManager : MonoBehaviour {
 				QuestCaption.text = I18NTexts.Get(QuestCaption, "QUEST_FUEL", questGoal);
 				break;
 			case QuestType.Speed:
-				questGoal = 30;
+				if(!reload)
+					questGoal = 30;
 				QuestCaption.text = I18NTexts.Get(QuestCaption, "QEUST_SPEED", (int)questGoal);
 				break;
 		}

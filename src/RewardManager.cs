@@ -182,8 +182,8 @@ public class RewardManager : ObjectBase {
 	/// <summary>
 	/// Ending reward, rolled once per cleared game. A roll of 0–50 grants a unique part; anything
 	/// higher grants an artifact. An artifact the player already owns starts a fresh run of this
-	/// coroutine, which rolls both stages again. Each artifact is therefore granted at most once,
-	/// because its PlayerPrefs flag is set to 1 when it is first given.
+	/// coroutine, which rolls both stages again, and ends this one. Each artifact is therefore
+	/// granted at most once, because its PlayerPrefs flag is set to 1 when it is first given.
 	/// </summary>
 	IEnumerator endingreward() {
 		int rewardRnd														= Util.Rand(0, 100);
@@ -261,6 +261,7 @@ public class RewardManager : ObjectBase {
 				// again instead of showing it.
 				if (PlayerPrefs.GetInt("ArtifactChargeFuel") == 1) {
 					StartCoroutine("endingreward");
+					yield break;
 				} else {
 					PlayerPrefs.SetInt("ArtifactChargeFuel", 1);
 					artifact[0].localPosition											= Vector2.zero;
@@ -271,6 +272,7 @@ public class RewardManager : ObjectBase {
 			else if (rnd >15 && rnd <= 30) {
 				if (PlayerPrefs.GetInt("ArtifactShockWave") == 1) {
 					StartCoroutine("endingreward");
+					yield break;
 				} else {
 					PlayerPrefs.SetInt("ArtifactShockWave", 1);
 					artifact[1].localPosition											= Vector2.zero;
@@ -281,6 +283,7 @@ public class RewardManager : ObjectBase {
 			else if (rnd >30 && rnd <= 45) {
 				if (PlayerPrefs.GetInt("ArtifactMoveSpeedUp") == 1) {
 					StartCoroutine("endingreward");
+					yield break;
 				} else {
 					PlayerPrefs.SetInt("ArtifactMoveSpeedUp", 1);
 					artifact[2].localPosition											= Vector2.zero;
@@ -291,6 +294,7 @@ public class RewardManager : ObjectBase {
 			else if (rnd >45 && rnd <= 60) {
 				if (PlayerPrefs.GetInt("ArtifactAssistanceFuel") == 1) {
 					StartCoroutine("endingreward");
+					yield break;
 				} else {
 					PlayerPrefs.SetInt("ArtifactAssistanceFuel", 1);
 					artifact[3].localPosition											= Vector2.zero;
@@ -301,6 +305,7 @@ public class RewardManager : ObjectBase {
 			else if (rnd >60 && rnd <= 75) {
 				if (PlayerPrefs.GetInt("ArtifactDiscountUpgrade") == 1) {
 					StartCoroutine("endingreward");
+					yield break;
 				} else {
 					PlayerPrefs.SetInt("ArtifactDiscountUpgrade", 1);
 					artifact[4].localPosition											= Vector2.zero;
@@ -311,6 +316,7 @@ public class RewardManager : ObjectBase {
 			else if (rnd >75 && rnd <= 90) {
 				if (PlayerPrefs.GetInt("ArtifactFortuneCookie") == 1) {
 					StartCoroutine("endingreward");
+					yield break;
 				} else {
 					PlayerPrefs.SetInt("ArtifactFortuneCookie", 1);
 					artifact[5].localPosition											= Vector2.zero;
@@ -321,6 +327,7 @@ public class RewardManager : ObjectBase {
 			else if (rnd >90 && rnd <= 95) {
 				if (PlayerPrefs.GetInt("FullThrottle") == 1) {
 					StartCoroutine("endingreward");
+					yield break;
 				} else {
 					PlayerPrefs.SetInt("FullThrottle", 1);
 					artifact[6].localPosition											= Vector2.zero;
@@ -330,6 +337,7 @@ public class RewardManager : ObjectBase {
 			} else {
 				if (PlayerPrefs.GetInt("GalaxyStrike") == 1) {
 					StartCoroutine("endingreward");
+					yield break;
 				} else {
 					PlayerPrefs.SetInt("GalaxyStrike", 1);
 					artifact[7].localPosition											= Vector2.zero;
@@ -353,7 +361,7 @@ public class RewardManager : ObjectBase {
 	/// <summary>
 	/// Grants one unique part, which is always level 8. Weapons stack only with an owned level-8
 	/// part of the same weapon type. Bodies stack with any owned level-8 body. Otherwise a new item
-	/// is written to the first index after the occupied ones.
+	/// is written to the first index after the occupied ones, if the inventory has room.
 	/// </summary>
 	void AddReward(PartData.PartType pType, PartData.WeaponType wType) {
 		// The count of non-null items is used as the index for a new item. This works only while
@@ -389,7 +397,7 @@ public class RewardManager : ObjectBase {
 					break;
 			}
 		}
-		if (isNotNew) {
+		if (isNotNew && slot < InventoryManager.Instance.inventoryData.items.Length) {
 			InventoryItem uniqueItem												= new InventoryItem();
 			uniqueItem.number														= slot;
 			uniqueItem.objectType													= pt;

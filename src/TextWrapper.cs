@@ -74,6 +74,7 @@ public class TextWrapper : MonoBehaviour {
         float targetWidth = (
             m_anchor == TextAnchor.LowerCenter || m_anchor == TextAnchor.MiddleCenter || m_anchor == TextAnchor.UpperCenter ?
                 _targetWidth : _targetWidth * 0.5f);
+        m_textMesh.text = m_text;
         if (m_wordWrap)
         {
             string[] words = m_text.Split(' ');

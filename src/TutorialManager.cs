@@ -95,8 +95,8 @@ public class TutorialManager : MonoBehaviour {
 		// Shows the hint for whatever step was saved in GameManager.tutorial, so a resumed
 		// tutorial picks up mid-way; note SetTurorial is not called here, so step-entry effects
 		// are not replayed.
-		SetTutorialText(GameManager.tutorial);
 		tutorialMessage.SetActive(false);
+		SetTutorialText(GameManager.tutorial);
 		tutorialArrow.SetActive(false);
 
 		tutorialVal = 0;

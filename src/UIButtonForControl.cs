@@ -86,11 +86,15 @@ public class UIButtonForControl : UIButton
 					if(GameManager.gameMode == GameManager.GameMode.Play)
 					{
 						// The second finger only sets the joystick origin when no first finger has
-						// already placed it (9999,9999 means hidden).
+						// already placed it (9999,9999 means hidden); else the first finger's stays.
 						if(press && firstPoint.localPosition == new Vector3(9999,9999,0)) 
 						{
 							isMoved = true;
 							firstPoint.localPosition = firstPos;
+						}
+						else
+						{
+							firstPos = firstPoint.position;
 						}
 					}
 					

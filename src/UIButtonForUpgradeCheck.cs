@@ -66,12 +66,13 @@ public class UIButtonForUpgradeCheck : UIButton
                 {
                     if (partsLevel >= 7) // 최대 7레벨
                     {
+                        UpgradeMaxText.color = Color.white;
                         StartCoroutine(HideTextUpgrade());
                         return;
                     }
                     else
                     {
-                        if (partsMoney >= GameManager.currentGold)
+                        if (partsMoney > GameManager.currentGold)
                         {
                             notEnoughMoneyText.color = Color.white;
                             StartCoroutine(HideTextMoney());

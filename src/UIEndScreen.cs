@@ -22,6 +22,7 @@ public class UIEndScreen : ObjectBase
     private bool _isEnding;
     private bool _isCredit;
     private GameManager.GameMode m_mode;
+    private Vector3 m_creditsStart;
 
     public static UIEndScreen Instance
     {
@@ -35,6 +36,12 @@ public class UIEndScreen : ObjectBase
     {
         base.Awake();
         m_Instance = this;
+    }
+
+    void Start()
+    {
+        // Where the credits stand in the scene, below the screen: Show starts them there again.
+        m_creditsStart = credits.localPosition;
     }
 
     /// <summary>
@@ -167,7 +174,7 @@ public class UIEndScreen : ObjectBase
         GameManager.gameMode = GameManager.GameMode.Block;
 
         transform.GetChild(3).gameObject.SetActive(true);
-        credits.localPosition = new Vector2(999, 999);
+        credits.localPosition = m_creditsStart;
         block.Play("BlackAlphaOn1.0");
         yield return new WaitForSeconds(1.5f);
         yield return new WaitForSeconds(15f);

@@ -55,8 +55,9 @@ public class UII18NLabel : MonoBehaviour
 
         Set(label, isTitle);
 
-        // The default size is re-read each time, so it reflects whatever size the label has now.
-        defaultFontSize = label.fontSize;
+        // The label's own size, read before any language overrides it.
+        if (defaultFontSize == 0)
+            defaultFontSize = label.fontSize;
         if (isUseFontSizeSetter)
         {
             if (fontSize[(int)appliedLanguage] == 0)

@@ -123,6 +123,8 @@ public class FlightTests
 	{
 		Start(Save(Fleet()));
 		Run(Launch);
+		// The low-fuel warning repeats until it is stopped.
+		Assert.True(AudioManager.Instance.sfxObjectList[(int)AudioManager.SFXType.FuelWarning].source.loop);
 		Run("wait 25");
 		float before = Fuel();
 		Assert.InRange(before, 860, 866);
@@ -215,6 +217,39 @@ public class FlightTests
 		Assert.Contains("levelText: LEVEL 2-1", shows[3]);
 		Assert.Equal("1", HostRun.Saved(save, "level"));
 		Assert.Equal("1", HostRun.Saved(save, "GameClearCount"));
+	}
+
+	// An artifact the pilot owns rolls the ending reward again, and only the new roll goes on; a full inventory
+	// leaves no room for a unique part, and the reward still ends.
+	[Fact]
+	public void J15_AnOwnedArtifactRollsTheEndingRewardAgainAndAFullInventoryStillEndsIt()
+	{
+		InventoryItem[] full = Enumerable.Range(0, 100).Select(i => new InventoryItem { objectType = PartType.Weapon, weaponType = WeaponType.Laser, level = 1, count = 1, partVersion = 1 }).ToArray();
+		Start(Save(0, Ship(), full));
+		Run("tap UIButtonForMainStart", "wait 3");
+		foreach (string artifact in new[] { "ArtifactChargeFuel", "ArtifactShockWave", "ArtifactMoveSpeedUp", "ArtifactAssistanceFuel", "ArtifactDiscountUpgrade", "ArtifactFortuneCookie", "FullThrottle", "GalaxyStrike" })
+			PlayerPrefs.SetInt(artifact, 1);
+		long playTime = GameManager.playTime;
+		GameManager.playTime = TimeSpan.TicksPerSecond;
+		TextWriter console = Console.Out;
+		StringWriter printed = new StringWriter();
+		Console.SetOut(printed);
+		try
+		{
+			// Each reward reports the play time once; a roll left running would report it again.
+			for (int i = 1; i <= 10; i++)
+			{
+				RewardManager.Instance.StartCoroutine("endingreward");
+				Run("wait 1");
+				RewardManager.Instance.StopAllCoroutines();
+				Assert.Equal(i, Regex.Matches(printed.ToString(), "on YOUR_LEADERBOARD_ID_PLAYTIME").Count);
+			}
+		}
+		finally
+		{
+			Console.SetOut(console);
+			GameManager.playTime = playTime;
+		}
 	}
 
 	[Fact]

@@ -165,6 +165,42 @@ public class HangarTests
 		Assert.DoesNotContain("artifactDictionary", s[3]);
 	}
 
+	// A reward waiting in the save joins the saved inventory at the start, each body kept to its own type, and is saved.
+	[Fact]
+	public void APendingRewardJoinsTheSavedInventoryWithItsBodyType()
+	{
+		InventoryData reward = new InventoryData();
+		reward.items[0] = Item(PartType.Body, (int)BodyType.Teleport, 3);
+		reward.items[1] = Item(PartType.Weapon, (int)WeaponType.Laser, 2);
+		string save = Save(0, Ship(), Item(PartType.Body, (int)BodyType.BodyFuelUp, 3));
+		System.IO.File.AppendAllLines(save, new[] { "rewarddata\tstring\t" + Data(reward) });
+		HostRun.Play(save, "wait 1");
+		InventoryData saved = (InventoryData)NCLibrary.Util.DeserializeFromStream(new System.IO.MemoryStream(System.Convert.FromBase64String(Saved(save, "invendata"))));
+		string[] items = saved.items.Where(i => i != null).Select(i => i.objectType + " " + (i.objectType == PartType.Body ? i.bodyType.ToString() : i.weaponType.ToString()) + " " + i.level + " x" + i.count).OrderBy(i => i).ToArray();
+		Assert.Equal(new[] { "Body BodyFuelUp 3 x1", "Body Teleport 3 x1", "Weapon Laser 2 x1" }, items);
+		Assert.Equal("", Saved(save, "rewarddata"));
+	}
+
+	// A part knocked off the ship flies three times its offset out and stops there, wherever its new parent stands.
+	[Fact]
+	public void ADetachedPartStopsAtItsTargetUnderAMovedParent()
+	{
+		EngineHost.Reset();
+		Transform parent = new GameObject("ObjectManager").transform;
+		parent.position = new Vector3(5, 2, 0);
+		GameObject go = new GameObject("part");
+		new GameObject("Body").transform.SetParent(go.transform);
+		new GameObject("Body").AddComponent<SpriteRenderer>().transform.SetParent(go.transform.GetChild(0));
+		go.transform.SetParent(parent);
+		go.transform.position = new Vector3(6, 2, 0);
+		PartObject part = go.AddComponent<PartObject>();
+		part.SetDetach(new Vector2(5.5f, 2));
+		for (int i = 0; i < 600 && part.isDetach; i++)
+			EngineHost.Frame();
+		Assert.False(part.isDetach);
+		Assert.True(Vector2.Distance(go.transform.position, new Vector2(7.5f, 2)) < 0.01f, go.transform.position.ToString());
+	}
+
 	// Rules: same type and level stack; the list runs by level down, bodies before weapons, types down.
 	[Fact]
 	public void InventoryStacksTheSamePartAndSortsByLevelThenKind()

@@ -37,7 +37,7 @@ public static class HostRun
 		return root;
 	}
 
-	static string Data(object o) => Convert.ToBase64String(NCLibrary.Util.SerializeToStream(o).ToArray());
+	public static string Data(object o) => Convert.ToBase64String(NCLibrary.Util.SerializeToStream(o).ToArray());
 
 	// A save past the tutorial with this ship and these lines.
 	public static string Save(PartData ship, params string[] lines)

@@ -126,6 +126,62 @@ public class MetaTests : IDisposable
 		Assert.Equal(QuestManager.QuestState.Waiting, quest.currentQuestState);
 	}
 
+	// The meteor kind a quest offer names is the one the accepted quest counts.
+	[Fact]
+	public void AnAcceptedMeteorKindQuestCountsTheKindItsOfferNamed()
+	{
+		Start(PastTutorial, "level int 3");
+		QuestManager quest = QuestManager.Instance;
+		quest.currentQuestType = QuestManager.QuestType.DestMeteorType;
+		for (int i = 0; i < 10; i++)
+		{
+			GameManager.missionMeteorType = (MeteorManager.MeteorType)(i % 3);
+			quest.NextState(QuestManager.QuestState.Questing);
+			Assert.Equal((MeteorManager.MeteorType)(i % 3), GameManager.missionMeteorType);
+		}
+	}
+
+	// Rules of texts: a wrapped text of one word shows whole; a label's size in a language given none is its own.
+	[Fact]
+	public void AOneWordTextShowsAndALabelKeepsItsOwnSizeInALanguageWithoutOne()
+	{
+		Start(PastTutorial);
+		TextMesh caption = QuestManager.Instance.QuestCaption;
+		caption.GetComponent<TextWrapper>().Set("Two words");
+		Run("wait 0.1");
+		caption.GetComponent<TextWrapper>().Set("One");
+		Run("wait 0.1");
+		Assert.Equal("One", caption.text);
+
+		// The fonts a label takes come from the FontHelper resource.
+		FontHelper fonts = new GameObject("FontHelper").AddComponent<FontHelper>();
+		fonts.fontEnglish = fonts.fontKorean = fonts.fontKoreanTitle = new Font();
+		EngineHost.RegisterResource("FontHelper", fonts.gameObject);
+		GameObject go = new GameObject("label");
+		go.SetActive(false);
+		UII18NLabel label = go.AddComponent<UII18NLabel>();
+		label.label = go.AddComponent<TextMesh>();
+		label.label.fontSize = 30;
+		label.id = "MOTHER_NAME";
+		label.isUseFontSizeSetter = true;
+		label.fontSize[(int)I18NLanguage.English] = 50;
+		I18NTexts.currentLanguage = I18NLanguage.English;
+		UII18NLabel.NotifyAll();
+		go.SetActive(true);
+		Assert.Equal(50, label.label.fontSize);
+		try
+		{
+			I18NTexts.currentLanguage = I18NLanguage.Korean;
+			UII18NLabel.NotifyAll();
+			Assert.Equal(30, label.label.fontSize);
+		}
+		finally
+		{
+			I18NTexts.currentLanguage = I18NLanguage.English;
+			UII18NLabel.NotifyAll();
+		}
+	}
+
 	[Fact]
 	public void PurchasesAndRestoreComeBackUnpaid()
 	{
@@ -191,6 +247,10 @@ public class MetaTests : IDisposable
 	[Fact]
 	public void AchievementsInTheHangarAndEndingScoresOnTheLeaderboard()
 	{
+		// Progress goes in percent of each goal: 50 crashes of 100.
+		string half = HostRun.Play(HostRun.Save(PastTutorial, "achievementData string " + HostRun.Data(new AchievementData { crash = 50 })), "tap UIButtonForMainStart", "wait 2");
+		Assert.Contains("[Social] achievement YOUR_ACHIEVEMENT_ID_01 progress 50", half);
+
 		Start(PastTutorial, "level int 7", "review int 1");
 		Assert.Contains("[Social] signed in", output.ToString());
 		Assert.Contains("[Social] achievement YOUR_ACHIEVEMENT_ID_13 progress 0", output.ToString());
@@ -259,7 +319,15 @@ public class MetaTests : IDisposable
 			() => Steer(DestinationManager.Instance.destinationObject.cachedTransform.position, 3));
 		Until(() => GameManager.tutorial == 28, 20);
 		Assert.Equal(Enumerable.Range(0, 29), hints.OrderBy(i => i));
+		Assert.Contains("[Social] achievement YOUR_ACHIEVEMENT_ID_17 progress 100", output.ToString());
 		Until(() => QuestManager.Instance.ButtonSee.activeSelf, 200);
+	}
+
+	// A pilot who stopped mid-way sees the saved step's hint as the game starts.
+	[Fact]
+	public void AResumedTutorialShowsTheSavedStepsHint()
+	{
+		Assert.Contains("tutorialText: Touch the give-up button", HostRun.Play(HostRun.Save("tutorial int 14"), "show"));
 	}
 
 	[Fact]
@@ -318,10 +386,13 @@ public class MetaTests : IDisposable
 		float shown = ui.WorldToScreenPoint(UIEndScreen.Instance.credits.position).y;
 		Run("tap UIButtonForCreditSkip", "wait 2", "tap UIButtonForOptionMenu");
 		string skipped = HostRun.Screen();
+		// Skipped credits are put away; the next roll starts below the screen again.
+		Run("tap UIButtonForOptionMenuClose", "tap CreditsButton");
+		float again = ui.WorldToScreenPoint(UIEndScreen.Instance.credits.position).y;
 		Assert.Contains("block playing BlackAlphaOn1.0", rolling);
 		Assert.DoesNotContain("UIOptionMenu playing OpenOptionMenu", rolling);
 		Assert.Matches("tap: .* UIButtonForCreditSkip", rolling);
-		Assert.True(below < 0 && shown > 0 && shown < Screen.height, below + " " + shown);
+		Assert.True(below < 0 && shown > 0 && shown < Screen.height && again < 0, below + " " + shown + " " + again);
 		Assert.Contains("block playing BlackAlphaOff1.0", skipped);
 		Assert.Contains("UIOptionMenu playing OpenOptionMenu", skipped);
 		Assert.DoesNotMatch("tap: .* UIButtonForCreditSkip", skipped);
@@ -334,7 +405,7 @@ public class MetaTests : IDisposable
 		I18NLanguage language = I18NTexts.currentLanguage;
 		try
 		{
-			I18NCSVParser.SetCSV("A\tko^2\ten\tzh\ttr\tfr\tes\tde\tpt\tru\tpl\tja {0}\nB\t1\t2\t3\t4\t5\t6\t7\t8\t9\t10\t11");
+			I18NCSVParser.SetCSV("A\tko^2\ten\tzh\ttr\tfr\tes\tde\tpt\tru\tpl\tja {0}\nB\t1\t2\t3\t4\t5\t6\t7\t8\t9\t10\t11\n");
 			Assert.False(I18NCSVParser.IsLoad);
 			I18NCSVParser.Instance.Load();
 			Assert.Equal("ko\n2", I18NCSVParser.LanguageBag["A"].korean);

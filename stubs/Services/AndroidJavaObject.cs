@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         // Java class name -> its static methods (method name, arguments -> result).
         private static readonly Dictionary<string, Func<string, object[], object>> classes =
@@ -32,6 +32,11 @@ namespace UnityEngine
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
         {
             return (ReturnType)javaClass(methodName, args);
+        }
+
+        // Releases the Java reference; there is none here.
+        public void Dispose()
+        {
         }
     }
 }
