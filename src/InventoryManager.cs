@@ -10,7 +10,7 @@ public class InventoryManager : ObjectBase
 {
 	public static bool isCreated;
 	
-	List<InventoryObject> m_inventoryOnjectList;
+	List<InventoryObject> m_inventoryObjectList;
 
 	InventoryData m_inventoryData = new InventoryData();
 	InventoryData m_rewardData = new InventoryData();
@@ -76,16 +76,16 @@ public class InventoryManager : ObjectBase
 		base.Awake();
 		m_instance = this;
 
-		m_inventoryOnjectList = new List<InventoryObject>();
+		m_inventoryObjectList = new List<InventoryObject>();
 		ObjectManager.totalNormalBodyCount = 0;
 	}
 	
 	public void refreshButtons()
 	{
 		selectedInventoryObject = null;
-		for (int i = 0; i < m_inventoryOnjectList.Count; ++i)
+		for (int i = 0; i < m_inventoryObjectList.Count; ++i)
 		{
-			m_inventoryOnjectList[i].refreshButton();
+			m_inventoryObjectList[i].refreshButton();
 		}
 	}
 
@@ -675,7 +675,7 @@ public class InventoryManager : ObjectBase
 		sortInventory();
 		inventoryScroll.refreshList();
 		
-		m_inventoryOnjectList.Clear();
+		m_inventoryObjectList.Clear();
 		
 		for( int i = 0; i < inventoryData.items.Length; i++ )
 		{
@@ -688,7 +688,7 @@ public class InventoryManager : ObjectBase
 						{
 							InventoryBodyObject partObject = bodyItem[j];														
 														
-							m_inventoryOnjectList.Add( partObject as InventoryObject );
+							m_inventoryObjectList.Add( partObject as InventoryObject );
 									
 							if(partObject.currentState == InventoryObject.ObjectState.Inactive)
 							{
@@ -705,7 +705,7 @@ public class InventoryManager : ObjectBase
 						{
 							InventoryWeaponObject partObject = weaponItem[j];														
 														
-							m_inventoryOnjectList.Add( partObject as InventoryObject );
+							m_inventoryObjectList.Add( partObject as InventoryObject );
 									
 							if(partObject.currentState == InventoryObject.ObjectState.Inactive)
 							{
@@ -732,9 +732,9 @@ public class InventoryManager : ObjectBase
 	{
 		PartData.PartType type = po.partData.type;
 		
-		for( int i = 0; i < m_inventoryOnjectList.Count; i++ )
+		for( int i = 0; i < m_inventoryObjectList.Count; i++ )
 		{
-			InventoryObject pobj = m_inventoryOnjectList[i];
+			InventoryObject pobj = m_inventoryObjectList[i];
 			
 			if(pobj != null)
 			{
