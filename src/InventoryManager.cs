@@ -318,9 +318,9 @@ public class InventoryManager : ObjectBase
 					switch(type)
 					{
 						case PartType.Body:
-							BodyObject boyObject = po.GetComponent<BodyObject>();
+							BodyObject bodyObject = po.GetComponent<BodyObject>();
 						
-							if(item.level == boyObject.level && item.bodyType == boyObject.type)
+							if(item.level == bodyObject.level && item.bodyType == bodyObject.type)
 							{
 								//가지고 있는 아이템일 때
 								item.count++;
@@ -742,14 +742,14 @@ public class InventoryManager : ObjectBase
 				switch(type)
 				{
 					case PartType.Body:
-						InventoryBodyObject boyObject = pobj.GetComponent<InventoryBodyObject>();
-						if(boyObject != null)
+						InventoryBodyObject bodyObject = pobj.GetComponent<InventoryBodyObject>();
+						if(bodyObject != null)
 						{
-							item = boyObject.item;
+							item = bodyObject.item;
 							
-							BodyObject targetBoyObject = po.GetComponent<BodyObject>();
+							BodyObject targetBodyObject = po.GetComponent<BodyObject>();
 							
-							if(item.level == targetBoyObject.level && item.bodyType == targetBoyObject.type)
+							if(item.level == targetBodyObject.level && item.bodyType == targetBodyObject.type)
 							{							
 								return pobj ;
 							}
