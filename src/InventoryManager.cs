@@ -688,7 +688,7 @@ public class InventoryManager : ObjectBase
 						{
 							InventoryBodyObject partObject = bodyItem[j];														
 														
-							m_inventoryObjectList.Add( partObject as InventoryObject );
+							m_inventoryObjectList.Add( partObject );
 									
 							if(partObject.currentState == InventoryObject.ObjectState.Inactive)
 							{
@@ -705,7 +705,7 @@ public class InventoryManager : ObjectBase
 						{
 							InventoryWeaponObject partObject = weaponItem[j];														
 														
-							m_inventoryObjectList.Add( partObject as InventoryObject );
+							m_inventoryObjectList.Add( partObject );
 									
 							if(partObject.currentState == InventoryObject.ObjectState.Inactive)
 							{

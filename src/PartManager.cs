@@ -179,7 +179,7 @@ public class PartManager : ObjectBase
 		bool isFindAround = false;
 		for (int i = 0; i < parts.Count; i++)
 		{
-			PartObject tempPt = parts[i] as PartObject;
+			PartObject tempPt = parts[i];
 			if (tempPt.basePoint != activePartPoint &&
 				tempPt.partType == PartData.PartType.Body)
 			{
@@ -206,7 +206,7 @@ public class PartManager : ObjectBase
 			float selectApDist = 1;
 			for (int i = 0; i < selectPt.attachPoint.Count; i++)
 			{
-				AttachPointObject tempAp = selectPt.attachPoint[i] as AttachPointObject;
+				AttachPointObject tempAp = selectPt.attachPoint[i];
 				float tempApDist = Vector2.Distance(tempAp.cachedTransform.position, activePart.BodyObject.position);
 				if (tempApDist < selectApDist)
 				{
@@ -264,7 +264,7 @@ public class PartManager : ObjectBase
 			{
 				for (int i = 0; i < selectPt.attachPoint.Count; i++)
 				{
-					AttachPointObject tempAp = selectPt.attachPoint[i] as AttachPointObject;
+					AttachPointObject tempAp = selectPt.attachPoint[i];
 					if (tempAp == selectAp)
 					{
 						selectPoint.position = tempAp.cachedTransform.position;

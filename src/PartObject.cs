@@ -104,7 +104,7 @@ public class PartObject : ObjectBase {
 
         targetPosForDetach = (Vector2)cachedTransform.position - reversePos;
 
-        targetPosForDetach = (Vector2)cachedTransform.position + (Vector2)targetPosForDetach * 3.0f;		
+        targetPosForDetach = (Vector2)cachedTransform.position + targetPosForDetach * 3.0f;		
 	}
 
     Vector3 targetPosForNew;
