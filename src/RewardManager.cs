@@ -55,9 +55,9 @@ public class RewardManager : ObjectBase {
 			if (PlayerPrefs.GetInt("GameClearCount") == 0) {
 				PlayerPrefs.SetInt("GameClearCount", GameManager.clearGame);
 			} else {
-				int	countNotClear = PlayerPrefs.GetInt("GameClearCount");
-				countNotClear		  += 1;
-				PlayerPrefs.SetInt("GameClearCount", countNotClear);
+				int	clearCount = PlayerPrefs.GetInt("GameClearCount");
+				clearCount		  += 1;
+				PlayerPrefs.SetInt("GameClearCount", clearCount);
 			}
 			GameManager.isGamePause = true;
 			bg.localPosition 					= Vector2.zero;
@@ -372,7 +372,7 @@ public class RewardManager : ObjectBase {
 			if (InventoryManager.Instance.inventoryData.items[i] != null)
 				slot																++;
 		}
-		bool isNotNew																= true;
+		bool isNew																= true;
 		PartData.PartType	pt													= pType;
 		PartData.WeaponType	wt													= wType;
 		for (int i = 0; i < InventoryManager.Instance.inventoryData.items.Length; i++) {
@@ -382,22 +382,22 @@ public class RewardManager : ObjectBase {
 					switch (pt) {
 					case PartData.PartType.Body:
 						item.count++;
-						isNotNew			= false;
+						isNew			= false;
 						break;
 					case PartData.PartType.Weapon:
 						if (item.weaponType == wt) {
 							item.count++;
-							isNotNew		= false;
+							isNew		= false;
 						}
 						break;
 					}
 				}
 				// Stop at the first match so that one draw raises only one stack's count.
-				if (!isNotNew)
+				if (!isNew)
 					break;
 			}
 		}
-		if (isNotNew && slot < InventoryManager.Instance.inventoryData.items.Length) {
+		if (isNew && slot < InventoryManager.Instance.inventoryData.items.Length) {
 			InventoryItem uniqueItem												= new InventoryItem();
 			uniqueItem.number														= slot;
 			uniqueItem.objectType													= pt;
