@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class UIButtonForPartsCloseButton : UIButton
 {
-    private static UIButtonForPartsCloseButton m_intance;
+    private static UIButtonForPartsCloseButton m_instance;
     public static UIButtonForPartsCloseButton Instance
     {
         get
         {
-            return m_intance;
+            return m_instance;
         }
     }
     public Animation closePartsDictionary;
@@ -21,7 +21,7 @@ public class UIButtonForPartsCloseButton : UIButton
     public bool isUpgrade = false;
     void Awake()
     {
-        m_intance = this;
+        m_instance = this;
     }
 
     /// <summary>
