@@ -393,7 +393,7 @@ public class UpgradeManager : MonoBehaviour
         {
             // The grid point is read before the link is cleared, because clearing it removes the
             // path to it.
-            PartPoint part = selectedPart.parentPart.attachPoint[selectedPart.parentData.attachedId].pointInfo;
+            PartPoint point = selectedPart.parentPart.attachPoint[selectedPart.parentData.attachedId].pointInfo;
             selectedPart.parentPart.attachPoint[selectedPart.parentData.attachedId].attachedPart = null;
             selectedPart.parentData.partData.attachedPart[selectedPart.parentData.attachedId] = null;
             selectedPart.parentData = null;
@@ -402,12 +402,12 @@ public class UpgradeManager : MonoBehaviour
             // are freed.
             if (selectedPart.attachPoint.Count == 0)
             {
-                PartManager.Instance.SetPointArray(part.firstX, part.firstY, false);
+                PartManager.Instance.SetPointArray(point.firstX, point.firstY, false);
             }
             else
             {
-                PartManager.Instance.SetPointArray(part.firstX,       part.firstY, false);
-                PartManager.Instance.SetPointArray(part.secondX, part.secondY, false);
+                PartManager.Instance.SetPointArray(point.firstX,       point.firstY, false);
+                PartManager.Instance.SetPointArray(point.secondX, point.secondY, false);
             }
         }
 
