@@ -168,10 +168,7 @@ public class InventoryManager : ObjectBase
 	{
 		sortInventory(); // it can be made error, so make right sort data.
 		
-		InventoryData saveInventory = inventoryData;
-		
-		object changingObject = saveInventory;		
-		byte[] bytes = Util.SerializeToStream(changingObject).ToArray();		
+		byte[] bytes = Util.SerializeToStream(inventoryData).ToArray();		
 		string converted = System.Convert.ToBase64String( bytes );
 		
 		PlayerPrefs.SetString("invendata", converted);

@@ -907,10 +907,7 @@ public class PartManager : ObjectBase
 		if (3 < fX && fX < 47 &&
 			3 < fY && fY < 47)
 		{
-			bool isAble = false;
-			isAble = partArray[fX, fY] == 0 ? true : false;
-
-			return isAble;
+			return partArray[fX, fY] == 0;
 		}
 		else
 		{
@@ -930,10 +927,7 @@ public class PartManager : ObjectBase
 			3 < sX && sX < 47 &&
 			3 < sY && sY < 47)
 		{
-			bool isAble = false;
-			isAble = partArray[fX, fY] == 0 && partArray[sX, sY] == 0 ? true : false;
-
-			return isAble;
+			return partArray[fX, fY] == 0 && partArray[sX, sY] == 0;
 		}
 		else
 		{

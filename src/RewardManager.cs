@@ -363,7 +363,7 @@ public class RewardManager : ObjectBase {
 	/// part of the same weapon type. Bodies stack with any owned level-8 body. Otherwise a new item
 	/// is written to the first index after the occupied ones, if the inventory has room.
 	/// </summary>
-	void AddReward(PartData.PartType pType, PartData.WeaponType wType) {
+	void AddReward(PartData.PartType pt, PartData.WeaponType wt) {
 		// The count of non-null items is used as the index for a new item. This works only while
 		// occupied slots form an unbroken run from index 0. A gap would cause an existing item to
 		// be overwritten.
@@ -373,8 +373,6 @@ public class RewardManager : ObjectBase {
 				slot																++;
 		}
 		bool isNew																= true;
-		PartData.PartType	pt													= pType;
-		PartData.WeaponType	wt													= wType;
 		for (int i = 0; i < InventoryManager.Instance.inventoryData.items.Length; i++) {
 			InventoryItem item														= InventoryManager.Instance.inventoryData.items[i];
 			if (item != null) {

@@ -101,9 +101,7 @@ public class UIInventoryInformation : MonoBehaviour
     /// </summary>
     public static string getCalculatedAttackSpeed (float originSpeed)
     {
-        float speed = 0;
-
-        speed = Mathf.Pow (originSpeed, -1);
+        float speed = Mathf.Pow (originSpeed, -1);
 
         return speed.ToString ("f2");
     }
