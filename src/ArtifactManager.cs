@@ -58,7 +58,7 @@ public class ArtifactManager : MonoBehaviour
             if (m_shockWaveTimer >= shockWaveTime)
             {
                 m_shockWaveTimer = 0;
-                MeteorManager.Instance.DetroyNearMeteor(false);
+                MeteorManager.Instance.DestroyNearMeteor(false);
             }
         }
     }

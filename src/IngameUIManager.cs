@@ -684,7 +684,7 @@ public class IngameUIManager : MonoBehaviour
 		if (!isGiveup)
 		{
 			detroyParticle.Play ();
-			MeteorManager.Instance.DetroyNearMeteor (isGiveup);
+			MeteorManager.Instance.DestroyNearMeteor (isGiveup);
 		}
 		if (isGiveup || PlayerObject.Instance.isCrash)
 		{

@@ -325,7 +325,7 @@ public class MeteorManager : ObjectBase {
 	/// Zeroes energy and deals 0 damage to each meteor within 4 units of the player, leaving
 	/// decreaseHP to finish it.
 	/// </summary>
-	public void DetroyNearMeteor(bool isGiveup)
+	public void DestroyNearMeteor(bool isGiveup)
 	{
 		AudioManager.Instance.PlaySFX(AudioManager.SFXType.ShockWave, true);
 

@@ -480,7 +480,7 @@ public class MeteorObject : ObjectBase
     /// <summary>
     /// Destroys the meteor after a delay, through the normal destruction path.
     /// </summary>
-    public IEnumerator DetroyMeteor(float time , bool isGiveup)
+    public IEnumerator DestroyMeteor(float time , bool isGiveup)
     {
 
         yield return new WaitForSeconds(time);
