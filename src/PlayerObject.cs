@@ -56,7 +56,7 @@ public class PlayerObject : ObjectBase
     public bool isMove = false;
     public bool isTeleportOn = false;
 
-    public static bool isFirtRotSet = false;
+    public static bool isFirstRotSet = false;
     public static float firstRotPrefix = 0;
     private float m_dragAngle = 0;
 
@@ -309,9 +309,9 @@ public class PlayerObject : ObjectBase
 
         // The first touch records its angle as the zero point, so the ship does not snap to the
         // finger.
-        if (isFirtRotSet)
+        if (isFirstRotSet)
         {
-            isFirtRotSet = false;
+            isFirstRotSet = false;
             firstRotPrefix = targetAngle;
             m_dragAngle = targetAngle;
         }

@@ -76,7 +76,7 @@ public class UIButtonForControl : UIButton
 						
 						IngameUIManager.Instance.spaceShipState(true, false);
 						PlayerObject.Instance.ControlPress(press);
-						PlayerObject.isFirtRotSet = true;
+						PlayerObject.isFirstRotSet = true;
 					}		             
 		             						
 					break;
