@@ -50,10 +50,10 @@ public class GuidedMissileObject : MissileObject
 
             if(guidedMeteor != null)
             {
-                Vector2 tagetDir = guidedMeteor.cachedTransform.position - this.cachedTransform.localPosition;
+                Vector2 targetDir = guidedMeteor.cachedTransform.position - this.cachedTransform.localPosition;
                 // Converts the target direction to degrees for a Z rotation, e.g. a target
                 // straight above gives 90.
-                float angle = Mathf.Atan2(tagetDir.y, tagetDir.x) * 180 / Mathf.PI;
+                float angle = Mathf.Atan2(targetDir.y, targetDir.x) * 180 / Mathf.PI;
                 this.cachedTransform.localRotation = Quaternion.Lerp(this.cachedTransform.localRotation, Quaternion.Euler(0, 0, angle), Time.deltaTime * 10f);
             }
             return;
