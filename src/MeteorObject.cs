@@ -128,7 +128,7 @@ public class MeteorObject : ObjectBase
                 targetDir = dirSurround;
             }
 
-            float emergyPower;
+            float energyPower;
 
             switch(meteorType)
             {
@@ -172,15 +172,15 @@ public class MeteorObject : ObjectBase
                 {
                     moveSpeed = 0.7f + (GameManager.level * 0.05f);
 
-                    emergyPower = 0.5f;
+                    energyPower = 0.5f;
 
                     // Before the first clear, big, fast and division meteors use a lower energy
                     // factor.
                     if (GameManager.clearGame == 0)
                     {
-                        emergyPower = 0.4f;
+                        energyPower = 0.4f;
                     }
-                    this.currentEnergy = 0.1f + ( GameManager.level * emergyPower * GameManager.level ) + (GameManager.clearGame * 12.0f);
+                    this.currentEnergy = 0.1f + ( GameManager.level * energyPower * GameManager.level ) + (GameManager.clearGame * 12.0f);
 
                     this.meteorSize = 1.3f +  ( GameManager.level * 0.3f);
                     this.meteorImage.cachedSpriteRenderer.sprite = MeteorManager.Instance.meteorSprite[(int)meteorType];
@@ -197,13 +197,13 @@ public class MeteorObject : ObjectBase
                 {
                     moveSpeed = 2.5f + ( GameManager.level * 0.3f);
 
-                    emergyPower = 0.3f;
+                    energyPower = 0.3f;
                     if (GameManager.clearGame == 0)
                     {
-                        emergyPower = 0.2f;
+                        energyPower = 0.2f;
                     }
 
-                    this.currentEnergy =  0.8f +( GameManager.level * emergyPower * GameManager.level ) + (GameManager.clearGame * 4.5f);
+                    this.currentEnergy =  0.8f +( GameManager.level * energyPower * GameManager.level ) + (GameManager.clearGame * 4.5f);
                     this.meteorSize = 0.8f + (GameManager.level * 0.1f);
                     this.meteorImage.cachedSpriteRenderer.sprite = MeteorManager.Instance.meteorSprite[(int)meteorType];
 
@@ -219,12 +219,12 @@ public class MeteorObject : ObjectBase
                 {
                     moveSpeed = 0.5f + ( GameManager.level * 0.2f);
 
-                    emergyPower = 0.4f;
+                    energyPower = 0.4f;
                     if (GameManager.clearGame == 0)
                     {
-                        emergyPower = 0.3f;
+                        energyPower = 0.3f;
                     }
-                    this.currentEnergy =  3.0f+( GameManager.level * emergyPower * GameManager.level ) + (GameManager.clearGame * 10);
+                    this.currentEnergy =  3.0f+( GameManager.level * energyPower * GameManager.level ) + (GameManager.clearGame * 10);
                     this.meteorSize = 1.3f + (GameManager.level * 0.1f);
                     this.meteorImage.cachedSpriteRenderer.sprite = MeteorManager.Instance.meteorSprite[(int)meteorType];
 
