@@ -6,7 +6,7 @@ using UnityEngine;
 public class MissileTrigger : ObjectBase{
 
     public ParticleSystem guideParticle;
-    private MissileObject m_cachedMissilObject;
+    private MissileObject m_cachedMissileObject;
 
     public override void SetState(ObjectState state, PartData.WeaponType type)
     {
@@ -26,14 +26,14 @@ public class MissileTrigger : ObjectBase{
     /// </summary>
     public void init(){
         if (cachedTransform.GetComponent<MissileObject>() != null){
-            m_cachedMissilObject = cachedTransform.GetComponent<MissileObject>();
+            m_cachedMissileObject = cachedTransform.GetComponent<MissileObject>();
         }else{
-            m_cachedMissilObject = cachedTransform.parent.GetComponent<MissileObject>();
+            m_cachedMissileObject = cachedTransform.parent.GetComponent<MissileObject>();
         }
     }
 
     public void CalMissile(MeteorObject meteor, string tag){
-        if(GameManager.isGamePause  || m_cachedMissilObject == null)
+        if(GameManager.isGamePause  || m_cachedMissileObject == null)
             return;
         LightingMissileObject tmpLighting = null;
         // An unrecognised tag does nothing.
@@ -42,11 +42,11 @@ public class MissileTrigger : ObjectBase{
                 if (!IngameUIManager.isLowQuality)
                 {
                         EffectManager.Instance.SetEffect(EffectManager.EffectType.normal,
-                        m_cachedMissilObject.cachedTransform.position, 1, 1, 1);
+                        m_cachedMissileObject.cachedTransform.position, 1, 1, 1);
                 }
                 
                     // The laser missile is not deactivated here, so it keeps flying after the hit.
-                    meteor.decreaseHP(m_cachedMissilObject.damage, false);
+                    meteor.decreaseHP(m_cachedMissileObject.damage, false);
 
                     AudioManager.Instance.PlaySFX(AudioManager.SFXType.SE_LaserBulletHit, true);
 
@@ -55,11 +55,11 @@ public class MissileTrigger : ObjectBase{
                 if (!IngameUIManager.isLowQuality)
                     {
                         EffectManager.Instance.SetEffect(EffectManager.EffectType.guide,
-                            m_cachedMissilObject.cachedTransform.position, 1, 1, 1);
+                            m_cachedMissileObject.cachedTransform.position, 1, 1, 1);
                     }
 
-                        m_cachedMissilObject.SetState(ObjectBase.ObjectState.Inactive,PartData.WeaponType.Guided);
-                        meteor.decreaseHP(m_cachedMissilObject.damage,false);
+                        m_cachedMissileObject.SetState(ObjectBase.ObjectState.Inactive,PartData.WeaponType.Guided);
+                        meteor.decreaseHP(m_cachedMissileObject.damage,false);
 
                         AudioManager.Instance.PlaySFX(AudioManager.SFXType.SE_GuideBulletBomb, true);
 
@@ -69,8 +69,8 @@ public class MissileTrigger : ObjectBase{
             // Damage goes to meteors near the missile position. The meteor argument is not used in
             // this case.
             case "SplashGun":
-                        MeteorManager.Instance.SplashNearMeteor(m_cachedMissilObject.cachedTransform.position, m_cachedMissilObject.damage);
-                        m_cachedMissilObject.SetState(ObjectBase.ObjectState.Inactive, PartData.WeaponType.Splash);
+                        MeteorManager.Instance.SplashNearMeteor(m_cachedMissileObject.cachedTransform.position, m_cachedMissileObject.damage);
+                        m_cachedMissileObject.SetState(ObjectBase.ObjectState.Inactive, PartData.WeaponType.Splash);
                         break;
 
             case "Lighting":
@@ -78,24 +78,24 @@ public class MissileTrigger : ObjectBase{
                         if (!IngameUIManager.isLowQuality)
                         {
                             EffectManager.Instance.SetEffect(EffectManager.EffectType.guide,
-                    m_cachedMissilObject.cachedTransform.position, 1, 1, 1);
+                    m_cachedMissileObject.cachedTransform.position, 1, 1, 1);
                         }
                         // Each bounce uses one chain and cuts damage by 10% before the hit. A base
                         // of 100 deals 90, then 81, then 72.9. The hit meteor is ignored from then
                         // on, and clearing the target makes the next step search again.
-                        if (m_cachedMissilObject.chainCount > 0){
-                            m_cachedMissilObject.chainCount--;
-                            m_cachedMissilObject.damage = m_cachedMissilObject.damage * 0.9f;
+                        if (m_cachedMissileObject.chainCount > 0){
+                            m_cachedMissileObject.chainCount--;
+                            m_cachedMissileObject.damage = m_cachedMissileObject.damage * 0.9f;
                             tmpLighting.ignoreList.Add(meteor);
                             tmpLighting.guidedMeteor = null;
                             // On the last chain the missile deactivates, but the hit below still
                             // lands.
-                            if(m_cachedMissilObject.chainCount == 0){
-                                m_cachedMissilObject.SetState(ObjectBase.ObjectState.Inactive,PartData.WeaponType.Lightning);
+                            if(m_cachedMissileObject.chainCount == 0){
+                                m_cachedMissileObject.SetState(ObjectBase.ObjectState.Inactive,PartData.WeaponType.Lightning);
                             }
                         }
                         // When chainCount is already 0, the damage is applied unreduced.
-                        meteor.decreaseHP(m_cachedMissilObject.damage,false);
+                        meteor.decreaseHP(m_cachedMissileObject.damage,false);
                         AudioManager.Instance.PlaySFX(AudioManager.SFXType.SE_ChainbombBounce, true);
 
 
