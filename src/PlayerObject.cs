@@ -63,7 +63,7 @@ public class PlayerObject : ObjectBase
     private Vector3 targetMovePos;
     public Vector3 m_prevMovePos;
 
-    private float ecSpeed;
+    private float dragSpeed;
 
     public bool isCrash = false;
 
@@ -119,7 +119,7 @@ public class PlayerObject : ObjectBase
 
     private void _UpdateMove()
     {
-		// The direction is normalized, so drag length does not affect speed; only ecSpeed and the
+		// The direction is normalized, so drag length does not affect speed; only dragSpeed and the
 		// body term do.
 		Vector3 cNormalized = Vector3.Normalize(targetMovePos);
 		Vector3 spaceShipCurPos = cachedTransform.localPosition;
@@ -127,7 +127,7 @@ public class PlayerObject : ObjectBase
 		float curY = spaceShipCurPos.y;
 		
 		if( isMove ) {
-            cachedTransform.position = cachedTransform.position + new Vector3(cNormalized.x * Time.deltaTime, cNormalized.y * Time.deltaTime, 0) * (ecSpeed + bodyCount * maxSpeed * ArtifactManager.m_bonusSpeed);
+            cachedTransform.position = cachedTransform.position + new Vector3(cNormalized.x * Time.deltaTime, cNormalized.y * Time.deltaTime, 0) * (dragSpeed + bodyCount * maxSpeed * ArtifactManager.m_bonusSpeed);
 			// The grid cell comes from the position read before this frame's move, so it lags one
 			// step.
 			currentSpaceX = (int)(curX / MapManager.Instance.marginX );
@@ -376,7 +376,7 @@ public class PlayerObject : ObjectBase
     public void DragControl(Vector3 delta,float dSpeed)
     {
         targetMovePos = delta;
-        ecSpeed = dSpeed;
+        dragSpeed = dSpeed;
 
         
 
