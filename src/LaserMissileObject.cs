@@ -23,8 +23,8 @@ public class LaserMissileObject : MissileObject
         // Flight lasts twice hideTime after the shot.
         if (Time.time - shootTime < hideTime*2)
         {
-            var tempV = (Direction.position - cachedTransform.position).normalized;
-            cachedTransform.position = cachedTransform.position + tempV * Time.deltaTime * 2f * m_drivingForce;
+            var dir = (Direction.position - cachedTransform.position).normalized;
+            cachedTransform.position = cachedTransform.position + dir * Time.deltaTime * 2f * m_drivingForce;
             // Force drops 12 per second from 6, reaching the floor of 1 after about 0.42 s; speed
             // falls from 12 to 2 units per second.
             m_drivingForce -= Time.deltaTime * 12f;
