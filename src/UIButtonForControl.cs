@@ -213,7 +213,7 @@ public class UIButtonForControl : UIButton
 	}
 	
 	/// <summary>
-	/// secondPos is the current touch point; dds, measured from the press origin, drives steering
+	/// secondPos is the current touch point; dragDelta, measured from the press origin, drives steering
 	/// and panning.
 	/// </summary>
 	public override void OnDrag(Vector3 delta, Vector2 current)
@@ -232,7 +232,7 @@ public class UIButtonForControl : UIButton
 		
 		TutorialManager.Instance.TutorialStep(TutorialManager.TutorialType.Control, Time.deltaTime);
 
-		Vector3 dds = secondPos - firstPos;
+		Vector3 dragDelta = secondPos - firstPos;
 
 		Vector3 uiDeltaPos = secondPos - PlayerObject.Instance.spaceship.position;
 
@@ -251,7 +251,7 @@ public class UIButtonForControl : UIButton
 		    if (IngameUIManager.isFixController)
 		    {
 		        // A fixed controller keeps the origin put and leaves the origin marker alone.
-		        secondPoint.position = firstPos + Vector3.Normalize(dds) * m_distance;
+		        secondPoint.position = firstPos + Vector3.Normalize(dragDelta) * m_distance;
 		    }
 		    else
 		    {
@@ -259,14 +259,14 @@ public class UIButtonForControl : UIButton
 		        // apart; a 0.5 drag moves the origin 0.19 toward the finger.
 		        if (m_distance >= 0.3f)
 		        {
-		            firstPos = firstPos + (Vector3.Normalize(dds) * (m_distance - 0.31f));
+		            firstPos = firstPos + (Vector3.Normalize(dragDelta) * (m_distance - 0.31f));
 		        }
 
 		        firstPoint.position = firstPos;
 		        secondPoint.position = secondPos;
 		    }
 
-		    PlayerObject.Instance.DragControl(dds, dSpeed);
+		    PlayerObject.Instance.DragControl(dragDelta, dSpeed);
 		}
 
 		if(GameManager.gameMode == GameManager.GameMode.UI)
@@ -300,7 +300,7 @@ public class UIButtonForControl : UIButton
 				case 1:
 					SpaceShip.Instance.DragControl();
 					// The camera pans at a fifth of the finger offset so panning stays gentle.
-					PlayerCamera.Instance.DragControl(dds/5f);
+					PlayerCamera.Instance.DragControl(dragDelta/5f);
 
 					IngameUIManager.Instance.spaceShipState(false, true);	
 				break;
