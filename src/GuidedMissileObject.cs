@@ -67,11 +67,9 @@ public class GuidedMissileObject : MissileObject
     {
         base.SetState(state, wType);
 
-        bool _ = true;
-
         // The tail effect is shown only when low quality mode is off.
         if(state == ObjectState.Active)
-            guideTail.SetActive(!(IngameUIManager.isLowQuality == _));
+            guideTail.SetActive(!IngameUIManager.isLowQuality);
         else
             this.guidedMeteor = null;
     }
