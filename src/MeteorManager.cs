@@ -114,8 +114,7 @@ public class MeteorManager : ObjectBase {
 				
 				Vector2 pPos = PlayerObject.Instance.cachedTransform.localPosition;
 					
-				Vector2 rVec = RandomSection(pPos);				
-				Vector2 rPos = new Vector2(rVec.x, rVec.y);
+				Vector2 rPos = RandomSection(pPos);
 
 				int rType = 0;
 				int maxLevel = 1;
@@ -165,7 +164,6 @@ public class MeteorManager : ObjectBase {
 	/// </summary>
 	public Vector2 RandomSection(Vector2 pos)
 	{
-		Vector2 newPos = Vector2.zero;
 		float nX, nY;
 
 		float val = 10.0f + IngameUIManager.Instance.expendApply * 2.5f;
@@ -228,8 +226,7 @@ public class MeteorManager : ObjectBase {
 			}
 		}
              
-        newPos = new Vector2(nX, nY);
-        return newPos;
+        return new Vector2(nX, nY);
     }
 		
 	/// <summary>
