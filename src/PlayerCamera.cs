@@ -22,8 +22,7 @@ public class PlayerCamera : ObjectBase
     {
         if (GameManager.isGamePause)
         {
-            int touchNum = Input.touchCount;
-            if (touchNum == 2)
+            if (Input.touchCount == 2)
             {
                 if (IngameUIManager.isMoved)
                 {
