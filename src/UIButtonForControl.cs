@@ -285,7 +285,6 @@ public class UIButtonForControl : UIButton
 				case 0:
 				if(Input.touchCount == 2)
 				{
-					float dis = Vector3.Distance(firstPos, secondPos);
 				   	   
 					firstPoint.localPosition = new Vector3(9999, 9999, 0);
                     secondPoint.localPosition = new Vector3(9999, 9999, 0);
@@ -399,8 +398,6 @@ public class UIButtonForControl : UIButton
 		if(IngameUIManager.Instance.currentType == IngameUIManager.UIType.Inventory ||
 			IngameUIManager.Instance.currentType == IngameUIManager.UIType.UniqueStore)
 		{
-			float speed = 0;
-			
 	        float preDeltaDistance = 0;
 	        float deltaDistance = 0;
 	        float changeDistance = 0;
