@@ -138,7 +138,7 @@ public class MeteorObject : ObjectBase
                     // small meteor at level 10 with no clears gets 10*0.07*10 = 7.
                     moveSpeed = 1.5f + (GameManager.level * 0.1f);
 
-                    this.currentEnergy = (GameManager.level * 0.07f * (float)GameManager.level) + (GameManager.clearGame * 2.0f);
+                    this.currentEnergy = (GameManager.level * 0.07f * GameManager.level) + (GameManager.clearGame * 2.0f);
                     this.meteorSize = 0.5f +  ( GameManager.level * 0.1f);
                     this.meteorImage.cachedSpriteRenderer.sprite = MeteorManager.Instance.meteorSprite[(int)meteorType];
 
