@@ -85,9 +85,9 @@ public class MeteorManager : ObjectBase {
 					Vector2 rPos = new Vector2(pos.x, pos.y);
 
 					if( Util.Rand(0, 1) == 0 ) {
-						obj.meteorType = MeteorManager.MeteorType.Small;
+						obj.meteorType = MeteorType.Small;
 					} else {
-						obj.meteorType = MeteorManager.MeteorType.Normal;
+						obj.meteorType = MeteorType.Normal;
 					}
 					obj.cachedTransform.localPosition = rPos;
 					// Passes false for isTarget, unlike the regular spawner, which passes true.
@@ -144,7 +144,7 @@ public class MeteorManager : ObjectBase {
 				// rType is cast straight to MeteorType, so maxLevel must stay within the enum's
 				// five values (0 to 4).
 				rType = Util.Rand(0, maxLevel);
-				obj.meteorType = (MeteorManager.MeteorType)rType;
+				obj.meteorType = (MeteorType)rType;
 				obj.cachedTransform.localPosition = rPos;
 	
 				obj.SetState(ObjectBase.ObjectState.Active, true);

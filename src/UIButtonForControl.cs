@@ -141,7 +141,7 @@ public class UIButtonForControl : UIButton
 	/// Arrow-key steering: a fake joystick with a fixed origin and a 0.1 offset, reusing the touch
 	/// steering path.
 	/// </summary>
-	System.Collections.IEnumerator keyBoardControlUpdate()
+	IEnumerator keyBoardControlUpdate()
 	{
 		Vector2 start = new Vector2(-1.37f, -0.2233f);
 		Vector2 deltaPos = new Vector2(0,0);
