@@ -282,7 +282,7 @@ public class UIButtonForControl : UIButton
 			// centre and rotate.
 			switch(IngameUIManager.Instance.inventoryEditType)
 			{
-				case 0:
+				case (int)IngameUIManager.InventoryEditType.EitherPart:
 				if(Input.touchCount == 2)
 				{
 				   	   
