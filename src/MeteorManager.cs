@@ -236,14 +236,14 @@ public class MeteorManager : ObjectBase {
 	{
 		MeteorObject meteorite = null;
 
-		foreach( MeteorObject newMeteo in meteorObjects ) {
+		foreach( MeteorObject meteor in meteorObjects ) {
 
-			if(newMeteo.currentState != ObjectBase.ObjectState.Active)			
+			if(meteor.currentState != ObjectBase.ObjectState.Active)			
 				continue;
 			if(ignoreList != null) {
 				bool isIgnored = false;
 				for( int i = 0; i < ignoreList.Count; i++) {
-					if(ignoreList[i] == newMeteo) {
+					if(ignoreList[i] == meteor) {
 						isIgnored = true;
 						break;
 					}
@@ -255,12 +255,12 @@ public class MeteorManager : ObjectBase {
 			// tempDist resets on every pass, so this check only rejects meteors 50 or more units
 			// away.
 			float tempDist = 50.0f;
-			float length = Vector2.Distance(startPosition, newMeteo.cachedTransform.position);
+			float length = Vector2.Distance(startPosition, meteor.cachedTransform.position);
 			if (length < tempDist) {
 				tempDist = length;
 
 				if (length <= range) {
-					meteorite = newMeteo;
+					meteorite = meteor;
 				}
 			}
 		}
