@@ -90,7 +90,7 @@ public class BonusFuelObject : ObjectBase
             // Going inactive right away stops a second trigger from awarding fuel twice.
             SetState(ObjectState.Inactive);
 
-            QuestManager.Instance.ReportProgresss(QuestManager.QuestType.GetFuel, 1);
+            QuestManager.Instance.ReportProgress(QuestManager.QuestType.GetFuel, 1);
             
             AudioManager.Instance.PlaySFX(AudioManager.SFXType.FuelItem);
 

@@ -53,7 +53,7 @@ public class BonusObject : ObjectBase
 
         CoinManager.Instance.SetCoin(cachedTransform.position, bonusGold, false);
         GameManager.bonusClick++;
-        QuestManager.Instance.ReportProgresss(QuestManager.QuestType.TouchShip, 1);
+        QuestManager.Instance.ReportProgress(QuestManager.QuestType.TouchShip, 1);
 
         // The first touch is the Plunder step, the next MorePlunder; one touch counts one step.
         if (GameManager.tutorial == (int)TutorialManager.TutorialType.Plunder)

@@ -969,7 +969,7 @@ public class IngameUIManager : MonoBehaviour
 				UII18NLabel.NotifyAll();
 				GameManager.SetLevel();
 				QuestManager.Instance.StartCoroutine(QuestManager.Instance.QuestCal(true));
-				QuestManager.Instance.ReportProgresss(QuestManager.Instance.currentQuestType, 0);
+				QuestManager.Instance.ReportProgress(QuestManager.Instance.currentQuestType, 0);
 				PlayerPrefs.SetInt("Language", (int)I18NTexts.currentLanguage);
 				break;
 			case 8:
@@ -984,7 +984,7 @@ public class IngameUIManager : MonoBehaviour
 				UII18NLabel.NotifyAll();
 				GameManager.SetLevel();
 				QuestManager.Instance.StartCoroutine(QuestManager.Instance.QuestCal(true));
-				QuestManager.Instance.ReportProgresss(QuestManager.Instance.currentQuestType, 0);
+				QuestManager.Instance.ReportProgress(QuestManager.Instance.currentQuestType, 0);
 				PlayerPrefs.SetInt("Language", (int)I18NTexts.currentLanguage);
 				break;
 			case 9:

@@ -374,11 +374,11 @@ public class MeteorObject : ObjectBase
                 GameManager.destroyCount ++;
                 GameManager.totalDestroyCount ++;
 
-                QuestManager.Instance.ReportProgresss(QuestManager.QuestType.DestMeteor, 1);
+                QuestManager.Instance.ReportProgress(QuestManager.QuestType.DestMeteor, 1);
 
                 if(GameManager.missionMeteorType == meteorType)
                 {
-                    QuestManager.Instance.ReportProgresss(QuestManager.QuestType.DestMeteorType, 1);
+                    QuestManager.Instance.ReportProgress(QuestManager.QuestType.DestMeteorType, 1);
                 }
 
                 // Roughly a 1 in 600 chance per kill, because 0.5 out of a 0 to 300 range.

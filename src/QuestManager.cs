@@ -70,7 +70,7 @@ public class QuestManager : MonoBehaviour {
 
 						// Speed quests count down in half the delta time; with timeScale at 1.5
 						// the 30-unit goal takes about 40 real seconds.
-						ReportProgresss(QuestType.Speed, Time.deltaTime * 0.5f);
+						ReportProgress(QuestType.Speed, Time.deltaTime * 0.5f);
 					}
 					_UpdateArrow();
 					break;
@@ -153,7 +153,7 @@ public class QuestManager : MonoBehaviour {
 				distanceText.text = string.Format("{0:F1}km", questdist);
 			}
 			// Distance is truncated to whole units before being shown as progress.
-			ReportProgresss(QuestType.Delivery, (int)questdist);
+			ReportProgress(QuestType.Delivery, (int)questdist);
 		} else if(currentQuestState != QuestState.Reward) {
 			questCompass.GetComponent<Animation>().Play("CloseCompass");
 			NextState(QuestState.Reward);
@@ -232,7 +232,7 @@ public class QuestManager : MonoBehaviour {
 					case QuestType.Speed:
 						questGoal = 30;
 						QuestText.text = I18NTexts.Get(QuestText, "QUEST_SEC", (int)questGoal);
-						// Speed quests run the whole game at 1.5x; ReportProgresss restores 1x
+						// Speed quests run the whole game at 1.5x; ReportProgress restores 1x
 						// when the countdown ends.
 						Time.timeScale = 1.5f;
 						break;
@@ -382,7 +382,7 @@ public class QuestManager : MonoBehaviour {
 	/// <summary>
 	/// Progress is ignored outside an active quest, after completion, or for another quest type.
 	/// </summary>
-	public void ReportProgresss(QuestType questType, float step = 1) {
+	public void ReportProgress(QuestType questType, float step = 1) {
 		if(isQuest == false) {
 			return;
 		}

@@ -116,9 +116,9 @@ public class MetaTests : IDisposable
 		quest.currentQuestType = type;
 		quest.NextState(QuestManager.QuestState.Questing);
 		Assert.Equal("0/" + goal, quest.QuestText.text);
-		quest.ReportProgresss(type, goal - 1);
+		quest.ReportProgress(type, goal - 1);
 		Assert.Equal(QuestManager.QuestState.Questing, quest.currentQuestState);
-		quest.ReportProgresss(type);
+		quest.ReportProgress(type);
 		Assert.True(quest.ButtonReward.activeSelf);
 		long gold = GameManager.currentGold;
 		Run("tap UIButtonForQuestReward", "wait 1");
