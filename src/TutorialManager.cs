@@ -93,7 +93,7 @@ public class TutorialManager : MonoBehaviour {
 	void Start () 
 	{
 		// Shows the hint for whatever step was saved in GameManager.tutorial, so a resumed
-		// tutorial picks up mid-way; note SetTurorial is not called here, so step-entry effects
+		// tutorial picks up mid-way; note SetTutorial is not called here, so step-entry effects
 		// are not replayed.
 		tutorialMessage.SetActive(false);
 		SetTutorialText(GameManager.tutorial);
@@ -316,7 +316,7 @@ public class TutorialManager : MonoBehaviour {
 			// Only the local copy is cleared; it has no effect outside this call.
 			tutorialStep=0;	
 
-			SetTurorial(GameManager.tutorial);
+			SetTutorial(GameManager.tutorial);
 		}
 	}
 
@@ -324,7 +324,7 @@ public class TutorialManager : MonoBehaviour {
 	/// Entry effects for a step, run once when the counter moves onto it. Arrow parent, rotation
 	/// and layer carry over from the previous step unless a case sets them.
 	/// </summary>
-	public void SetTurorial(int currentTut)
+	public void SetTutorial(int currentTut)
 	{
 		// Settings and coin shop stay hidden for every step up to and including Die.
 		if(currentTut>(int)TutorialType.Die)

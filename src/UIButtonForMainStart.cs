@@ -120,7 +120,7 @@ public class UIButtonForMainStart : UIButton {
 		break;
 		}
 
-		TutorialManager.Instance.SetTurorial(GameManager.tutorial);
+		TutorialManager.Instance.SetTutorial(GameManager.tutorial);
 	
 		yield return new WaitForSeconds(0.1f);
 		IngameUIManager.Instance.blockPanel.Play("NavyAlphaOff1.0");
