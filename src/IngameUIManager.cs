@@ -651,13 +651,13 @@ public class IngameUIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// With isDetroy set, unpausing is delayed by the DestroyParticle coroutine. Otherwise it is
+	/// With isDestroy set, unpausing is delayed by the DestroyParticle coroutine. Otherwise it is
 	/// immediate, and the give-up button appears only after tutorial step 14.
 	/// </summary>
-	public void ResumeGame(bool isDetroy = false)
+	public void ResumeGame(bool isDestroy = false)
 	{
 		PlayerObject.Instance.checkSpecialBodyWeapons();
-		if (isDetroy)
+		if (isDestroy)
 		{
 			StartCoroutine("DestroyParticle");
 			MissileManager.Instance.ChangeLightningOn(false);
