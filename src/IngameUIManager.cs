@@ -68,7 +68,7 @@ public class IngameUIManager : MonoBehaviour
 
 	public ButtonObject giveupButton;
 
-	public UnityEngine.GameObject noAdsButton;
+	public GameObject noAdsButton;
 	public Transform offerwallButton;
 
 	public SpriteRenderer leaderboardButton;
@@ -174,8 +174,8 @@ public class IngameUIManager : MonoBehaviour
 		}
 	}
 
-	public IngameUIManager.UIType currentType = IngameUIManager.UIType.Play;
-	private IngameUIManager.UIType previousType = IngameUIManager.UIType.Play;
+	public UIType currentType = UIType.Play;
+	private UIType previousType = UIType.Play;
 
 	public float doubleConsumed;
 	public bool isToched;
@@ -295,9 +295,9 @@ public class IngameUIManager : MonoBehaviour
 	/// </summary>
 	public void restGame()
 	{
-		if (currentType != IngameUIManager.UIType.Inventory)
+		if (currentType != UIType.Inventory)
 		{
-			if (currentType == IngameUIManager.UIType.Play)
+			if (currentType == UIType.Play)
 			{
 				UIMode(true);
 			}
@@ -305,13 +305,13 @@ public class IngameUIManager : MonoBehaviour
 			if (TutorialManager.Instance.curTutorial == TutorialManager.TutorialType.BuyParts ||
 				TutorialManager.Instance.curTutorial == TutorialManager.TutorialType.Die)
 			{
-				currentType = IngameUIManager.UIType.Shop;
+				currentType = UIType.Shop;
 				storeMenu.cachedAnimation.Play("OpenStore");
 				storeBarButtonAnimation.Play("SelectedButton");
 			}
 			else
 			{
-				currentType = IngameUIManager.UIType.Inventory;
+				currentType = UIType.Inventory;
 				storeBarButtonAnimation.Play("UnselectedButton");
 
 			}
@@ -364,9 +364,9 @@ public class IngameUIManager : MonoBehaviour
 
 	public void openShop()
 	{
-		if (currentType != IngameUIManager.UIType.Shop)
+		if (currentType != UIType.Shop)
 		{
-			if (currentType == IngameUIManager.UIType.Play)
+			if (currentType == UIType.Play)
 			{
 				UIMode(true);
 			}
@@ -381,7 +381,7 @@ public class IngameUIManager : MonoBehaviour
 
 			fuelObject.SetActive(false);
 
-			currentType = IngameUIManager.UIType.Shop;
+			currentType = UIType.Shop;
 			InventoryManager.Instance.ShowInventory(true);
 
 			storeBarButtonAnimation.Stop();
@@ -418,9 +418,9 @@ public class IngameUIManager : MonoBehaviour
 
 	public void ControlUniqueStore()
 	{
-		if (currentType != IngameUIManager.UIType.UniqueStore)
+		if (currentType != UIType.UniqueStore)
 		{
-			if (currentType == IngameUIManager.UIType.Play)
+			if (currentType == UIType.Play)
 			{
 				UIMode(true);
 				inventoryMenu.Stop();
@@ -432,7 +432,7 @@ public class IngameUIManager : MonoBehaviour
 
 			fuelObject.SetActive(false);
 
-			currentType = IngameUIManager.UIType.UniqueStore;
+			currentType = UIType.UniqueStore;
 
 			UIInventoryInformation.instance.closeInformation();
 			InventoryManager.Instance.ShowInventory(true);
@@ -715,10 +715,10 @@ public class IngameUIManager : MonoBehaviour
 		{
 			switch (previousType)
 			{
-				case IngameUIManager.UIType.Shop:
+				case UIType.Shop:
 					// When returning to play, the store bar button is left alone because startGame
 					// sets it itself.
-					if (currentType != IngameUIManager.UIType.Play)
+					if (currentType != UIType.Play)
 					{
 						storeBarButtonAnimation.Stop();
 						storeBarButtonAnimation.Play("UnselectedButton");
@@ -729,11 +729,11 @@ public class IngameUIManager : MonoBehaviour
 					storeMenu.cachedAnimation.Play("CloseStore");
 					isSelect = false;
 					break;
-				case IngameUIManager.UIType.Inventory:
+				case UIType.Inventory:
 					isSelect = false;
 					break;
-				case IngameUIManager.UIType.UniqueStore:
-					if (currentType != IngameUIManager.UIType.Play)
+				case UIType.UniqueStore:
+					if (currentType != UIType.Play)
 					{
 						storeBarButtonAnimation.Stop();
 						storeBarButtonAnimation.Play("UnselectedButton");
@@ -755,9 +755,9 @@ public class IngameUIManager : MonoBehaviour
 
 	public void ControlInventory()
 	{
-		if (currentType != IngameUIManager.UIType.Inventory)
+		if (currentType != UIType.Inventory)
 		{
-			if (currentType == IngameUIManager.UIType.Play)
+			if (currentType == UIType.Play)
 			{
 				UIMode(true);
 			}
@@ -765,7 +765,7 @@ public class IngameUIManager : MonoBehaviour
 			InventoryManager.Instance.ShowInventory(true);
 			storeBarButtonAnimation.Play("SelectedButton");
 
-			currentType = IngameUIManager.UIType.Inventory;
+			currentType = UIType.Inventory;
 			ChangeUI();
 		}
 	}
@@ -794,7 +794,7 @@ public class IngameUIManager : MonoBehaviour
 	/// </summary>
 	public void ControlOption(bool show)
 	{
-		if (Instance.currentType == IngameUIManager.UIType.Play)
+		if (Instance.currentType == UIType.Play)
 		{
 			GameManager.isGamePause = show;
 			Instance.controller.OnPress(false, Vector2.zero);
@@ -1070,7 +1070,7 @@ public class IngameUIManager : MonoBehaviour
 	/// </summary>
 	public void startGame()
 	{
-		if (currentType != IngameUIManager.UIType.Play)
+		if (currentType != UIType.Play)
 		{
 			UpgradeManager.Instance.InactiveSelector();
 			isUpgradeSelect = false;
@@ -1088,7 +1088,7 @@ public class IngameUIManager : MonoBehaviour
 
 			PartManager.Instance.SaveSpaceShip();
 			ObjectManager.Instance.SendInventory();
-			currentType = IngameUIManager.UIType.Play;
+			currentType = UIType.Play;
 			Instance.DragDoubleSpeed(1f);
 			UIMode(false);
 			UIInventoryInformation.instance.closeInformation();
@@ -1100,9 +1100,9 @@ public class IngameUIManager : MonoBehaviour
 
 	public void closeShop()
 	{
-		if (currentType != IngameUIManager.UIType.Play)
+		if (currentType != UIType.Play)
 		{
-			currentType = IngameUIManager.UIType.Inventory;
+			currentType = UIType.Inventory;
 			ChangeUI();
 		}
 	}
@@ -1280,7 +1280,7 @@ public class IngameUIManager : MonoBehaviour
 
 	void Update()
 	{
-		if (currentType != IngameUIManager.UIType.Play)
+		if (currentType != UIType.Play)
 		{
 			if (inventoryEditType == 1)
 			{
