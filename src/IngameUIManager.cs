@@ -1678,9 +1678,7 @@ public class IngameUIManager : MonoBehaviour
 	/// </summary>
 	public void ShowReview()
 	{
-		int count = PlayerPrefs.GetInt("review", 0);
-
-		if (count == 1)
+		if (PlayerPrefs.GetInt("review", 0) == 1)
 		{
 			return;
 		}

@@ -134,8 +134,7 @@ public class QuestManager : MonoBehaviour {
 		if(currentQuestType != QuestType.Delivery) {
 			return;
 		}
-		Vector3 dir3d = questTarget.transform.position - PlayerObject.Instance.cachedTransform.position;
-		Vector2 dir = dir3d;
+		Vector2 dir = questTarget.transform.position - PlayerObject.Instance.cachedTransform.position;
 		float dist = Vector2.Distance(PlayerObject.Instance.cachedTransform.position, questTarget.transform.position);
 
 		// Within 2 units of the target the delivery counts as reached and moves to Reward exactly
@@ -353,8 +352,7 @@ public class QuestManager : MonoBehaviour {
 				}
 				// Higher levels widen the random pick of meteor types; a reload keeps the type.
 				if(!reload) {
-					int rnd = Util.Rand(0, Randmax);
-					GameManager.missionMeteorType = (MeteorManager.MeteorType)rnd;
+					GameManager.missionMeteorType = (MeteorManager.MeteorType)Util.Rand(0, Randmax);
 				}
 				questGoal = 30 * GameManager.level;
 				QuestCaption.text = I18NTexts.Get(QuestCaption, "QUEST_TYPEMETEOR", questGoal, GameManager.missionMeteorType);
