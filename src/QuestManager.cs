@@ -249,7 +249,7 @@ public class QuestManager : MonoBehaviour {
 				ButtonSee.SetActive(false);
 				ButtonAds.SetActive(false);
 				ButtonReject.SetActive(false);
-				ButtonAccept.SetActive(false); ;
+				ButtonAccept.SetActive(false);
 				ButtonReward.SetActive(true);
 				QuestText.gameObject.SetActive(false);
 				SpritePopup.color = Color.white;
