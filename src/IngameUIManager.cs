@@ -333,7 +333,7 @@ public class IngameUIManager : MonoBehaviour
 			Instance.refreshShipChild();
 			PlayerObject.Instance.checkSpecialBodyWeapons();
 
-			if(GameManager.tutorial > 20)
+			if(GameManager.tutorial > (int)TutorialManager.TutorialType.Mission3)
 				artifactButtonAnimation.Play("ArtifactButtonHideOpen");
 			// The flag is set on both branches, so the ending update reward can start at most once
 			// per save.
@@ -490,7 +490,7 @@ public class IngameUIManager : MonoBehaviour
 			MoveCenterPosition();
 			MissileManager.Instance.InActiveMissile();
 
-			if (GameManager.tutorial >= 17)
+			if (GameManager.tutorial >= (int)TutorialManager.TutorialType.Start)
 			{
 				storeBar.Stop();
 				storeBar.Play("OpenStoreBar");
@@ -532,7 +532,7 @@ public class IngameUIManager : MonoBehaviour
 		{
 			AnalyzeManager.retention(AnalyzeManager.CategoryType.GamePlay, AnalyzeManager.ActionType.resumeGame);
 
-			if (GameManager.tutorial >= 17)
+			if (GameManager.tutorial >= (int)TutorialManager.TutorialType.Start)
 			{
 				storeBar.Stop();
 				storeBar.Play("CloseStoreBar");
@@ -546,7 +546,7 @@ public class IngameUIManager : MonoBehaviour
 			refreshShipChild();
 			MeteorManager.Instance.SearchNearMeteor();
 
-			if (GameManager.tutorial >= 20)
+			if (GameManager.tutorial >= (int)TutorialManager.TutorialType.Mission3)
 				levelTextAnimation.Play("OpenLevelUI");
 
 			if (isEnableStore)
@@ -665,7 +665,7 @@ public class IngameUIManager : MonoBehaviour
 		else
 		{
 			MissileManager.Instance.ChangeLightningOn(false);
-			if (giveupButton.currentState == ButtonObject.ObjectState.Inactive && GameManager.tutorial >= 14)
+			if (giveupButton.currentState == ButtonObject.ObjectState.Inactive && GameManager.tutorial >= (int)TutorialManager.TutorialType.Rest)
 			{
 				giveupButton.SetState(ButtonObject.ObjectState.Active);
 				giveupButton.cachedAnimation.Play("OpenGiveUpButton");
@@ -1129,12 +1129,12 @@ public class IngameUIManager : MonoBehaviour
 		// During the early tutorial, fuel is pinned regardless of the value passed in. At step 13
 		// it is held at 30, and below step 15 it is held at 100, so the player cannot run dry
 		// there.
-		if (GameManager.tutorial == 13)
+		if (GameManager.tutorial == (int)TutorialManager.TutorialType.FuelItem2)
 		{
 			PlayerObject.Instance.currentEnergy = 30;
 			current = 30;
 		}
-		else if (GameManager.tutorial < 15)
+		else if (GameManager.tutorial < (int)TutorialManager.TutorialType.Upgrade)
 		{
 			PlayerObject.Instance.currentEnergy = 100;
 			current = 100;

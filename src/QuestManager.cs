@@ -59,7 +59,7 @@ public class QuestManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update() {
 		// Quest timers and progress freeze while paused and until the tutorial counter reaches 28.
-		if(GameManager.isGamePause || GameManager.tutorial < 28) {
+		if(GameManager.isGamePause || GameManager.tutorial < (int)TutorialManager.TutorialType.End) {
 			return;
 		}
 		if(isQuest) {
