@@ -16,7 +16,7 @@ public class WarningManager : MonoBehaviour
     }
     public SpriteRenderer energyGauge;
     public SpriteRenderer backGround;
-    private bool m_ColorCheck = true;
+    private bool m_IsFadingOut = true;
 
     void Awake()
     {
@@ -27,27 +27,27 @@ public class WarningManager : MonoBehaviour
 
         // Direction flips once alpha reaches 0 or 1, so the colors move back and forth between
         // clear and red.
-        if (m_ColorCheck == true)
+        if (m_IsFadingOut == true)
         {
             if (energyGauge.color.a <= 0)
             {
-                m_ColorCheck = false;
+                m_IsFadingOut = false;
             }
 
         }
-        else if (m_ColorCheck == false)
+        else if (m_IsFadingOut == false)
         {
             if (energyGauge.color.a >= 1)
             {
-                m_ColorCheck = true;
+                m_IsFadingOut = true;
             }
         }
-        if (m_ColorCheck == true)
+        if (m_IsFadingOut == true)
         {
             energyGauge.color -= Color.white * 0.1f;
             backGround.color -= Color.white * 0.1f;
         }
-        else if (m_ColorCheck == false)
+        else if (m_IsFadingOut == false)
         {
             // Only red and alpha rise on the way back, so a full step cycle takes 10 calls.
             energyGauge.color += Color.red * 0.1f;
