@@ -42,13 +42,13 @@ public class DestinationManager : MonoBehaviour
             PointToDestination();
         }
 
-        if (GameManager.isGamePause || !GameManager.isMissionClear || GameManager.isDestinaitonUnLock)
+        if (GameManager.isGamePause || !GameManager.isMissionClear || GameManager.isDestinationUnLock)
             return;
 
         float dist = Vector2.Distance(PlayerObject.Instance.cachedTransform.position, destinationObject.cachedTransform.position);
         if (dist < arriveDistance)
         {
-            GameManager.isDestinaitonUnLock = true;
+            GameManager.isDestinationUnLock = true;
             GameManager.ManageLevel();
             TutorialManager.Instance.TutorialStep(TutorialManager.TutorialType.ClearMission3);
         }

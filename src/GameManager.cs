@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour
     public static bool isMissionClear = false;
     public static bool isNextPoint = false;
     public static MeteorManager.MeteorType missionMeteorType = MeteorManager.MeteorType.Normal;
-    public static bool isDestinaitonUnLock = false;
+    public static bool isDestinationUnLock = false;
     public static  string ObjectId = string.Empty;
 
 
@@ -241,12 +241,12 @@ public class GameManager : MonoBehaviour
             // A reward needs both a cleared mission and an unlocked destination. Both flags are
             // reset here, so each clear pays out once. playTime accumulates DateTime ticks of 100
             // ns.
-            if (destroyCount > level * 200 && isMissionClear && isDestinaitonUnLock == true)
+            if (destroyCount > level * 200 && isMissionClear && isDestinationUnLock == true)
             {
                 playTime += System.DateTime.Now.Ticks - IngameUIManager.Instance.gameStartTime;
                 IngameUIManager.Instance.gameStartTime = System.DateTime.Now.Ticks;
                 isMissionClear = false;
-                isDestinaitonUnLock = false;
+                isDestinationUnLock = false;
                 // With maxLevel 8, level 7 and above get the ending reward instead of the normal
                 // one.
                 if (GameManager.level >= maxLevel-1)
@@ -482,21 +482,21 @@ public class GameManager : MonoBehaviour
         return chain;
     }
 
-    public static int getBodyFuel(int level,bool fualUp = false)
+    public static int getBodyFuel(int level,bool fuelUp = false)
     {
-        int fual = 0;
+        int fuel = 0;
         if (level == 8)
         {
             level = 10;
         }
-        // Level 1 gives 10 and level 8 (treated as 10) gives 55. fualUp doubles this, so 55
+        // Level 1 gives 10 and level 8 (treated as 10) gives 55. fuelUp doubles this, so 55
         // becomes 110.
-        fual = 10 + 5 * (level - 1);
-        if (fualUp)
+        fuel = 10 + 5 * (level - 1);
+        if (fuelUp)
         {
-            fual *= 2;
+            fuel *= 2;
         }
-        return fual;
+        return fuel;
     }
 
     public static float getBodyAttackSpeed(int level)

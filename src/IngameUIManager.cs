@@ -1150,7 +1150,7 @@ public class IngameUIManager : MonoBehaviour
 			{
 				GameManager.destroyCount = 0;
 				GameManager.isMissionClear = false;
-				GameManager.isDestinaitonUnLock = false;
+				GameManager.isDestinationUnLock = false;
 				GameManager.ManageLevel();
 			}
 

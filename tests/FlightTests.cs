@@ -316,7 +316,7 @@ public class FlightTests
 	{
 		Start(Save(Ship(), "level int 3"));
 		GameManager.destroyCount = kills;
-		GameManager.isDestinaitonUnLock = unlocked;
+		GameManager.isDestinationUnLock = unlocked;
 		GameManager.ManageLevel();
 		Assert.Equal(nextPoint, GameManager.isMissionClear);
 		Assert.Equal(nextPoint, GameManager.isNextPoint);

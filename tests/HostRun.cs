@@ -61,7 +61,7 @@ public static class HostRun
 		EngineHost.Reset();
 		GameManager.isGamePause = true;
 		GameManager.gameMode = GameManager.GameMode.Main;
-		GameManager.isNextPoint = GameManager.isDestinaitonUnLock = false;
+		GameManager.isNextPoint = GameManager.isDestinationUnLock = false;
 		GameManager.playCount = 0;
 		IngameUIManager.onUIObject = IngameUIManager.onPopup = IngameUIManager.onQuitButton = IngameUIManager.onQuitTitle = false;
 		Program.Start();
