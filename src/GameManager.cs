@@ -123,9 +123,9 @@ public class GameManager : MonoBehaviour
             GoogleCloudMessageService.ActionCMDRegistrationResult += OnRegistrationResult;
 
             //AndroidPushFixer 때문에 잠시 동안 푸시 토큰이 안나오던 문제!
-            AndroidJavaObject currentActivity = new AndroidJavaObject("com.calnotix.AN_PushFixer");
-            currentActivity.CallStatic("Fix");
-            currentActivity.Dispose();
+            AndroidJavaObject pushFixer = new AndroidJavaObject("com.calnotix.AN_PushFixer");
+            pushFixer.CallStatic("Fix");
+            pushFixer.Dispose();
             
         }
         else
