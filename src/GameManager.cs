@@ -249,7 +249,7 @@ public class GameManager : MonoBehaviour
                 isDestinationUnLock = false;
                 // With maxLevel 8, level 7 and above get the ending reward instead of the normal
                 // one.
-                if (GameManager.level >= maxLevel-1)
+                if (level >= maxLevel-1)
                 {
                     RewardManager.Instance.GetEndingReward();
                 }
@@ -279,7 +279,7 @@ public class GameManager : MonoBehaviour
     public static void SetLevel()
     {
         IngameUIManager.Instance.levelText.text = I18NTexts.Get(IngameUIManager.Instance.levelText
-            , "UI_LEVEL", PlayerPrefs.GetInt("GameClearCount")+1 + "-" + GameManager.level);
+            , "UI_LEVEL", PlayerPrefs.GetInt("GameClearCount")+1 + "-" + level);
     }
 
     /// <summary>
@@ -289,7 +289,7 @@ public class GameManager : MonoBehaviour
     {
         isNextPoint = false;
         level++;
-        PlayerPrefs.SetInt("level",GameManager.level);
+        PlayerPrefs.SetInt("level",level);
         SetLevel();
         destroyCount = 0;
     }
