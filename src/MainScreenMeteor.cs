@@ -13,7 +13,7 @@ public class MainScreenMeteor : ObjectBase
     public ParticleSystem tail;
     private Vector2 basePos;
     private Vector2 targetPos;
-    private float m_delatTime = 0;
+    private float m_progress = 0;
     private bool isMove = false;
 
     protected override void Awake()
@@ -42,12 +42,12 @@ public class MainScreenMeteor : ObjectBase
         }
         else
         {
-            m_delatTime += Time.deltaTime * speed;
+            m_progress += Time.deltaTime * speed;
         }
 
         // Linear move from basePos toward targetPos. Progress 1 reaches the target, and values
         // past 1 continue along the same line. A speed of 0.1 to 0.5 takes 10 to 2 seconds.
-        cachedTransform.localPosition = basePos - (basePos - targetPos) * m_delatTime;
+        cachedTransform.localPosition = basePos - (basePos - targetPos) * m_progress;
 	}
 
     IEnumerator NextFalling()
@@ -66,7 +66,7 @@ public class MainScreenMeteor : ObjectBase
         speed = Util.RandFloat(0.1f, 0.5f);
 
         tail.Play();
-        m_delatTime = 0;
+        m_progress = 0;
         isMove = true;
     }
 
