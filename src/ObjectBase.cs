@@ -19,7 +19,7 @@ public class ObjectBase : MonoBehaviour
     private Collider2D m_cachedCollider2D;
     private Animation m_cachedAnimation;
     private GameObject m_cachedGameObject;
-    private int debugId = 0;
+    private int parkCount = 0;
 
 
     public ObjectState currentState = ObjectState.Inactive;
@@ -57,8 +57,8 @@ public class ObjectBase : MonoBehaviour
     {
         get
         {
-            debugId++;
-            return new Vector2(9999 + debugId * 10, 0);
+            parkCount++;
+            return new Vector2(9999 + parkCount * 10, 0);
         }
     }
 
