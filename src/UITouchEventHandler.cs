@@ -7,7 +7,7 @@ public class UITouchEventHandler : MonoBehaviour
 
     }
 
-    public virtual void OnPress(bool hover, Vector2 start)
+    public virtual void OnPress(bool press, Vector2 start)
     {
 
     }
