@@ -80,8 +80,7 @@ public class NS_GameCenterManager : MonoBehaviour {
             var tempArray = System.Convert.FromBase64String(tempAchieve);
             // The stored data is Base64 of the bytes written by Util.SerializeToStream in
             // SaveAchievement; this cast fails if that stored type ever changes.
-            object deserializedata = Util.DeserializeFromStream(new System.IO.MemoryStream(tempArray));
-            tempData = (AchievementData)deserializedata;
+            tempData = (AchievementData)Util.DeserializeFromStream(new System.IO.MemoryStream(tempArray));
             LoadSetting(tempData);
         }
 
@@ -158,8 +157,7 @@ public class NS_GameCenterManager : MonoBehaviour {
     public void ReportProgress(AchievementType name)
     {
         // Reports full completion (100 percent) for a single achievement.
-        float temp = 100f;
-        Social.ReportProgress(achievementID[((int)name)], temp,
+        Social.ReportProgress(achievementID[((int)name)], 100f,
          (bool success) =>
          {
              if (success)
