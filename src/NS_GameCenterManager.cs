@@ -53,7 +53,7 @@ public class NS_GameCenterManager : MonoBehaviour {
 
 
     /// <summary>
-    /// These callbacks are never assigned in the shown code; the reports below pass inline lambdas
+    /// These callbacks are never assigned; the reports below pass inline lambdas
     /// instead.
     /// </summary>
     private static System.Action<bool> onReportAward = null;
